@@ -1,0 +1,36 @@
+using System.Threading.Tasks;
+using PelriRia.MobileApp.Business.Accounts.Services;
+using PelriRia.MobileApp.Business.Products.Service;
+using PelriRia.MobileApp.Business.Reader.Commands;
+using PelriRia.MobileApp.Business.Services;
+using PelriRia.MobileApp.Common;
+using PelriRia.MobileApp.EventSourcing.Messaging;
+using PelriRia.MobileApp.EventSourcing.Messaging.Services;
+using PelriRia.MobileApp.Infrastructure.Persistence.Data;
+using PelriRia.MobileApp.Models;
+using PelriRia.MobileApp.Services;
+using PelriRia.MobileApp.Shared.Extensions;
+
+namespace PelriRia.MobileApp.ReaderPage.Bus.Commands
+{
+    /// <summary>
+    /// Forwards the OpenBook command to the reading service.
+    /// </summary>
+    public class OpenBookHandler : ICommandHandler<OpenBook>
+    {
+        private readonly IBookReadingService bookReadingService;
+
+        public OpenBookHandler(IBookReadingService bookReadingService)
+        {
+            this.bookReadingService = bookReadingService;
+        }
+
+        /// <summary>
+        /// Awaited, so failures from the service surface to the command bus.
+        /// </summary>
+        public async Task Handle(OpenBook message)
+        {
+			await bookReadingService.OpenBook(message.Product);
+        }
+    }
+}

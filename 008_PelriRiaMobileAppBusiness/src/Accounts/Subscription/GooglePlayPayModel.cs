@@ -1,0 +1,26 @@
+namespace PelriRia.MobileApp.Business.Accounts.Subscription
+{
+    /// <summary>
+    /// Server reply to a Google Play subscription request. The two "already used" fields describe a
+    /// receipt that was already used elsewhere.
+    /// </summary>
+    public class GooglePlayPayModel
+    {
+        /// <summary>
+        /// Receipt is valid or not
+        /// </summary>
+        public bool IsValid { get; set; }
+        /// <summary>
+        /// Status of the request payment
+        /// </summary>
+        public GooglePlayPayStatus Status { get; set; }
+        /// <summary>
+        /// Id of the order
+        /// </summary>
+        public int? ReceiptAlreadyUsedOnOrderId { get; set; }
+        /// <summary>
+        /// Account name who already have attached receipt
+        /// </summary>
+        public string ReceiptAlreadyAttachedOnAccountEmail { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PelriRia.MobileApp.Business.Logging
+{
+    public class ConsoleLogging : ILogger
+	{
+        public void Log(string msg)
+        {
+        }
+    }
+}

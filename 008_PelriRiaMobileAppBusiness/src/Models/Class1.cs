@@ -1,0 +1,6 @@
+namespace PelriRia.MobileApp.Business.Models
+{
+    class Class1
+    {
+    }
+}

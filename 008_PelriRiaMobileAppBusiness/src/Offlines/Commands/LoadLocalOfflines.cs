@@ -1,0 +1,8 @@
+using PelriRia.MobileApp.EventSourcing.Messaging;
+
+namespace PelriRia.MobileApp.Business.Offlines.Commands
+{
+    public class LoadLocalOfflines : BusCommand
+    {
+    }
+}

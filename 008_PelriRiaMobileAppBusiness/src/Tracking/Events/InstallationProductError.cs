@@ -1,0 +1,15 @@
+using PelriRia.MobileApp.EventSourcing.Messaging;
+
+namespace PelriRia.MobileApp.Business.Tracking.Events
+{
+    /// <summary>
+    /// Tracking event for a failed product installation; the theme ids may be null.
+    /// </summary>
+    public class InstallationProductError : TrackingEvent
+    {
+        public int ProductId { get; set; }
+        public string ProductTitle { get; set; }
+        public int? ProductRootThemeId { get; set; }
+        public int? ProductThemeId { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace PelriRia.Rest.Internal.BusinessSettings.Models
+{
+    /// <summary>
+    /// Rating prompt settings as returned by the mobile-app settings endpoint.
+    /// </summary>
+    public class RatingPopinSettingsModel
+    {
+        public bool Enable { get; set; }
+        public int MinNumberAction { get; set; }
+        public int LaterNumberAction { get; set; }
+        public TimeSpan MinTimeBetweenShow { get; set; }
+        public TimeSpan TimeLater { get; set; }
+        public DateTime NeverShowAgain { get; set; }
+    }
+}

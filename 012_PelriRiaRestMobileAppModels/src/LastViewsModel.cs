@@ -1,0 +1,10 @@
+using System;
+
+namespace PelriRia.Rest.MobileApp.Models
+{
+    public class LastViewsModel
+    {
+        public DateTime ViewDate { get; set; }
+        public ProductModel Product { get; set; }
+    }
+}
