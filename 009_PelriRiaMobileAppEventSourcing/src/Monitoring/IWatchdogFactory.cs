@@ -1,0 +1,7 @@
+namespace PelriRia.MobileApp.EventSourcing.Monitoring
+{
+    public interface IWatchdogFactory
+    {
+        IWatchdog Build();
+    }
+}

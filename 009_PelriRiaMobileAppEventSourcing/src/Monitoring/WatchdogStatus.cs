@@ -1,0 +1,10 @@
+namespace PelriRia.MobileApp.EventSourcing.Monitoring
+{
+    public enum WatchdogStatus
+    {
+        Unknown,
+        Begin,
+        Succeed,
+        Failed
+    }
+}
