@@ -1,0 +1,13 @@
+// Replacement of MvvmCross IMvxCommand.
+using System.Windows.Input;
+
+namespace MvvmCross.Commands
+{
+    public interface IMvxCommand : ICommand
+    {
+        /// <summary>Execute(null).</summary>
+        void Execute();
+
+        void RaiseCanExecuteChanged();
+    }
+}
