@@ -1,5 +1,4 @@
 using System.Net.Http;
-using PelriRia.Rest.Common;
 using PelriRia.Rest.Internal.Analytics;
 using PelriRia.Rest.Internal.Config;
 

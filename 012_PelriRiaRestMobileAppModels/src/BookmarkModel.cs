@@ -1,4 +1,5 @@
 using System;
+using PelriRia.Rest.Internal.Accounts.Models.v1;
 
 namespace PelriRia.Rest.MobileApp.Models
 {

@@ -18,6 +18,10 @@ namespace PelriRia.Rest.MobileApp.Models
         [Description("RENTAL")]
         Rental,
         [Description("PURCHASE")]
-        Purchase
+        Purchase,
+        [Description("FREE")]
+        Free,
+        [Description("PRINT_ON_DEMAND")]
+        PrintOnDemand
     }
 }

@@ -19,5 +19,10 @@ namespace PelriRia.Rest.MobileApp.Models
         public int UserId { get; set; }
 
         public int ProductId { get; set; }
+
+        public enum AccessTypeEnum
+        {
+            Read
+        }
     }
 }

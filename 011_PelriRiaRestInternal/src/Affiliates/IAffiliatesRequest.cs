@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using PelriRia.Rest.Internal.Accounts.Models;
 using PelriRia.Rest.Internal.Accounts.Models.v1;
 using PelriRia.Rest.Internal.Affiliates.Models;
-using PelriRia.Rest.Internal.Models;
-using PelriRia.Rest.Internal.Affiliates.Models.v1;
 using System.Collections;
 
 namespace PelriRia.Rest.Internal.Affiliates

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using PelriRia.Rest.Internal.Catalog.Models;
 
 using PelriRia.Rest.Models.Products;
-using PelriRia.Rest.Models.Users;
 
 namespace PelriRia.Rest.Internal.Catalog
 {

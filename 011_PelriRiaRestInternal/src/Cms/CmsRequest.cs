@@ -21,6 +21,11 @@ namespace PelriRia.Rest.Internal.Cms
     }
 
     /// <summary>
+    /// What the named zone shows: its shelves, waited for here.
+    /// </summary>
+    public IEnumerable<object> RenderAsync(string name) => GetShelves(name).GetAwaiter().GetResult();
+
+    /// <summary>
     /// On failure it returns an empty sequence rather than null. Callers can enumerate the result
     /// without a null check.
     /// </summary>

@@ -5,7 +5,6 @@ namespace PelriRia.Rest.Internal.UserIncomes
 
     using PelriRia.Rest.Internal.UserIncomes.Models.v1;
 #if DEBUG
-    using PelriRia.Rest.V1;
 #else
 using PelriRia.Rest;
 #endif

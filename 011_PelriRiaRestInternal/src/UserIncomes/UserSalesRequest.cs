@@ -7,11 +7,9 @@ namespace PelriRia.Rest.Internal.UserIncomes
     using System.Net.Http;
     using System.Threading.Tasks;
 
-    using PelriRia.Rest.Infra;
     using PelriRia.Rest.Internal.UserIncomes.Models.v1;
 
 #if DEBUG
-    using PelriRia.Rest.V1;
 #else
 using PelriRia.Rest;
 #endif

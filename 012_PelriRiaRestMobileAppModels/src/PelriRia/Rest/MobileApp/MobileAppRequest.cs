@@ -16,7 +16,7 @@ namespace PelriRia.Rest.MobileApp
     {
         public static IMobileAppRequest CreateMobileAppRequest(this IPelriRiaClient client, string baseUrl)
         {
-            return new MobileAppRequest(baseUrl, ((PelriRiaClient)client).GetClientFactory(),client.GetToken());
+            return new MobileAppRequest(baseUrl, ((PelriRiaClient)client).ClientFactory,client.GetToken());
         }
     }
 
@@ -92,7 +92,7 @@ namespace PelriRia.Rest.MobileApp
                 Cobranding = m.Cobranding
             };
 
-            Func<IYousScribeHttpClient, string, StringContent, Task<HttpResponseMessage>> postWith =
+            Func<IJaltaRelHttpClient, string, StringContent, Task<HttpResponseMessage>> postWith =
                 (client, url, content) => client.PutAsync(url, content);
 
             return await CreateAccountAndSignin(modelMapper, postWith, MobileAppApiUrls.FacebookAuth, accessToken, countryCode, code, createSubscription);
@@ -109,7 +109,7 @@ namespace PelriRia.Rest.MobileApp
         {
             Func<MobileAccountModel, MobileAccountModel> modelMapper = m => m;
 
-            Func<IYousScribeHttpClient, string, StringContent, Task<HttpResponseMessage>> postWith =
+            Func<IJaltaRelHttpClient, string, StringContent, Task<HttpResponseMessage>> postWith =
                 (client, url, content) => client.PostAsync(url, content);
 
             return await CreateAccountAndSignin(modelMapper, postWith, MobileAppApiUrls.CreateAccount, email, countryCode, code, createSubscription);
@@ -120,7 +120,7 @@ namespace PelriRia.Rest.MobileApp
             return GetCreateAccountResult(base.PostWithResultAsync<MobileAccountModel>(MobileAppApiUrls.CreateAccountV2, model));
         }
 
-        private async Task<CreateAccountResult> CreateAccountAndSignin<T>(Func<T, MobileAccountModel> modelMapper, Func<IYousScribeHttpClient, string, StringContent, Task<HttpResponseMessage>> postWith, string path, string body, string countryCode, string code = null, bool createSubscription = true)
+        private async Task<CreateAccountResult> CreateAccountAndSignin<T>(Func<T, MobileAccountModel> modelMapper, Func<IJaltaRelHttpClient, string, StringContent, Task<HttpResponseMessage>> postWith, string path, string body, string countryCode, string code = null, bool createSubscription = true)
         {
             using (var dclient = CreateClient())
             {

@@ -1,0 +1,7 @@
+namespace PelriRia.Rest.MobileApp.Models
+{
+    public class SubscriptionStateModel
+    {
+        public bool IsSubscriber { get; set; }
+    }
+}

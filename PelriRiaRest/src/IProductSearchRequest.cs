@@ -1,0 +1,6 @@
+namespace PelriRia.Rest
+{
+    public interface IProductSearchRequest : IPelriRiaRequest
+    {
+    }
+}

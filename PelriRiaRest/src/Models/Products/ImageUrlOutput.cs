@@ -1,0 +1,9 @@
+namespace PelriRia.Rest.Models.Products
+{
+    public class ImageUrlOutput
+    {
+        public int? Width { get; set; }
+
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace PelriRia.Rest.Models.Products
+{
+    public class ProductGetDocumentFormatProperty
+    {
+        public TimeSpan Duration { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelriRia.Rest.Models.Products
+{
+    public class ProductGetModel
+    {
+        public int? ThemeId { get; set; }
+    }
+}

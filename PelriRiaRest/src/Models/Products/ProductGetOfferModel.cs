@@ -1,0 +1,7 @@
+namespace PelriRia.Rest.Models.Products
+{
+    public class ProductGetOfferModel
+    {
+        public string OfferTypeName { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace PelriRia.Rest.Models.Products
+{
+    public class ProductGetTag
+    {
+    }
+}
