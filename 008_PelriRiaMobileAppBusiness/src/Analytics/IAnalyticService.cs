@@ -5,7 +5,7 @@ namespace PelriRia.MobileApp.Business.Analytics
 /// </summary>
 public interface IAnalyticService
 {
-    void SendEvent(string category, string name, string label, long value);
+    void SendEvent(string category, string name, string label, long value = 0);
     void SendTiming(string category, string name, string label, long value);
     void SetUserId(string userId);
     Timing Timing(string category, string name, string label);

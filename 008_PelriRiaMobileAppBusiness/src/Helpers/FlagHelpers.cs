@@ -6,7 +6,7 @@ namespace PelriRia.MobileApp.Business.Helpers
 {
     public static class FlagHelpers
     {
-        public static IEnumerable<TModel> TransformFlagsToModels<TModel, TFlags>(int flags, Dictionary<TModel, int> mappings)
+        public static IEnumerable<TModel> TransformFlagsToModels<TModel, TFlags>(this int flags, Dictionary<TModel, int> mappings)
         {
             var values = Enum.GetValues(typeof(TFlags));
 

@@ -63,13 +63,13 @@ namespace PelriRia.MobileApp.Business.Helpers
         }
 
 
-        private static ProductOfferType Convert(Rest.MobileApp.Models.ProductOfferType type)
+        internal static ProductOfferType Convert(Rest.MobileApp.Models.ProductOfferType type)
         {
             switch (type)
             {
                 case Rest.MobileApp.Models.ProductOfferType.Free:
                     return ProductOfferType.Free;
-                case Rest.MobileApp.Models.ProductOfferType.Buy:
+                case Rest.MobileApp.Models.ProductOfferType.Purchase:
                     return ProductOfferType.Buy;
                 case Rest.MobileApp.Models.ProductOfferType.Subscription:
                     return ProductOfferType.Subscription;

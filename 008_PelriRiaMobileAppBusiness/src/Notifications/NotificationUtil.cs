@@ -5,7 +5,7 @@ namespace PelriRia.MobileApp.Business.Notifications
     public static class NotificationUtil
     {
 
-        public static NotificationType GetNotificationType(Dictionary<string, string> notifData)
+        public static NotificationType GetNotificationType(this Dictionary<string, string> notifData)
         {
             if (!notifData.ContainsKey(NotificationConstants.NotificationTypeDataName))
                 return NotificationType.Empty;

@@ -5,8 +5,6 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Essentials;
 using PelriRia.MobileApp.Business.Helpers;
-using PelriRia.MobileApp.Business.Platform;
-using PelriRia.MobileApp.Business.Resources;
 using PelriRia.MobileApp.Business.Services;
 
 namespace PelriRia.MobileApp.Business.Reporting

@@ -60,7 +60,7 @@ namespace PelriRia.MobileApp.Business.Bookmarks.Services.Concretes
                     PageNumber = model.PageNumber,
                     ProductId = model.ProductId,
                     Progress = model.Progress,
-                    Type = model.Type
+                    Type = (Rest.Internal.Accounts.Models.v1.AccountBookmarkType)model.Type
                     
                 });
                 // A null response leaves the existing BookmarkId unchanged.
@@ -105,7 +105,7 @@ namespace PelriRia.MobileApp.Business.Bookmarks.Services.Concretes
                     ProductId = f.ProductId,
                     PageNumber = f.PageNumber,
                     Progress = f.Progress,
-                    Type = f.Type
+                    Type = (BookmarkType)f.Type
                 });
                 return bookmarks;
             }

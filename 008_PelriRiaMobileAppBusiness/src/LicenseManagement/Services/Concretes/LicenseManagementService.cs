@@ -121,15 +121,15 @@ namespace PelriRia.MobileApp.Business.LicenseManagement.Services.Concretes
             switch (model.DeviceType)
             {
                 case DeviceType.Phone:
-                    return DeviceTypeName.PHONE;
+                    return DeviceTypeName.Phone;
                 case DeviceType.Tablet:
-                    return DeviceTypeName.TABLET;
+                    return DeviceTypeName.Tablet;
                 case DeviceType.TV:
                     return DeviceTypeName.TV;
                 case DeviceType.Computer:
-                    return DeviceTypeName.COMPUTER;
+                    return DeviceTypeName.Computer;
                 default:
-                    return DeviceTypeName.PHONE;
+                    return DeviceTypeName.Phone;
             }
         }
 

@@ -12,7 +12,6 @@ using PelriRia.MobileApp.Business.LicenseManagement;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Business.Rights.Services;
 using PelriRia.MobileApp.Business.Services;
-using PelriRia.MobileApp.EventSourcing.Messaging.Events.RequestProducts;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.Rest;
 using Xamarin.Essentials;
@@ -76,7 +75,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
                 if (!String.IsNullOrEmpty(chainedDownloads))
                 {
                     var keys = JsonConvert.DeserializeObject<List<string>>(chainedDownloads);
-                    var r = keys.Contains(id.ToString());
+                    return keys.Contains(id.ToString());
                 }
                 return false;
                 
@@ -129,6 +128,8 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
                     events.Add("DownloadCompleted" + id, handler);
                 else if (handler is ErrorOccuredOnDownload)
                     events.Add("ErrorOccuredOnDownload" + id, handler);
+                else if (handler is DownloadCanceled)
+                    events.Add("DownloadCanceled" + id, handler);
                 else
                     events.Add(id.ToString(), handler);
             }
@@ -162,7 +163,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
                 else if (e is DownloadErrorEventArgs)
                     events.RaiseOnUI("ErrorOccuredOnDownload" + id, sender, e);
                 else if (e is DownloadCanceledEventArgs)
-                    events.RaiseOnUI("DownloadCanceledEventArgs" + id, sender, e);
+                    events.RaiseOnUI("DownloadCanceled" + id, sender, e);
                 else
                     events.RaiseOnUI(id.ToString(), sender, e);
             }
@@ -381,7 +382,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
             // because this piece of code its use to know if the product its in the devices, if we create a folder
             // it will always return true
 
-            return GetFilePathForProductId(product.Id, extension);
+            return GetFilePathForExtractId(product.Id, extension);
         }
 
         public string GetFilePathForExtractId(int id, string extension)
@@ -446,7 +447,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
             SetDownloading(product.Id);
             // ReplaceExisting overwrites a ".tmp" file left by an earlier failed or interrupted
             // attempt.
-            var file = await FileSystem.Current.LocalStorage.CreateFileAsync(tempPath, CreationCollisionOption.ReplaceExisting);
+            var file = await PCLStorage.FileSystem.Current.LocalStorage.CreateFileAsync(tempPath, CreationCollisionOption.ReplaceExisting);
 
             var error = false;
             try
@@ -521,7 +522,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
             var tempPath = filePath + ".tmp";
 
             SetDownloading(product.Id);
-            var file = await FileSystem.Current.LocalStorage.CreateFileAsync(tempPath, CreationCollisionOption.ReplaceExisting);
+            var file = await PCLStorage.FileSystem.Current.LocalStorage.CreateFileAsync(tempPath, CreationCollisionOption.ReplaceExisting);
 
             var error = false;
             

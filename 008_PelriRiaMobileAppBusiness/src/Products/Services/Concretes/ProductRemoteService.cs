@@ -123,7 +123,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
 					DocumentProtectionTypeName = model.DocumentProtectionTypeName,
 					Narrator = model.Narrator,
 					ImageUrl = model.ImageUrls.FirstOrDefault().Url,
-					Offers = model.Offers.Select(s => new ProductOfferModel() { Type = s.Type }),
+					Offers = model.Offers.Select(s => new ProductOfferModel() { Type = ModelConverts.Convert(s.Type) }),
 					Extract = model.Extract is null ? null : new ProductExtractModel()
 					{
 						Extensions = model.Extract?.Extensions,
