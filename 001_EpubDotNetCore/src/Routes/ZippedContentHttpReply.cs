@@ -26,7 +26,7 @@ namespace EpubDotNet.Core.Routes
         }
         public void Send(ITinyHttpRequest request, ITinyHttpResponse response)
         {
-            var f = Helpers.Helpers.getMimeType(this.filePath);
+            var f = Helpers.Helpers.getMimeType(this.requestPath);
             if (f != null)
             {
                 response.ContentType = f;

@@ -5,6 +5,7 @@ using EpubDotNet.Core.Routes.Server;
 using EpubDotNet.Core.Services;
 using EpubSharp;
 using TinyRestStandard.TinyRestServer;
+using WordCountService = EpubDotNet.Core.Services.WordCountService;
 
 namespace EpubDotNet.Core.ViewBases
 {

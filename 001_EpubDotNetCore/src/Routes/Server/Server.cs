@@ -175,7 +175,7 @@ namespace EpubDotNet.Core.Routes.Server
             var epubBook = parseEpub(epub);
             var spines = SpineItemJsModel.ParseList(epubBook.Spine(), epubBook.Format.Opf.Manifest, op_DivideGreaterGreater(path, epub));
             var isPreformatted = epubBook.IsPrePaginated();
-            var package = PackageJsModel.From(epubBook.Format.Opf, epub, isPreformatted);
+            var package = PackageJsModel.From(epubBook.Format.Opf, op_DivideGreaterGreater(path, epub), isPreformatted);
 
             return json(new PackageJsModel(package.Meta, new SpineJsModel(spines), package.Manifest,
                 package.RenditionFlow, package.RenditionLayout, package.RenditionOrientation, package.RenditionSpread,
@@ -481,7 +481,7 @@ namespace EpubDotNet.Core.Routes.Server
                 lastEpubExtracted = epub;
                 if (epubOptimized)
                 {
-                    extractOptimizedData(fp, p, password);
+                    extractOptimizedData(fp, "/__optimized/img.js", password);
                 }
             }
         }
