@@ -12,6 +12,9 @@ public enum ProductOfferType
     Free = 0x01,
     Buy = 0x02,
     Subscription = 0x04,
-    PrintOnDemand = 0x08
+    PrintOnDemand = 0x08,
+    Rental = 0x10,
+    Preview = 0x20,
+    Loan = 0x40
 }
 }

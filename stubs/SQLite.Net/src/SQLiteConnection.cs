@@ -28,7 +28,7 @@ namespace SQLite.Net
         /// Creates the table or adds its missing columns; a [Default] column that is added is set to
         /// its default in the rows already there.
         /// </summary>
-        public void CreateTable<T>(CreateFlags createFlags = CreateFlags.None)
+        public void CreateTable<T>(Interop.CreateFlags createFlags = Interop.CreateFlags.None)
         {
             var map = db.GetMapping(typeof(T), (SQLite.CreateFlags)createFlags);
             var existing = db.GetTableInfo(map.TableName).Select(c => c.Name).ToList();

@@ -19,7 +19,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Entities.Legacy
                 IdRef = entity.IdRef,
                 PageNumber = (int)entity.Position,
                 Progress = Convert.ToDecimal(entity.Percent),
-                Type = BookmarkType.LastRead,
+                Type = BookmarkType.Auto,
                 DateUpdate = DateTime.Now
             };
         }

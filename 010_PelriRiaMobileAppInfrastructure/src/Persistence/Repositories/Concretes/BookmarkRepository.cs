@@ -5,8 +5,6 @@ using PelriRia.MobileApp.Infrastructure.Persistence.Data;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Concretes;
-using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Queries;
-using PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Queries;
 
 namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
 {
@@ -31,7 +29,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
             var queryResults = Find<BookmarkEntity>(w => w.ProductId == productId
             && w.UserId == userId
             && w.Deleted == false
-            && w.Type == BookmarkType.Manual);
+            && w.Type == BookmarkType.User);
 
             return queryResults.Select(s => Converter.Convert(s));
         }
@@ -80,7 +78,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
             var queryResults = Find<BookmarkEntity>(w => w.ProductId == productId
             && w.UserId == userId
             && !w.Deleted
-            && w.Type == BookmarkType.Automatic).FirstOrDefault();
+            && w.Type == BookmarkType.Auto).FirstOrDefault();
 
             // With no match, the converter receives null.
             return Converter.Convert(queryResults);

@@ -5,7 +5,6 @@ using PelriRia.MobileApp.Infrastructure.Persistence.Data;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Concretes;
-using PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Queries;
 
 namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
 {

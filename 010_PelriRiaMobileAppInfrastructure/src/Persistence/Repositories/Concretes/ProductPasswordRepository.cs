@@ -3,7 +3,6 @@ using PelriRia.MobileApp.Infrastructure.Persistence.Data;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data.Concretes;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Concretes;
-using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Extensions;
 
 namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
 {

@@ -21,7 +21,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
         /// </summary>
         private readonly Dictionary<ProductOfferModel, int> _offersMappings = new Dictionary<ProductOfferModel, int> {
             { new ProductOfferModel { Type = ProductOfferType.Subscription }, (int)ProductOfferType.Subscription },
-            { new ProductOfferModel { Type = ProductOfferType.Purchase }, (int)ProductOfferType.Purchase },
+            { new ProductOfferModel { Type = ProductOfferType.Buy }, (int)ProductOfferType.Buy },
             { new ProductOfferModel { Type = ProductOfferType.Rental }, (int)ProductOfferType.Rental },
             { new ProductOfferModel { Type = ProductOfferType.Loan }, (int)ProductOfferType.Loan }
         };
@@ -30,7 +30,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
         /// use this one table.
         /// </summary>
         private readonly Dictionary<string, int> _extensionMappings = new Dictionary<string, int> {
-            { "epub", (int)ProductExtension.ePub },
+            { "epub", (int)ProductExtension.Epub },
             { "pdf", (int)ProductExtension.Pdf },
             { "mp3", (int)ProductExtension.Mp3 }
         };

@@ -64,10 +64,10 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Conc
                        Offers = FlagHelpers.TransformFlagsToModels<ProductOfferModel, ProductOfferType>((int) entity.Offers,
                            new Dictionary<ProductOfferModel, int>
                            {
-                               {new ProductOfferModel { Type = ProductOfferType.Rent}, ProductOfferType.Rent.Value()},
+                               {new ProductOfferModel { Type = ProductOfferType.Rental}, ProductOfferType.Rental.Value()},
                                {new ProductOfferModel { Type = ProductOfferType.Buy}, ProductOfferType.Buy.Value()},
                                {new ProductOfferModel { Type = ProductOfferType.Preview}, ProductOfferType.Preview.Value()},
-                               {new ProductOfferModel { Type = ProductOfferType.Subscribe}, ProductOfferType.Subscribe.Value()},
+                               {new ProductOfferModel { Type = ProductOfferType.Subscription}, ProductOfferType.Subscription.Value()},
                            }),
                        EstimatedReadTime = entity.EstimatedReadTime,
                        OwnerUserName = entity.OwnerUserName,
