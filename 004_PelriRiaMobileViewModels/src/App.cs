@@ -45,8 +45,7 @@ namespace PelriRia.Mobile.ViewModels
             Mvx.IoCProvider.RegisterSingleton(() => new AudioBookmarkSaver());
 
             var fileService = Mvx.IoCProvider.Resolve<IProductFileService>();
-            // Not awaited, so startup continues while downloading keys are cleared.
-            _ = fileService.ClearDownloadingKeys();
+            fileService.ClearDownloadingKeys();
         }
     }
 }

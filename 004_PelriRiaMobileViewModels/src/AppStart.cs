@@ -12,6 +12,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data;
 using PelriRia.MobileApp.Business.Products.Services;
+using DevicePlatform = PelriRia.MobileApp.Business.Notifications.DevicePlatform;
 
 namespace PelriRia.Mobile.ViewModels
 {
@@ -81,7 +82,7 @@ namespace PelriRia.Mobile.ViewModels
                 ErrorReportingUtility.Report(msg, 
                     nameof(AppStart), 
                     nameof(NavigateToFirstViewModel),
-                    LogLevel.LOG_DEBUG);
+                    LogLevel.Info);
             }
         }
 
@@ -92,7 +93,7 @@ namespace PelriRia.Mobile.ViewModels
             {
                 var crashReport = await Crashes.GetLastSessionCrashReportAsync();
                 ErrorReportingUtility.Report("CRASH DURING LAST SESSION. REPORT: " +
-                                             JsonConvert.SerializeObject(crashReport), LogLevel.LOG_DEBUG);
+                                             JsonConvert.SerializeObject(crashReport), LogLevel.Info);
             }
         }
 

@@ -14,7 +14,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Bookmarks;
-using PelriRia.MobileApp.Business.Library;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Products.RemoteModels;
 using PelriRia.MobileApp.Business.Products.Services;
@@ -25,7 +24,6 @@ using PelriRia.MobileApp.Bookmarks.Services;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities;
-using PelriRia.MobileApp.Rest.Models.Points;
 using PelriRia.MobileApp.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -34,6 +32,7 @@ using PelriRia.Mobile.ViewModels.Helpers;
 using PelriRia.Mobile.ViewModels.Parameters;
 using PelriRia.Mobile.ViewModels.Resources;
 using BookmarkModel = PelriRia.MobileApp.Business.Bookmarks.BookmarkModel;
+using PositionChangedEventArgs = MediaManager.Playback.PositionChangedEventArgs;
 using System.Text.RegularExpressions;
 
 namespace PelriRia.Mobile.ViewModels
@@ -198,10 +197,10 @@ namespace PelriRia.Mobile.ViewModels
 
         private void SetBookMark()
         {
-            // Only continue-type bookmarks for this user and product are considered.
+            // Only auto bookmarks for this user and product are considered.
             var bookmarks = _dataGateway.BookmarkRepository
               .Find(f => f.UserId == _accountProvider.CurrentAccount.Id
-              && f.Type == MobileApp.Business.Bookmarks.BookmarkType.Continue && f.ProductId == Product.Id).ToArray();
+              && f.Type == MobileApp.Business.Bookmarks.BookmarkType.Auto && f.ProductId == Product.Id).ToArray();
 
             if (bookmarks != null && bookmarks.Any())
             {
@@ -303,7 +302,7 @@ namespace PelriRia.Mobile.ViewModels
                     {
                         var msg = $"### Error while unpacking chapters locally." +
                             $"ExceptionMessage: {ex.Message} StackTrace: {ex.StackTrace}";
-                        ErrorReportingUtility.Report(msg, nameof(StartPlayer), nameof(AudioPlayerViewModel), LogLevel.DEBUG);
+                        ErrorReportingUtility.Report(msg, nameof(StartPlayer), nameof(AudioPlayerViewModel), LogLevel.Info);
                         // The failure is rethrown after reporting, so NewIsBusy stays true.
                         throw;
                     }
@@ -313,7 +312,7 @@ namespace PelriRia.Mobile.ViewModels
 
                     NewIsBusy = false;
                 }
-                _readerStatService.StartReading(Product.Id, ProductExtension.AudioBook);
+                _readerStatService.StartReading(Product.Id, ProductExtension.Mp3);
 
                 BookmarkSet = true;
                 OnBookOpened();
@@ -473,7 +472,7 @@ namespace PelriRia.Mobile.ViewModels
         void OnMediaItemFailed(object sender, MediaItemFailedEventArgs e)
         {
             var errorReport = $"### Media Item Failed for product: {Product.Id} At Chapter: {_currentChapter} Message: {e.Message}, Is Internet connection available: {IsInternetAvailable}";
-            ErrorReportingUtility.Report(errorReport, LogLevel.DEBUG);
+            ErrorReportingUtility.Report(errorReport, LogLevel.Info);
 
             MediaManager.Stop();
             NewIsBusy = false;
@@ -492,7 +491,7 @@ namespace PelriRia.Mobile.ViewModels
             else
             {
                 var errorMessage = $"### Error playing media item {e.MediaItem.DisplayTitle } with Id: {e.MediaItem.Id} Exception: {JsonConvert.SerializeObject(e.Exeption)}";
-                ErrorReportingUtility.Report(errorMessage, LogLevel.DEBUG);
+                ErrorReportingUtility.Report(errorMessage, LogLevel.Info);
 
                 _dialogService.ShowAlertDialog(LocalizedText("ErrorOccured"),
                     LocalizedText("AccessError"), LocalizedText("Ok"), 

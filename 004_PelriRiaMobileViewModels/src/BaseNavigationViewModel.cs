@@ -78,11 +78,7 @@ namespace PelriRia.Mobile.ViewModels
 
         public IMvxLanguageBinder TextSourceForType<T>()
         {
-            if (textSource == null)
-            {
-                textSource = localizationService.GetResourcesForViewModel(typeof(T).Name);
-            }
-            return textSource;
+            return localizationService.GetResourcesForViewModel(typeof(T).Name);
         }
 
         public string LocalizedTextForType<T>(string key)
@@ -171,7 +167,7 @@ namespace PelriRia.Mobile.ViewModels
 
         public void RaisePropertyChanging(PropertyChangingEventArgs args)
         {
-            RaisePropertyChanging(args);
+            base.RaisePropertyChanging(args);
         }
     }
 }

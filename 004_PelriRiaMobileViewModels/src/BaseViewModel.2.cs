@@ -158,7 +158,7 @@ namespace PelriRia.Mobile.ViewModels
 
         public void RaisePropertyChanging(PropertyChangingEventArgs args)
         {
-            RaisePropertyChanging(args);
+            base.RaisePropertyChanging(args);
         }
 
     }

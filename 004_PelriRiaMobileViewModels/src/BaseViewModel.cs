@@ -118,11 +118,7 @@ namespace PelriRia.Mobile.ViewModels
 
         public IMvxLanguageBinder TextSourceForType<T>()
         {
-            if (textSource == null)
-            {
-                textSource = localizationService.GetResourcesForViewModel(typeof(T).Name);
-            }
-            return textSource;
+            return localizationService.GetResourcesForViewModel(typeof(T).Name);
         }
 
         public string LocalizedTextForType<T>(string key)
@@ -141,7 +137,7 @@ namespace PelriRia.Mobile.ViewModels
         {
             NewIsBusy = false;
 
-            PropertyChanged += BasePropertyChanged;
+            PropertyChanged -= BasePropertyChanged;
 
             base.ViewDisappearing();
         }
@@ -198,7 +194,7 @@ namespace PelriRia.Mobile.ViewModels
 
         public void RaisePropertyChanging(PropertyChangingEventArgs args)
         {
-            RaisePropertyChanging(args);
+            base.RaisePropertyChanging(args);
         }
     }
 }

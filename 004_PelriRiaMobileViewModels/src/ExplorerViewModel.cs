@@ -10,15 +10,9 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using PelriRia.MobileApp.Business.Accounts.Services;
-using PelriRia.MobileApp.Business.Catalog.ViewModels;
-using PelriRia.MobileApp.Business.ViewModels;
-using PelriRia.MobileApp.Business.ViewModels.List;
 using PelriRia.MobileApp.Catalog;
-using PelriRia.MobileApp.Configuration.Services.Settings;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
-using PelriRia.MobileApp.Extensions;
 using PelriRia.MobileApp.Services;
-using PelriRia.Mobile.ViewModels.Commands;
 using PelriRia.Mobile.ViewModels.Parameters;
 
 namespace PelriRia.Mobile.ViewModels

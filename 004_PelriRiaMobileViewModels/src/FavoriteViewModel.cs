@@ -4,7 +4,6 @@ using System.Linq;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using PelriRia.MobileApp;
-using PelriRia.MobileApp.Navigation;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Services;
 using PelriRia.MobileApp.Business.Products.Services;
@@ -20,7 +19,6 @@ using PelriRia.MobileApp.Shared;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Reader.Commands;
 using PelriRia.MobileApp.Catalog;
-using PelriRia.MobileApp.Utils;
 
 namespace PelriRia.Mobile.ViewModels
 {

@@ -13,7 +13,6 @@ using PelriRia.MobileApp.Services;
 using Xamarin.Essentials;
 using System.Collections.Generic;
 using PelriRia.MobileApp;
-using PelriRia.MobileApp.Navigation;
 
 namespace PelriRia.Mobile.ViewModels
 {

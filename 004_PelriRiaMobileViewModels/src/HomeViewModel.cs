@@ -5,31 +5,20 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using MvvmCross.Commands;
-using MvvmCross.Forms.Presenters;
 using MvvmCross.Navigation;
-using MvvmCross.Plugin.Messenger;
-using PelriRia.MobileApp.Business.Models.Books;
 using PelriRia.MobileApp.Catalog;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.Business.Models;
-using PelriRia.MobileApp.Business.Ads.Services;
-using MvvmCross.Exceptions;
 using PelriRia.MobileApp.Infrastructure;
 using PelriRia.MobileApp.Services;
-using PelriRia.MobileApp.Application.Services.Tracking;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Business.Services;
-using PelriRia.MobileApp.Business.PushContents.Services;
-using PelriRia.MobileApp.Domaine.Pushs.Services;
-using PelriRia.MobileApp.Home.Bus;
-using PelriRia.MobileApp.HomePage.Repositories;
 using PelriRia.MobileApp.HomePage.ViewModel;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Cms;
 using PelriRia.MobileApp.Business.Cms.Services;
 using PelriRia.MobileApp.Business.Helpers;
-using PelriRia.MobileApp.Business.Repositories;
 using PelriRia.MobileApp.Infrastructure.LocalBookStorage;
 using PelriRia.MobileApp.OfflinesPage.ViewModel;
 using PelriRia.Mobile.ViewModels.Helpers;
@@ -344,7 +333,7 @@ namespace PelriRia.Mobile.ViewModels
                 if (host.ToLower().Contains("pelriria"))
                 {
 
-                    var param = new ExplorerViewModelParameters(extraUrl: url);
+                    var param = new ExplorerViewModelParameters(cmsUrl: url);
                     await _navigationService.Navigate<ExplorerViewModelParameters>(typeof(ExplorerViewModel), param);
                 }
                 else

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross.Commands;
-using MvvmCross.Forms.Presenters;
 using MvvmCross.Navigation;
-using MvvmCross.Plugin.Messenger;
 using Xamarin.Forms;
 using PelriRia.MobileApp.Business.Accounts;
 using PelriRia.MobileApp.Business.LastViews.Commands;
@@ -25,7 +23,6 @@ using PelriRia.MobileApp.Business.Reader.Commands;
 using PelriRia.MobileApp.Business.Rights.Services;
 using PelriRia.MobileApp.Business.Products.Services;
 using PelriRia.MobileApp.Business.Products.Services.Concretes;
-using PelriRia.MobileApp.Application.Services.Tracking;
 using PelriRia.Rest;
 using PelriRia.MobileApp.Services;
 

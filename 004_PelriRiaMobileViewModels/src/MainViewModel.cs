@@ -138,21 +138,21 @@ namespace PelriRia.Mobile.ViewModels
         }
 
         /// <summary>
-        /// Returns true only on Success; MaxAccountReached and any other result except Unavailable
-        /// show a dialog whose button logs out, and Unavailable fails silently.
+        /// Returns true only on Validated; MaxDeviceCount and any other result except FileAccessErrorOccured
+        /// show a dialog whose button logs out, and FileAccessErrorOccured fails silently.
         /// </summary>
         private async Task<bool> CheckDevice()
         {
             var result = await _licenseManagementService.AllowDevice(DeviceInfosMapper.MapToDeviceInfosModel(_hardware, _device));
 
-            if (result != CheckDeviceResult.Success)
+            if (result != CheckDeviceResult.Validated)
             {
-                if (result == CheckDeviceResult.MaxAccountReached)
+                if (result == CheckDeviceResult.MaxDeviceCount)
                     _dialogService.ShowAlertDialog(this.LocalizedTextForType<HomeViewModel>("CheckDevice_MaxAccountTitle"),
                     this.LocalizedTextForType<HomeViewModel>("CheckDevice_MaxAccountDescription"),
                     this.LocalizedTextForType<HomeViewModel>("CheckDevice_MaxAccountButton"),
                     OnAuthError);
-                else if (result != CheckDeviceResult.Unavailable)
+                else if (result != CheckDeviceResult.FileAccessErrorOccured)
                 {
                     _dialogService.ShowAlertDialog(this.LocalizedTextForType<HomeViewModel>("CheckAuth_ExpiredTitle"),
                     this.LocalizedTextForType<HomeViewModel>("CheckAuth_ExpiredDescription"),

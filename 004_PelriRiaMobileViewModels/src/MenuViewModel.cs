@@ -5,17 +5,14 @@ using Xamarin.Forms;
 using PelriRia.Mobile.ViewModels.Parameters;
 using PelriRia.MobileApp.Business.Accounts;
 using PelriRia.MobileApp.Business.Accounts.Services;
-using PelriRia.MobileApp.Business.Emails;
 using PelriRia.MobileApp.Business.Models;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Business.Services;
-using PelriRia.MobileApp.Business.Time;
 using PelriRia.MobileApp.Catalog;
 using System;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.Business.Tracking.Events;
 using System.Threading.Tasks;
-using PelriRia.MobileApp.Messaging.Context;
 
 namespace PelriRia.Mobile.ViewModels
 {

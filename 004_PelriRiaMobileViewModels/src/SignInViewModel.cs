@@ -290,7 +290,7 @@ namespace PelriRia.Mobile.ViewModels
         /// </summary>
         public void HandleFacebookLoginError(string error)
         {
-            ErrorReportingUtility.Report("Facebook signin Error " + error, LogLevel.Low);
+            ErrorReportingUtility.Report("Facebook signin Error " + error, PelriRia.MobileApp.Business.Reporting.LogLevel.Info);
             dialogService.ShowAlertDialog(LocalizedText("Error_ErrorOccured"), LocalizedText("Error_UnableLoginFacebook"), LocalizedText("Error_OkButton_Text"));
         }
 

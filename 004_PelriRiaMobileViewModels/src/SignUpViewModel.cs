@@ -265,7 +265,7 @@ namespace PelriRia.Mobile.ViewModels
 
         public void HandleFacebookLoginError(string error)
         {
-            ErrorReportingUtility.Report("Facebook signup error. Message: " + error, LogLevel.Critical);
+            ErrorReportingUtility.Report("Facebook signup error. Message: " + error, LogLevel.Error);
 
             dialogService.ShowAlertDialog(LocalizedText("Error_ErrorOccured"), LocalizedText("Error_UnableLoginFacebook"), LocalizedText("Error_OkButton_Text"));
         }

@@ -16,7 +16,6 @@ using PelriRia.Mobile.ViewModels.Parameters;
 using PelriRia.MobileApp;
 using PelriRia.MobileApp.Business;
 using PelriRia.MobileApp.Business.Cms.Services;
-using PelriRia.MobileApp.Business.Constants;
 using PelriRia.MobileApp.Business.Favorites.Commands;
 using PelriRia.MobileApp.Business.Favorites.Events;
 using PelriRia.MobileApp.Business.Offlines.Commands;
@@ -35,14 +34,12 @@ using PelriRia.MobileApp.Infrastructure.Persistence.Repositories;
 using PelriRia.MobileApp.LastReadings.ViewModel;
 using PelriRia.MobileApp.OfflinesPage.ViewModel;
 using PelriRia.MobileApp.Services;
-using PelriRia.MobileApp.Settings;
 using PelriRia.MobileApp.Shared;
 using PelriRia.Rest;
 using Point = System.Drawing.Point;
 using PelriRia.Mobile.ViewModels.Resources;
 using PelriRia.MobileApp.Business.Products.Services.Concretes;
 using PelriRia.MobileApp.Business.Products.Services.Exceptions;
-using PelriRia.MobileApp.ProductAccessCodes.Services;
 using PelriRia.MobileApp.Business.Rights.Services;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
@@ -667,16 +664,16 @@ namespace PelriRia.Mobile.ViewModels
                 else
                 {
                     _dialogService.ShowAlertDialog(
-                        text: LocalizedText("RemoveOffline_Title"),
-                        description: string.Format(LocalizedText("RemoveOffline_Description"), Product.Title),
-                        okButton: LocalizedText("RemoveOffline_ButtonOk"),
-                        okAction: () =>
+                        title: LocalizedText("RemoveOffline_Title"),
+                        message: string.Format(LocalizedText("RemoveOffline_Description"), Product.Title),
+                        firstButtonText: LocalizedText("RemoveOffline_ButtonOk"),
+                        firstButtonAction: () =>
                         {
                             _messageSender.Publish(new OfflineRemoved { UserId = _accountProvider.CurrentAccount.Id, ProductId = Product.Id });
                             IsOffline = false;
                             IsAvailableLocally = false;
                         },
-                        cancelButton: LocalizedText("RemoveOffline_ButtonCancel"));
+                        secondButtonText: LocalizedText("RemoveOffline_ButtonCancel"));
                 }
             }
             else

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using PelriRia.MobileApp.Business.ViewModels.Services;
 using System;
 using PelriRia.MobileApp.Business.Services;
 using PelriRia.MobileApp.Business.Reporting;

@@ -5,7 +5,6 @@ using PelriRia.MobileApp.Business;
 using PelriRia.MobileApp.Infrastructure;
 using PelriRia.MobileApp.EventSourcing.Messaging;
 using PelriRia.MobileApp.LastReadings.ViewModel;
-using PelriRia.MobileApp.Business.Contents.Models;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Products.Services;
 using PelriRia.MobileApp.Business.Accounts.Services;

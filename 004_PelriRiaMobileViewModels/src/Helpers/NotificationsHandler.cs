@@ -41,7 +41,7 @@ namespace PelriRia.Mobile.ViewModels.Helpers
             {
                 switch (type)
                 {
-                    case NotificationType.OpenURL:
+                    case NotificationType.OpenUrl:
                         await HandleOpenURLNotification(data.Data["URL"]);
                         break;
                     case NotificationType.RequestEmail:
@@ -51,7 +51,7 @@ namespace PelriRia.Mobile.ViewModels.Helpers
 
                         await HandleRequestEmailNotification();
                         break;
-                    case NotificationType.Inapp:
+                    case NotificationType.ActionInData:
                         // Missing ActionInData, ProductId or URL keys throw KeyNotFoundException;
                         // the catch below reports it, and the tap is then never reported.
                         if (data.Data["ActionInData"] == "OpenProductPage")
@@ -93,7 +93,7 @@ namespace PelriRia.Mobile.ViewModels.Helpers
             catch (System.Exception e)
             {
                 var errMessage = $"### Push Notification handeling Error occured when a notification was tapped. Message:{e.Message}, StackTrace: {e.StackTrace}";
-                ErrorReportingUtility.Report(errMessage, PelriRia.MobileApp.Business.Reporting.LogLevel.INFO);
+                ErrorReportingUtility.Report(errMessage, PelriRia.MobileApp.Business.Reporting.LogLevel.Info);
             }
         }
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http.Headers;
-using PelriRia.MobileApp.Business.Payments.Commands;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data;
 using PelriRia.MobileApp.Infrastructure.Persistence.Repositories;

@@ -187,6 +187,23 @@ namespace PelriRia.MobileApp.Properties
     }
 
     /// <summary>
+    /// Base of the attributes below that mark a parameter naming a view file.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter)]
+    public class PathReferenceAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// Indicates that the marked method raises PropertyChanged for the property named by its
+    /// argument.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+    }
+
+    /// <summary>
     /// ASP.NET MVC attribute. Indicates that a parameter is an MVC master page name.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]

@@ -5,7 +5,6 @@ using PelriRia.MobileApp.Business.Services;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Accounts.Subscription.Events;
 using PelriRia.MobileApp.Business.Helpers;
-using PelriRia.MobileApp.Business.Contents.Models;
 using PelriRia.MobileApp.Business.Reporting;
 
 namespace PelriRia.MobileApp.SubscriptionManagement
@@ -13,7 +12,7 @@ namespace PelriRia.MobileApp.SubscriptionManagement
 	/// <summary>
 	/// Records a new subscription to a product on the account tracking.
 	/// </summary>
-	public class HasSubscribedHandler : ICommandHandler<HasSubscribed>
+	public class HasSubscribedHandler : IEventHandler<HasSubscribed>
 	{
         IAccountService AccountService;
 		public HasSubscribedHandler(IAccountService AccountService)

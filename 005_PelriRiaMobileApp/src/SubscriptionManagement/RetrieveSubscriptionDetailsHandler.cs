@@ -7,7 +7,6 @@ using PelriRia.MobileApp.Business.Accounts.Subscription;
 using PelriRia.MobileApp.Business.Accounts.Subscription.Events;
 using PelriRia.MobileApp.Business.Accounts.Subscription.Commands;
 using PelriRia.MobileApp.Business.Helpers;
-using PelriRia.MobileApp.Business.Contents.Models;
 
 namespace PelriRia.MobileApp.SubscriptionManagement
 {

@@ -44,6 +44,7 @@ namespace PelriRia.MobileApp.Tracking
 			Subscribe<HasClickedOnMoreInfo, TrackingEventHandler<HasClickedOnMoreInfo>>(networkFilter);
 			Subscribe<HasClickedOnFaq, TrackingEventHandler<HasClickedOnFaq>>(networkFilter);
 			Subscribe<HasClickedOnLogOff, TrackingEventHandler<HasClickedOnLogOff>>(networkFilter);
+			Subscribe<Business.Accounts.Subscription.Events.HasSubscribed, SubscriptionManagement.HasSubscribedHandler>(networkFilter);
 		}
 
 		/// <summary>

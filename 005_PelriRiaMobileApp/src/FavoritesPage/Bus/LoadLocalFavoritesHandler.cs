@@ -13,7 +13,6 @@ using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.EventSourcing.Messaging;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.Shared;
-using PelriRia.MobileApp.Shared.Extensions;
 
 namespace PelriRia.MobileApp.FavoritesPage.Bus
 {
@@ -66,7 +65,7 @@ namespace PelriRia.MobileApp.FavoritesPage.Bus
                             Product = f.Product,
                             IsInFavorite = true,
                             Favorited = f.FavoritedDate,
-                            Progress = progress/ 100
+                            Progress = progress/ 100d
                         };
                     })
                     .OrderByDescending(i => i.Favorited ?? DateTime.MinValue)

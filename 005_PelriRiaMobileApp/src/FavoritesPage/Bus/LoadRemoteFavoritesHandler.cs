@@ -13,10 +13,7 @@ using PelriRia.MobileApp.Business.Favorites.Services;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Services;
 using PelriRia.MobileApp.EventSourcing.Messaging;
-using PelriRia.MobileApp.Infrastructure.Services;
-using PelriRia.MobileApp.Infrastructure.Services.Models;
 using PelriRia.MobileApp.Shared;
-using PelriRia.MobileApp.Shared.Extensions;
 
 namespace PelriRia.MobileApp.FavoritesPage.Bus
 {
@@ -75,7 +72,7 @@ namespace PelriRia.MobileApp.FavoritesPage.Bus
                             Product = f.Product,
                             IsInFavorite = true,
                             Favorited = f.FavoritedDate,
-                            Progress = progress / 100
+                            Progress = progress / 100d
                         };
                     })
                     .OrderByDescending(i => i.Favorited ?? DateTime.MinValue)

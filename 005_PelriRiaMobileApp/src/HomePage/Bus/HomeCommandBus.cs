@@ -18,8 +18,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using PelriRia.MobileApp.Business.Cms;
 using PelriRia.MobileApp.Business.Services;
-using PelriRia.MobileApp.Tools;
-using PelriRia.MobileApp.Infrastructure.Services;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Reporting;
 

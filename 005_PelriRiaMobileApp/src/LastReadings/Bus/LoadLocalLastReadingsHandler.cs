@@ -52,9 +52,7 @@ namespace PelriRia.MobileApp.LastReadings.Bus
                         var bookmark = dataGateway.BookmarkRepository.GetAutoBookmark(f.Product.Id, f.UserId);
                         if (bookmark != null)
                             progress = (int) bookmark.Progress;
-                        // Integer division: a bookmark progress of 75 gives 75 / 100 = 0, and only
-                        // 100 or more gives a nonzero value.
-                        return new ProductListViewModel { Product = f.Product, Progress = progress / 100, LastSeen = f.ViewDate, IsInFavorite = f.IsInFavorite};
+                        return new ProductListViewModel { Product = f.Product, Progress = progress / 100d, LastSeen = f.ViewDate, IsInFavorite = f.IsInFavorite};
                     });
                 
                 var query = items.OrderByDescending(i => i.LastSeen).ToList();

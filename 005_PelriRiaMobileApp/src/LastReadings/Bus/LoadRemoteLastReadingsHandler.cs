@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using PelriRia.MobileApp.Business;
 using PelriRia.MobileApp.Business.Accounts.Services;
-using PelriRia.MobileApp.Business.Books;
 using PelriRia.MobileApp.Business.LastViews;
 using PelriRia.MobileApp.Business.LastViews.Commands;
 using PelriRia.MobileApp.Business.LastViews.Services;

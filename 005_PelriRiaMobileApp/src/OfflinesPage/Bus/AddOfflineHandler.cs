@@ -99,7 +99,7 @@ namespace PelriRia.MobileApp.OfflinesPage.Bus
                         Product = f.Product,
                         IsInOffline = true,
                         Offlined = f.OfflinedDate,
-                        Progress = (progress / 100)
+                        Progress = (progress / 100d)
                     };
                 }).OrderByDescending(i => i.Offlined ?? DateTime.MinValue).ToList();
 

@@ -61,7 +61,7 @@ namespace PelriRia.MobileApp.OfflinesPage.Bus
                         Product = f.Product,
                         IsInOffline = true,
                         Offlined = f.OfflinedDate,   
-                        Progress = progress/100
+                        Progress = progress/100d
                     };
                 }).OrderByDescending(i=> i.Offlined.HasValue ? i.Offlined.GetValueOrDefault() : DateTime.MinValue).ToList();
 

@@ -16,7 +16,6 @@ using PelriRia.Rest.MobileApp;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Business.Products.Services;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data;
-using PelriRia.BusinessLayer;
 
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities;
 using System.Linq;

@@ -1,23 +1,21 @@
 using System;
 using System.Threading.Tasks;
-using PelriRia.BusinessLayer.Interfaces;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Analytics;
 using PelriRia.MobileApp.Business.LastViews.Commands;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Products.Services;
 using PelriRia.MobileApp.Business.Products.Services.Concretes;
-using PelriRia.MobileApp.Business.Reader.Helpers;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Business.Services;
 using PelriRia.MobileApp.Business.Tracking.Events;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.Infrastructure.LocalBookStorage;
 using PelriRia.MobileApp.Localization;
-using PelriRia.MobileApp.Resources;
 using PelriRia.Rest;
 using PelriRia.Rest.MobileApp.Models;
 using Ar = PelriRia.Rest.MobileApp.Models.ReadingStatsModel.AccessTypeEnum;
+using ProductModel = PelriRia.MobileApp.Business.Products.ProductModel;
 namespace PelriRia.MobileApp.Services.Concretes
 {
 	/// <summary>
@@ -211,7 +209,7 @@ namespace PelriRia.MobileApp.Services.Concretes
 			ProductSecurityService productSecurityService = new ProductSecurityService(this.accountProvider, this.productRequest, _cryptoService);
 			// The password is fetched before the local-file check because both the local branch
 			// and the streaming branch need it.
-			var password = await productSecurityService.GetPasswordV2(product);
+			var password = await productSecurityService.GetPasswordV2(product, null);
 			var isLocal = productFileService.IsProductFileAvailableInLocal(product);
 			if (isLocal)
 			{
@@ -439,7 +437,7 @@ namespace PelriRia.MobileApp.Services.Concretes
 			try
 			{
 				ProductSecurityService securityService = new ProductSecurityService(accountProvider, productRequest, _cryptoService);
-				var password = !isExtract ? await securityService.GetPasswordV2(product) : string.Empty;
+				var password = !isExtract ? await securityService.GetPasswordV2(product, null) : string.Empty;
 
 				if (System.IO.Path.GetExtension(filePath) == ".pdf")
 				{

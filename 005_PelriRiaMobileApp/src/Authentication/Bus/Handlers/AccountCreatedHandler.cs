@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using PelriRia.MobileApp.Business.Accounts.Commands;
 using PelriRia.MobileApp.Business.Accounts.Events;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Analytics;

@@ -12,7 +12,6 @@ using PelriRia.MobileApp.EventSourcing.Messaging;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.FavoritesPage.ViewModel;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data;
-using PelriRia.MobileApp.Infrastructure.Services;
 using PelriRia.MobileApp.Shared;
 
 namespace PelriRia.MobileApp.FavoritesPage.Bus.Handlers
@@ -65,7 +64,7 @@ namespace PelriRia.MobileApp.FavoritesPage.Bus.Handlers
             double progress = 0;
             BookmarkModel bookmark = dataGateway.BookmarkRepository.GetAutoBookmark(message.ProductId, accountProvider.CurrentAccount.Id);
             if (bookmark != null)
-                progress = bookmark.Progress;
+                progress = (double)bookmark.Progress / 100;
 
             // If this product is already listed, the merge ignores the new item.
             presenter.AddFavorites(new List<ProductListViewModel>()

@@ -72,7 +72,7 @@ namespace PelriRia.MobileApp.OfflinesPage.Bus.Handlers
                     Offlined = offline.OfflinedDate,
                     IsInOffline = true,
                     Product = product,
-                    Progress = progress
+                    Progress = progress / 100d
                 }
             });
 

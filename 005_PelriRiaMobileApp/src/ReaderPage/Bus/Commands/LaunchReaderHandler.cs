@@ -1,15 +1,12 @@
 using System.Threading.Tasks;
 using PelriRia.MobileApp.Business.Accounts.Services;
-using PelriRia.MobileApp.Business.Products.Service;
 using PelriRia.MobileApp.Business.Reader.Commands;
 using PelriRia.MobileApp.Business.Services;
 using PelriRia.MobileApp.Common;
 using PelriRia.MobileApp.EventSourcing.Messaging;
 using PelriRia.MobileApp.EventSourcing.Messaging.Services;
 using PelriRia.MobileApp.Infrastructure.Persistence.Data;
-using PelriRia.MobileApp.Models;
 using PelriRia.MobileApp.Services;
-using PelriRia.MobileApp.Shared.Extensions;
 
 namespace PelriRia.MobileApp.ReaderPage.Bus.Commands
 {
