@@ -14,6 +14,7 @@ using TinyRestStandard.TinyRestServer;
 using Uri = System.Uri;
 using View = Android.Views.View;
 using WebView = Android.Webkit.WebView;
+using WordCountService = EpubDotNet.Core.Services.WordCountService;
 
 namespace EpubDotNet.Core.Droid
 {

@@ -10,7 +10,7 @@ using Microsoft.FSharp.Control;
 using static Microsoft.FSharp.Control.FSharpAsync;
 using Android.Graphics;
 
-public static class Helpers
+public static partial class Helpers
 {
     public static FSharpFunc<Task, FSharpAsync<Unit>> AwaitTaskVoid =>
         ImageCallbacks.HttpBridge.TaskToAsync;

@@ -355,7 +355,7 @@ namespace PelriRia.MobileApp.AndroidCore
       queue = Microsoft.FSharp.Core.FSharpOption<Threading.TasksQueue>.Some(tq);
     }
 
-    [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Property, 0)]
+    [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Value, 0)]
     public static ImagesService Current {
       get {
         if (global::PelriRia.MobileApp.AndroidCore.ImagesService.initState < 1) {
