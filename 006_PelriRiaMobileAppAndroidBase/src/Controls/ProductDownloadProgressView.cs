@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Util;
 using Android.Widget;
-using Android.Animation;
 
 namespace PelriRia.MobileApp.AndroidBase.Controls
 {
@@ -52,12 +51,12 @@ namespace PelriRia.MobileApp.AndroidBase.Controls
 			string defaultLoadingFullColor = Resources.GetString(Resource.Color.pelriRiaAccentBlue);
 			string defaultLoadingEmptyColor = Resources.GetString(Resource.Color.defaultLoadingEmptyColor);
 
-			int aspectRatio = bmpMask.Width / bmpMask.Height;
+			double aspectRatio = (double)bmpMask.Height / bmpMask.Width;
 
 			int widthBmp = (int)(Width / 2.0);
-			var rect = new Rect(0, 0, widthBmp, widthBmp * aspectRatio);
+			var rect = new Rect(0, 0, widthBmp, (int)(widthBmp * aspectRatio));
 
-			var b = Bitmap.CreateBitmap(widthBmp, widthBmp * aspectRatio, Bitmap.Config.Argb8888);
+			var b = Bitmap.CreateBitmap(widthBmp, (int)(widthBmp * aspectRatio), Bitmap.Config.Argb8888);
 			var c = new Canvas(b);
 
 			var p = new Paint();

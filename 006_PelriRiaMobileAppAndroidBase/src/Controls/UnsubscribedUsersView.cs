@@ -9,7 +9,6 @@ using Android.Telephony;
 using Android.Views;
 using Android.Widget;
 using PelriRia.MobileApp.AndroidBase.Services;
-using PelriRia.MobileApp.AndroidCore.ViewModels.Subscriptions;
 using PelriRia.MobileApp.Business.Services;
 
 namespace PelriRia.MobileApp.AndroidBase.Controls

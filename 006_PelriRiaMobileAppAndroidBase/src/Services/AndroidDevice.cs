@@ -146,13 +146,13 @@ namespace PelriRia.MobileApp.AndroidBase.Services
                         return Orientation.Landscape;
                     case Android.Content.Res.Orientation.Portrait:
                         return Orientation.Portrait;
-                    // Square and Undefined map to Unknown, the same as any other value.
+                    // Square and Undefined map to None, the same as any other value.
                     case Android.Content.Res.Orientation.Square:
-                        return Orientation.Unknown;
+                        return Orientation.None;
                     case Android.Content.Res.Orientation.Undefined:
-                        return Orientation.Unknown;
+                        return Orientation.None;
                     default:
-                        return Orientation.Unknown;
+                        return Orientation.None;
                 }
             }
         }

@@ -71,7 +71,7 @@ namespace PelriRia.MobileApp.AndroidBase.Services
             // Saving always clears the Deleted flag and gives the bookmark to the current account.
             b.Deleted = false;
             b.UserId = accountProvider.CurrentAccount.Id;
-            b.Type = BookmarkType.Bookmark;
+            b.Type = BookmarkType.User;
             b.Progress = bookmark.Progress;
             // DateUpdate is set to local time, not UTC.
             b.DateUpdate = DateTime.Now;

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using PelriRia.MobileApp.AndroidBase.Activities;
 using PelriRia.MobileApp.AndroidBase.Controls;
 using PelriRia.MobileApp.Business.Services;
 using PelriRia.MobileApp.Services;

@@ -30,7 +30,7 @@ namespace PelriRia.MobileApp.AndroidBase.Services
 			// mobile, or that is disconnected, stays NotReachable.
 			if (local.TypeName.ToUpper().Contains("WIFI") && local.IsConnectedOrConnecting)
 			{
-				state = NetworkStatus.ReachableViaWiFi;
+				state = NetworkStatus.ReachableViaWiFiNetwork;
 			}
 			if (local.TypeName.ToUpper().Contains("MOBILE") && local.IsConnectedOrConnecting)
 			{
@@ -60,7 +60,7 @@ namespace PelriRia.MobileApp.AndroidBase.Services
 
         public async Task<bool> IsReachableByWifi(string host, TimeSpan timeout)
         {
-            var isWifi = InternetConnectionStatus() == NetworkStatus.ReachableViaWiFi;
+            var isWifi = InternetConnectionStatus() == NetworkStatus.ReachableViaWiFiNetwork;
 			// The host is probed only when the active network is wifi.
 			if (isWifi) isWifi = await IsReachable(host, timeout);
 			return isWifi;
