@@ -267,6 +267,14 @@ namespace EpubDotNet.Core.Droid
 			reader.EvaluateJavascript(js);
 		}
 
+		/// <summary>
+		/// Shows the reading percent, as the native side computed it, in the page's progress line.
+		/// </summary>
+		public void UpdatePercentProgress(decimal percent)
+		{
+			EvaluateJavascript($"updatePercentProgress({percent.ToString(System.Globalization.CultureInfo.InvariantCulture)})");
+		}
+
 		public void Goto(float position)
 		{
 			string epubPath = EpubDotNet.Core.Helpers.Helpers.op_DivideGreater(EpubsFolder, EpubName + ".epub");

@@ -13,7 +13,6 @@ using PelriRia.MobileApp.Business.Bookmarks.Services;
 using PelriRia.MobileApp.Business.Cms.Services;
 using PelriRia.MobileApp.Business.Favorites.Services;
 using PelriRia.MobileApp.Business.Helpers;
-using PelriRia.MobileApp.Business.Licens;
 using PelriRia.MobileApp.Business.LicenseManagement;
 using PelriRia.MobileApp.Business.LicenseManagement.Services;
 using PelriRia.MobileApp.Business.LastViews.Services;
@@ -44,7 +43,6 @@ using PelriRia.MobileApp.Infrastructure.Persistence.Data.Concretes;
 using File = System.IO.File;
 using EpubDotNet.Core;
 using SQLite.Net.Platform.XamarinAndroid;
-using EpubDotNet.Core.Services.EPub.ContentUtils;
 using PelriRia.MobileApp.EventSourcing.Monitoring;
 using PelriRia.MobileApp.EventSourcing.Persistence.Concretes;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities;
@@ -58,7 +56,6 @@ using PelriRia.Rest.Internal;
 using PelriRia.Rest.Internal.Accounts;
 using PelriRia.Rest.Internal.Subscriptions;
 using PelriRia.MobileApp.Infrastructure.Persistence.Entities.Legacy;
-using PelriRia.Rest.IAP;
 using PelriRia.Rest.Cryptography;
 using PelriRia.MobileApp.Helpers;
 using PelriRia.MobileApp.Business.Accounts;
@@ -66,10 +63,6 @@ using System.Net;
 using PelriRia.MobileApp.Business.Offlines;
 using PelriRia.MobileApp.Business.LastViews;
 using PelriRia.MobileApp.Business.Favorites;
-using PelriRia.MobileApp.MyLibrary;
-using PelriRia.MobileApp.Business.Rooms;
-using PelriRia.MobileApp.MyLibrary.Bus;
-using PelriRia.MobileApp.Business.LastReadings;
 using PelriRia.MobileApp.OfflinesPage.Bus;
 using PelriRia.MobileApp.FavoritesPage.Bus;
 using PelriRia.MobileApp.LastReadings.Bus;
@@ -83,23 +76,16 @@ using PelriRia.MobileApp.HomePage;
 using PelriRia.MobileApp.LastReadings;
 using PelriRia.MobileApp.OfflinesPage;
 using PelriRia.MobileApp.FavoritesPage;
-using PelriRia.MobileApp.Business.Services.Products;
 using PelriRia.MobileApp.ReaderPage.Bus.Events;
-using PelriRia.Rest.MobileApp.Persons;
 using PelriRia.MobileApp.ReaderPage.Bus.Commands;
 using PelriRia.MobileApp.Rights.Bus;
-using PelriRia.MobileApp.Business.LocalSearches;
 using PelriRia.Rest.Internal.Analytics;
 using PelriRia.Rest.Internal.RD;
 using PelriRia.Rest.Internal.Cms;
-using PelriRia.MobileApp.MyLibrary.ViewModel;
 using PelriRia.MobileApp.Authentication.Bus;
-using PelriRia.MobileApp.ProductsSearch;
-using PelriRia.MobileApp.MyEarnings.Bus;
 using PelriRia.MobileApp.SubscriptionManagement;
 using PelriRia.MobileApp.Bookmarks.Bus;
 using PelriRia.MobileApp.Tracking;
-using PelriRia.MobileApp.Offline;
 using PelriRia.MobileApp.Bookmarks.Services.Concretes;
 using PelriRia.MobileApp.Bookmarks.Services;
 using PelriRia.MobileApp.Business.Analytics;
@@ -196,7 +182,7 @@ namespace PelriRia.MobileApp.Android
             Mvx.IoCProvider.RegisterType<IUserAPIInitializerService, UserAPIInitializerService>();
 
             // Local Book file Cleaner
-            LazyBuildSingleton<BookFilesCleaner>();
+            LazyBuildSingleton<BookFilesCleaner, BookFilesCleaner>();
             // local book storage service
             Mvx.IoCProvider.RegisterType<IBookReadingService, BookReadingService>();
 
@@ -253,7 +239,7 @@ namespace PelriRia.MobileApp.Android
             Mvx.IoCProvider.RegisterType<ICmsService, CmsService>();
             Mvx.IoCProvider.RegisterType<ILocalizationService, LocalizationService>();
 
-            Mvx.IoCProvider.RegisterType<Business.Services.IInAppPurchaseService, global::InAppPurchaseService>();
+            Mvx.IoCProvider.RegisterType<Business.Services.IInAppPurchaseService, global::PelriRia.MobileApp.InAppPurchaseService>();
 
             Mvx.IoCProvider.RegisterType<IBookmarkService, BookmarkService>();
             Mvx.IoCProvider.RegisterType<IEpubBookmarkService, BookmarkReadiumService>();

@@ -10,7 +10,6 @@ using PelriRia.Mobile.ViewModels;
 using PelriRia.MobileApp.AndroidBase.Helpers;
 using PelriRia.MobileApp.Android.Utilities;
 using PelriRia.MobileApp.Business.Analytics;
-using PelriRia.MobileApp.Business.Infrastructure;
 using PelriRia.MobileApp.Helpers;
 
 namespace PelriRia.MobileApp.Android
@@ -25,7 +24,7 @@ namespace PelriRia.MobileApp.Android
        )]
     [IntentFilter(new[] { "open_url", "send_email", "action_in_data" },
                   Categories = new[] { "android.intent.category.DEFAULT" })]
-    public class SplashScreenActivity : MvxSplashScreenActivity
+    public class SplashScreenActivity : AndroidBase.SplashScreenActivityBase
     {
         public SplashScreenActivity()
             : base(Resource.Layout.StartupView)

@@ -155,6 +155,11 @@
     $('next').disabled = cur.spine === spine.length - 1 && cur.page === cur.pages - 1;
   }
 
+  // Called by the native viewer with the percent it computed for the page shown.
+  window.updatePercentProgress = function (p) {
+    $('where').textContent = (cur.page + 1) + ' / ' + cur.pages + ' \u00b7 ' + p + '%';
+  };
+
   function pageChanged() {
     var item = spine[cur.spine];
     send('POST', '/events/pageChanged', {

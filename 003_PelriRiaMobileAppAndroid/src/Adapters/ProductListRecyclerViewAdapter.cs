@@ -3,7 +3,6 @@ using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
 using MvvmCross;
 using PelriRia.MobileApp.AndroidBase.Helpers;
@@ -21,7 +20,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Google.Android.Material.Button;
 
 namespace PelriRia.MobileApp.Android.Adapters
 {

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
 using PelriRia.MobileApp.AndroidBase.Helpers;
 using PelriRia.MobileApp.AndroidBase.ProductImages;

@@ -98,7 +98,7 @@ namespace PelriRia.MobileApp.Android.Controls
                     // layout.
                     imageView1Params.Height = (int)(((float)this.Width / (float)bmp1.Width) * bmp1.Height);
                     imageView2Params.Height = (int)(((float)this.Width / (float)bmp2.Width) * bmp2.Height);
-                    this.LinearLayout.Orientation = Orientation.Vertical;
+                    this.LinearLayout.Orientation = global::Android.Widget.Orientation.Vertical;
                     imageView1Params.BottomMargin = (int)DisplayMetrics.ConvertDpToPixel(Context, dividerSpacingDp);
                 }
                 else
@@ -112,7 +112,7 @@ namespace PelriRia.MobileApp.Android.Controls
                     // lose one dp to integer division.
                     imageView1Params.RightMargin = (int)DisplayMetrics.ConvertDpToPixel(Context, dividerSpacingDp / 2);
                     imageView2Params.LeftMargin = (int)DisplayMetrics.ConvertDpToPixel(Context, dividerSpacingDp / 2);
-                    this.LinearLayout.Orientation = Orientation.Horizontal;
+                    this.LinearLayout.Orientation = global::Android.Widget.Orientation.Horizontal;
                 }
                 this.ImageView1.LayoutParameters = imageView1Params;
                 this.ImageView2.LayoutParameters = imageView2Params;

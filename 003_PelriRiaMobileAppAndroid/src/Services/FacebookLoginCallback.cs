@@ -1,9 +1,7 @@
 using System;
 using Android.Runtime;
 using Xamarin.Facebook;
-using Xamarin.Facebook.Login.Widget;
 using Xamarin.Facebook.Login;
-using Xamarin.Facebook.Internal;
 
 namespace PelriRia.MobileApp.Android.Services
 {

@@ -10,7 +10,6 @@ using Java.Util;
 using Newtonsoft.Json;
 using PelriRia.Mobile.ViewModels.Helpers;
 using PelriRia.Mobile.ViewModels.Models;
-using PelriRia.MobileApp.Business.Account;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Products.Services.Concretes;
 using PelriRia.MobileApp.Business.Reporting;

@@ -29,6 +29,19 @@ namespace PelriRia.MobileApp.Android.Views
         private ProductListRecyclerViewAdapter favoriteRecyclerAdapter;
 
         private Button noConnectionButton;
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
+
+            favoriteRecyclerView = view.FindViewById<RecyclerView>(Resource.Id.favoriteRecyclerView);
+            favoriteRecyclerView.SetLayoutManager(new LinearLayoutManager(Activity));
+            favoriteRecyclerAdapter = new ProductListRecyclerViewAdapter(Activity, ViewModel.Presenter.Favorites.ToList(), OnProductTap, OnReadTap, OnSyncTap, OnOfflineTap, OnFavoriteTap);
+            favoriteRecyclerView.SetAdapter(favoriteRecyclerAdapter);
+            InitNoFavoriteView(view);
+
+            return view;
+        }
+
         public override void OnDestroy()
         {
             base.OnDestroy();

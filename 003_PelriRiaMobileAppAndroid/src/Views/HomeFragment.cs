@@ -20,7 +20,6 @@ using PelriRia.MobileApp.Shared;
 using PelriRia.Mobile.ViewModels;
 using PelriRia.MobileApp.Business;
 using PelriRia.MobileApp.Business.Services;
-using PelriRia.MobileApp.Business.Home.Services;
 using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Cms;
 
@@ -64,6 +63,32 @@ namespace PelriRia.MobileApp.Android.Views
             this.accountProvider = Mvx.IoCProvider.Resolve<IAccountProvider>();
             this.inAppPurchaseService = Mvx.IoCProvider.Resolve<IInAppPurchaseService>();
             this.countryConfigService = Mvx.IoCProvider.Resolve<ICountryConfigService>();
+        }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
+
+            subscriptionBanner = view.FindViewById<RelativeLayout>(Resource.Id.subscriptionBanner);
+            subscribeButton = view.FindViewById<Button>(Resource.Id.subscribeButton);
+            subscribeButton.Click += (sender, e) => OnSubscribeButtonTap();
+            accountProvider.CurrentAccount.OnSubscriptionEnabled -= SubscriptionStatus_Enable;
+            accountProvider.CurrentAccount.OnSubscriptionEnabled += SubscriptionStatus_Enable;
+            accountProvider.CurrentAccount.OnSubscriptionDisabled -= SubscriptionStatus_Disable;
+            accountProvider.CurrentAccount.OnSubscriptionDisabled += SubscriptionStatus_Disable;
+
+            _loadingViewContainer = view.FindViewById<RelativeLayout>(Resource.Id.loadingViewContainer);
+            homeRecyclerView = view.FindViewById<RecyclerView>(Resource.Id.homeRecyclerView);
+            homeRecyclerView.SetLayoutManager(new LinearLayoutManager(Activity));
+            homeRecyclerAdapter = new HomeRecyclerViewAdapter(Activity, ViewModel.HomePresenter.HomeItems.ToList(), OnProductTap, OnEditorialTap);
+            homeRecyclerView.SetAdapter(homeRecyclerAdapter);
+
+            // Removed first: a retained fragment makes its view again after a back navigation.
+            ViewModel.HomePresenter.PropertyChanged -= HomePresenter_PropertyChanged;
+            ViewModel.HomePresenter.PropertyChanged += HomePresenter_PropertyChanged;
+            UpdateHomeItemsVisibility();
+
+            return view;
         }
 
         private void HomePresenter_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -10,7 +10,6 @@ using Android.Widget;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using PelriRia.MobileApp.Android.Adapters;
 using PelriRia.MobileApp.Android.Controls;
-using PelriRia.MobileApp.Android.Popup;
 using PelriRia.MobileApp.Android.Views.Base;
 using PelriRia.MobileApp.Shared;
 using PelriRia.Mobile.ViewModels;
@@ -39,6 +38,19 @@ namespace PelriRia.MobileApp.Android.Views
         protected override bool ShowToolbarPelriRiaLogo => true;
 
         #endregion
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
+
+            lastReadingRecyclerView = view.FindViewById<RecyclerView>(Resource.Id.lastReadingRecyclerView);
+            lastReadingRecyclerView.SetLayoutManager(new LinearLayoutManager(Activity));
+            lastReadingRecyclerAdapter = new ProductListRecyclerViewAdapter(Activity, ViewModel.Presenter.LastReadings.ToList(), OnProductTap, OnReadTap, OnSyncTap, OnOfflineTap, OnFavoriteTap);
+            lastReadingRecyclerView.SetAdapter(lastReadingRecyclerAdapter);
+            InitNoReadingView(view);
+
+            return view;
+        }
 
         public override void OnDestroy()
         {

@@ -162,6 +162,21 @@ namespace PelriRia.MobileApp.Android.Views
             toolBarNavigationListenerIsRegistered = false;
         }
 
+        /// <summary>
+        /// The toolbar shows the up arrow instead of the hamburger; its tap goes back like the back
+        /// key. The listener is set once until ShowHamburguerMenu removes it.
+        /// </summary>
+        public void ShowBackButton()
+        {
+            DrawerToggle.DrawerIndicatorEnabled = false;
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            if (!toolBarNavigationListenerIsRegistered)
+            {
+                DrawerToggle.ToolbarNavigationClickListener = new AndroidBase.Shared.ActionClickListener(OnBackPressed);
+                toolBarNavigationListenerIsRegistered = true;
+            }
+        }
+
         public override void OnBackPressed()
         {
             if (DrawerLayout != null && DrawerLayout.IsDrawerOpen(GravityCompat.Start))

@@ -15,10 +15,10 @@ using PelriRia.MobileApp.Android.Menu;
 namespace PelriRia.MobileApp.Android.Views
 {
     /// <summary>
-    /// Menu fragment placed in MainActivity's content frame. The false flag keeps it off the back
+    /// Menu fragment placed in MainActivity's drawer. The false flag keeps it off the back
     /// stack.
     /// </summary>
-    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.content_frame, false)]
+    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.navigation_frame, false)]
     public class MenuFragment : MvxFragment<MenuViewModel>, NavigationView.IOnNavigationItemSelectedListener
     {
         private LinearLayout drawerListView;

@@ -3,7 +3,6 @@ using AndroidX.Fragment.App;
 using Android.OS;
 using Android.Views;
 using RalvaLio.Pages;
-using FFImageLoading.Drawables;
 using MvvmCross;
 using MvvmCross.Platforms.Android;
 using MvvmCross.Platforms.Android.Presenters.Attributes;

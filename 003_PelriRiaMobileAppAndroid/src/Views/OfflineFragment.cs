@@ -10,7 +10,6 @@ using AndroidX.RecyclerView.Widget;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using PelriRia.MobileApp.Android.Adapters;
 using PelriRia.MobileApp.Android.Controls;
-using PelriRia.MobileApp.Android.Popup;
 using PelriRia.MobileApp.Android.Views.Base;
 using PelriRia.MobileApp.Shared;
 using PelriRia.Mobile.ViewModels;
@@ -38,6 +37,19 @@ namespace PelriRia.MobileApp.Android.Views
         protected override bool ShowToolbarPelriRiaLogo => true;
 
         #endregion
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
+
+            offlineRecyclerView = view.FindViewById<RecyclerView>(Resource.Id.offlineRecyclerView);
+            offlineRecyclerView.SetLayoutManager(new LinearLayoutManager(Activity));
+            offlineRecyclerAdapter = new ProductListRecyclerViewAdapter(Activity, ViewModel.Presenter.Offlines.ToList(), OnProductTap, OnReadTap, OnSyncTap, OnOfflineTap, OnFavoriteTap);
+            offlineRecyclerView.SetAdapter(offlineRecyclerAdapter);
+            InitNoOfflineView(view);
+
+            return view;
+        }
 
         public override void OnDestroy()
         {

@@ -22,7 +22,6 @@ using PelriRia.MobileApp.Business.Exceptions;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Android.Utilities;
 using Trace = PelriRia.MobileApp.AndroidBase.Helpers.Trace;
-using PelriRia.MobileApp.AndroidBase.Utilities;
 
 namespace PelriRia.MobileApp.Android.Views
 {

@@ -16,13 +16,10 @@ using MvvmCross;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using PelriRia.Mobile.ViewModels;
-using PelriRia.Mobile.ViewModels.Messages;
 using PelriRia.MobileApp.AndroidBase.Helpers;
 using PelriRia.MobileApp.Android.Utilities;
-using PelriRia.MobileApp.Business.Enum;
 using PelriRia.MobileApp.Business.Reporting;
 using PelriRia.MobileApp.Services;
-using PelriRia.MobileApp.AndroidBase.Utilities;
 using EpubDotNet.Core.Data;
 using EpubDotNet.Core.Services;
 

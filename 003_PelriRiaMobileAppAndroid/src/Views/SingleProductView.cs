@@ -20,8 +20,6 @@ using RalvaLio.Pages;
 using MvvmCross;
 using AndroidX.Fragment.App;
 using Plugin.CurrentActivity;
-using AndroidX.ViewPager.Widget;
-using Google.Android.Material.TabLayout;
 using Xamarin.Essentials;
 using AndroidX.AppCompat.Widget;
 
@@ -37,7 +35,7 @@ namespace PelriRia.MobileApp.Android.Views
     {
         DownloadProgress downloadProgressDelegate;
         DownloadCompleted downloadCompletedDelegate;
-        private ProductPage _productPage;
+        private global::RalvaLio.Pages.ProductPage _productPage;
         private Fragment _nativeFormsFragment;
 
         protected override async void OnCreate(Bundle bundle)
@@ -106,7 +104,7 @@ namespace PelriRia.MobileApp.Android.Views
         private void BuildNativeFormsPage(SingleProductViewModel bindingContext)
         {
             var currentActivity = Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
-            _productPage = new ProductPage();
+            _productPage = new global::RalvaLio.Pages.ProductPage();
             _productPage.BindingContext = bindingContext;
             _nativeFormsFragment = _productPage.CreateSupportFragment(currentActivity.Activity);
         }

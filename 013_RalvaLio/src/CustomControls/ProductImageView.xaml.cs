@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 using RalvaLio.Helpers;
 
 namespace RalvaLio.CustomControls

@@ -11,7 +11,7 @@ namespace RalvaLio.Helpers
 		/// </summary>
 		public static async Task PlayScale(this View view)
 		{
-			view.PlayScale(0.99f, 1f);
+			await view.PlayScale(0.99f, 1f);
 		}
 
 		public static async Task PlayScale(this View view, float start, float end)

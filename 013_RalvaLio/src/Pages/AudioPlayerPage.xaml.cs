@@ -3,8 +3,6 @@ using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PelriRia.Model;
-using PelriRia.Mobile.Managers;
 using PelriRia.Mobile.ViewModels;
 using RalvaLio.Managers;
 using RalvaLio.Pages.PageContent;

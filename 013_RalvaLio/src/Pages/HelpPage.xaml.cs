@@ -1,7 +1,4 @@
-using PelriRia.Model;
-using PelriRia.Mobile.Managers;
 using RalvaLio.Managers;
-using RalvaLio.Menus;
 using RalvaLio.Pages.PageContent;
 using Xamarin.Essentials;
 using Xamarin.CommunityToolkit.UI.Views;

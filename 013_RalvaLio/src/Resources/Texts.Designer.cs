@@ -347,6 +347,12 @@ namespace RalvaLio.Resources {
             }
         }
 
+        public static string faqTitle2Step2Text2 {
+            get {
+                return ResourceManager.GetString("faqTitle2Step2Text2", resourceCulture);
+            }
+        }
+
         public static string faqTitle2Step2Title {
             get {
                 return ResourceManager.GetString("faqTitle2Step2Title", resourceCulture);

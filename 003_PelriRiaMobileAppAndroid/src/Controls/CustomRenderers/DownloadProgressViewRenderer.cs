@@ -10,6 +10,8 @@ using PelriRia.MobileApp.AndroidBase.Controls;
 
 using Android.Content;
 
+[assembly: ExportRenderer(typeof(DownloadProgressView), typeof(PelriRia.MobileApp.Android.Controls.CustomRenderers.DownloadProgressViewRenderer))]
+
 namespace PelriRia.MobileApp.Android.Controls.CustomRenderers
 {
     /// <summary>

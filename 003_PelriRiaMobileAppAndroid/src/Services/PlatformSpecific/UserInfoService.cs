@@ -5,11 +5,13 @@ using Android.OS;
 using PelriRia.Mobile.ViewModels.PlatformSpecificServices;
 using PelriRia.MobileApp.Android.Utilities;
 
+[assembly: Xamarin.Forms.Dependency(typeof(PelriRia.MobileApp.Android.Services.PlatformSpecific.UserInfoService))]
+
 namespace PelriRia.MobileApp.Android.Services.PlatformSpecific
 {
     public class UserInfoService : IUserInfoService
     {
-        public Task<(string countryName, string countryCode)> GetCountry()
+        public Task<(string country, string localized)> GetCountry()
         {
             return ViewHelpers.GetCountry(Application.Context);
         }

@@ -14,8 +14,6 @@ using Android.Widget;
 using Android.App;
 using Android.Graphics.Drawables;
 using Android.Graphics;
-using Java.Util.Zip;
-using Android.Graphics.Drawables.Shapes;
 
 namespace PelriRia.MobileApp.Android.Views.Base
 {

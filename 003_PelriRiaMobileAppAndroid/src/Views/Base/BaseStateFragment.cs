@@ -6,7 +6,6 @@ using MvvmCross.Platforms.Android.Views.Fragments;
 using MvvmCross.ViewModels;
 using MvvmCross;
 using MvvmCross.Platforms.Android;
-using Google.Android.Material.Dialog;
 
 namespace PelriRia.MobileApp.Android.Views.Base
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PelriRia.Mobile.Common;
 using PelriRia.Mobile.ViewModels;
 using PelriRia.Mobile.ViewModels.Parameters;
 using PelriRia.MobileApp.Catalog;
@@ -9,7 +8,6 @@ using RalvaLio.CustomRenderers;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlFilePath("Pages/PageContent/ExplorerPageContentView.xaml")]
     public partial class ExplorerPageContentView
     {
         public ExplorerViewModel ViewModel => (ExplorerViewModel) BindingContext;

@@ -11,7 +11,6 @@ using PelriRia.Mobile.ViewModels;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HelpPageContentView : BasePageContentView
     {
         /// <summary>
@@ -34,6 +33,7 @@ namespace RalvaLio.Pages.PageContent
         public HelpPageContentView()
         {
             InitializeComponent();
+            WireFaqTemplates();
 
             // Exactly three entries, matching the three cases in getStepTitleString. Adding one
             // without a matching case makes that method throw NotSupportedException.
@@ -70,7 +70,7 @@ namespace RalvaLio.Pages.PageContent
             };
             
             // The starting height is the sum of the collapsed header heights, 3 × 30 = 90 here.
-            collectionView.HeightRequest = FaqElements.Sum(item => item.HeightRequest);
+            CollectionViewFaq.HeightRequest = FaqElements.Sum(item => item.HeightRequest);
 
             for (var i = 0; i < FaqElements.Count; i++)
             {
@@ -129,7 +129,7 @@ namespace RalvaLio.Pages.PageContent
         private object LoadDataTemplate()
         {
             var _ = new Label
-            { Text = Texts.faqTitle2Step1Text1, Style = (Style)Application.Current.Resources["SimpleTextLabelStyle"], Margin = new Thickness(0, 5, 0, 0) };
+            { Text = Texts.faqTitle2Step1Text1, Style = FindStyle("SimpleTextLabelStyle"), Margin = new Thickness(0, 5, 0, 0) };
 
             return _;
         }
@@ -149,10 +149,10 @@ namespace RalvaLio.Pages.PageContent
                     {
                         new Span {Text = Texts.faqTitle2Step2Text1Part1},
                         new Span {Text = " "},
-                        new Span {Text = Texts.faqTitle2Step2Text1Part2, Style =  (Style) Application.Current.Resources["LinkLabelStyle"], GestureRecognizers = { linkTapGesture } }
+                        new Span {Text = Texts.faqTitle2Step2Text1Part2, Style =  FindStyle("LinkLabelStyle"), GestureRecognizers = { linkTapGesture } }
                     }
                 },
-                Style = (Style)Application.Current.Resources["SimpleTextLabelStyle"], Margin = new Thickness(0, 5, 0, 0)
+                Style = FindStyle("SimpleTextLabelStyle"), Margin = new Thickness(0, 5, 0, 0)
             };
 
             return _;
@@ -161,7 +161,7 @@ namespace RalvaLio.Pages.PageContent
         private object LoadDataTemplate3()
         {
             var _ = new Label
-            { Text = Texts.faqTitle2Step3Text1, Style = (Style)Application.Current.Resources["SimpleTextLabelStyle"], Margin = new Thickness(0, 5, 0, 0)};
+            { Text = Texts.faqTitle2Step3Text1, Style = FindStyle("SimpleTextLabelStyle"), Margin = new Thickness(0, 5, 0, 0)};
 
             return _;
         }

@@ -4,11 +4,9 @@ using Xamarin.Forms.Xaml;
 using PelriRia.Mobile.ViewModels;
 using Xamarin.Essentials;
 using RalvaLio.Resources;
-using PelriRia.Logic.Enums;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HelpPageContentView : BasePageContentView
     {
         private DataTemplate CreateFaqTitle1Step1Template()

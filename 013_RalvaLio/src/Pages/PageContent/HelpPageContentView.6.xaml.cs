@@ -12,7 +12,7 @@ namespace RalvaLio.Pages.PageContent
         /// Builds the FAQ answer as one Label: an intro paragraph, then four bulleted items, all
         /// from localized Texts resources. Returns object, so callers must cast to Label.
         /// </summary>
-        private object LoadDataTemplate()
+        private object LoadFaqTitle1Step2Template()
         {
             // Two newlines after the intro leave a blank line before the bullets; later items use
             // one. If SimpleTextLabelStyle is missing or not a Style, the cast yields null and no

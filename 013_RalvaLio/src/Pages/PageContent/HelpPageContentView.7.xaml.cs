@@ -5,14 +5,8 @@ using RalvaLio.Resources;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HelpPageContentView : BasePageContentView
     {
-        public HelpPageContentView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the subscription answer as one label whose three link spans each carry their own
         /// tap recognizer, so each link triggers a different command while the plain text stays
@@ -64,20 +58,6 @@ namespace RalvaLio.Pages.PageContent
                 answerLabel.FormattedText = answerText;
                 return answerLabel;
             });
-        }
-
-        /// <summary>
-        /// Page resources win over application resources for the same key; a missing key or a
-        /// non-Style value yields null, which leaves the default look.
-        /// </summary>
-        private Style FindStyle(string key)
-        {
-            object value;
-            if (Resources != null && Resources.TryGetValue(key, out value))
-                return value as Style;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value as Style;
-            return null;
         }
     }
 }

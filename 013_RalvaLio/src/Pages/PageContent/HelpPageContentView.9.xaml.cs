@@ -7,7 +7,6 @@ using System;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HelpPageContentView : BasePageContentView
     {
         /// <summary>

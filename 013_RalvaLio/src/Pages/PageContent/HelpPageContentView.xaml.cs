@@ -1,8 +1,6 @@
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PelriRia.MobileApp.Business.Api;
-using PelriRia.MobileApp.ViewModels;
 
 namespace RalvaLio.Pages.PageContent
 {
@@ -18,11 +16,6 @@ namespace RalvaLio.Pages.PageContent
         protected override View MainContainer { get => MainGrid; set => MainGrid = (Grid)value; }
     
 
-        public HelpPageContentView()
-        {
-
-            InitializeComponent();
-        }
         /// <summary>
         /// Adds nothing yet; it passes size and orientation straight to the shared page logic.
         /// </summary>

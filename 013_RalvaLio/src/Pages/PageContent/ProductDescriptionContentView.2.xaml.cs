@@ -7,7 +7,6 @@ using RalvaLio.Resources;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductDescriptionContentView : BasePageContentView
     {
         public ProductDescriptionContentView()

@@ -6,7 +6,6 @@ using PelriRia.Mobile.ViewModels;
 
 namespace RalvaLio.Pages.PageContent
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductDescriptionContentView : BasePageContentView
     {
         private DataTemplate CreateProductDescriptionTemplate()

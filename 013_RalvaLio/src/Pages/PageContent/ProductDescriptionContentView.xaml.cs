@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RalvaLio.CustomControls;
 using RalvaLio.PlatformServices;
-using RalvaLio.ViewModels;
 
 namespace RalvaLio.Pages.PageContent
 {
@@ -25,11 +24,6 @@ namespace RalvaLio.Pages.PageContent
             get => (string)GetValue(PriceLabelTextProperty);
             set => SetValue(PriceLabelTextProperty, value);
         }
-
-        public ProductDescriptionContentView ()
-		{
-			InitializeComponent ();
-		}
 
         public override void AlocateSize(float height, float width, bool isLandScape)
         {
