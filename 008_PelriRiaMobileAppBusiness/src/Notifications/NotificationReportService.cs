@@ -13,7 +13,7 @@ namespace PelriRia.MobileApp.Business.Notifications
 	{
 		public static async Task SendNotificationReceived(DevicePlatform devicePlatform, string notificationId, string userId = null)
 		{
-			var url = Config.InternalWebApiBaseUrl + "/v1/pushNotifications/notificationReceived";
+			var url = Config.GetInternalServiceUrl() + "/v1/pushNotifications/notificationReceived";
 
 			var body = ConstructBody(devicePlatform, notificationId, await GetUserId(userId));
 
@@ -22,7 +22,7 @@ namespace PelriRia.MobileApp.Business.Notifications
 
 		public static async Task SendNotificationTapped(DevicePlatform devicePlatform, string notificationId, string userId = null)
 		{
-			var url = Config.InternalWebApiBaseUrl + "/v1/pushNotifications/notificationTapped";
+			var url = Config.GetInternalServiceUrl() + "/v1/pushNotifications/notificationTapped";
 
 			var body = ConstructBody(devicePlatform, notificationId, await GetUserId(userId));
 
@@ -31,7 +31,7 @@ namespace PelriRia.MobileApp.Business.Notifications
 
 		public static async Task SendNotificationDismissed(DevicePlatform devicePlatform, string notificationId, string userId = null)
 		{
-			var url = Config.InternalWebApiBaseUrl + "/v1/pushNotifications/notificationDismissed";
+			var url = Config.GetInternalServiceUrl() + "/v1/pushNotifications/notificationDismissed";
 
 			var body = ConstructBody(devicePlatform, notificationId, await GetUserId(userId));
 

@@ -39,7 +39,9 @@ namespace MvvmCross.Platforms.Android.Views
 
         protected override void OnCreate(Bundle bundle)
         {
-            MvxAndroidSetupSingleton.EnsureInitialized();
+            // The splash screen shows first; it runs the setup once it is up (MvxSplashScreenActivity).
+            if (this is not MvxSplashScreenActivity)
+                MvxAndroidSetupSingleton.EnsureInitialized();
             MvxAndroidCurrentTopActivity.Created(this);
             if (ViewModel == null)
                 ViewModel = MvxAndroidViewPresenter.TakeViewModel(Intent) ?? LoadViewModel();
@@ -70,7 +72,8 @@ namespace MvvmCross.Platforms.Android.Views
         {
             base.OnStart();
             ViewModel?.ViewAppearing();
-            (Mvx.IoCProvider.Resolve<IMvxViewPresenter>() as MvxAndroidViewPresenter)?.HostStarted(this);
+            if (this is not MvxSplashScreenActivity)
+                (Mvx.IoCProvider.Resolve<IMvxViewPresenter>() as MvxAndroidViewPresenter)?.HostStarted(this);
         }
 
         protected override void OnResume()

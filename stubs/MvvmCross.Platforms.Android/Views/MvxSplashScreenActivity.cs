@@ -6,8 +6,10 @@ using MvvmCross.ViewModels;
 namespace MvvmCross.Platforms.Android.Views
 {
     /// <summary>
-    /// OnCreate runs the setup (through MvxActivity) and shows the splash layout; once resumed it
-    /// queues the app start (IMvxAppStart) on the UI thread, so work already queued there runs first.
+    /// OnCreate shows the splash layout; the setup does not run yet, so the activity's own OnCreate
+    /// (Forms.Init...) finishes first, as while MvvmCross sets up in the background. Once resumed it
+    /// queues the setup and the app start (IMvxAppStart) on the UI thread, so work already queued
+    /// there runs first.
     /// </summary>
     public abstract class MvxSplashScreenActivity : MvxActivity
     {
