@@ -37,7 +37,7 @@ namespace PelriRia.MobileApp.Business.Services.Implementations
         {
             using (HttpClient client = GetHttpClient(accessToken))
             {
-                var url = Config.InternalWebApiBaseUrl + AppLogoutFromAPIEndPoint;
+                var url = Config.GetInternalServiceUrl() + AppLogoutFromAPIEndPoint;
 
                 var result = await client.GetAsync(url);
 
@@ -59,7 +59,7 @@ namespace PelriRia.MobileApp.Business.Services.Implementations
                 UsedLangauge = langugeCode
             });
 
-            var url = Config.InternalWebApiBaseUrl + urlEndpoint;
+            var url = Config.GetInternalServiceUrl() + urlEndpoint;
 
             using (HttpClient client = GetHttpClient(accessToken))
             {
@@ -105,7 +105,7 @@ namespace PelriRia.MobileApp.Business.Services.Implementations
                 UserId = userId
             });
 
-            var url = Config.InternalWebApiBaseUrl + SendUserEmailEndPoint;
+            var url = Config.GetInternalServiceUrl() + SendUserEmailEndPoint;
 
             using (HttpClient client = GetHttpClient(token))
             {
