@@ -21,9 +21,9 @@ namespace PelriRia.Mobile.ViewModels
     {        
         public const string Version = "4";
 
-        public const string CatalogUrl = "https://mobile.bookstream.example/list-catalog.html";
-        public const string ThemeUrl = "https://mobile.bookstream.example/list-themes.html";
-        public const string SelectionUrl = "https://mobile.bookstream.example/selection.html";
+        public static string CatalogUrl => PelriRia.MobileApp.Business.Helpers.Config.GetCatalogServiceUrl();
+        public static string ThemeUrl => PelriRia.MobileApp.Business.Helpers.Config.GetThemeServiceUrl();
+        public static string SelectionUrl => PelriRia.MobileApp.Business.Helpers.Config.GetSelectionServiceUrl();
         string CurrentLang;
 
         readonly IAccountProvider accountProvider;

@@ -259,7 +259,7 @@ namespace Android.Device
         }
 
         /// <summary>
-        /// The elements of a Forms page: labels, entries, buttons and named tappable views, by x:Name (inside a
+        /// The elements of a Forms page: labels, entries, buttons and named tappable views or image buttons, by x:Name (inside a
         /// named XAML view: view/name), else by text.
         /// </summary>
         static void Elements(Forms.Element element, string indent, Dictionary<Forms.Element, string> names, List<Item> items)
@@ -278,7 +278,7 @@ namespace Android.Device
                 _ => null,
             };
             var tappable = element is Forms.View view && view.GestureRecognizers.OfType<Forms.TapGestureRecognizer>().Any();
-            if (element is Forms.Label or Forms.Button or Forms.InputView || tappable && path != null)
+            if (element is Forms.Label or Forms.Button or Forms.InputView || (tappable || element is Forms.ImageButton) && path != null)
             {
                 var state = (element as Forms.VisualElement)?.IsEnabled == false ? " [disabled]" : "";
                 if (element is Forms.Entry entry && string.IsNullOrEmpty(entry.Text) && entry.Placeholder != null)
@@ -329,6 +329,11 @@ namespace Android.Device
                             if (e is Forms.Button button)
                             {
                                 button.SendClicked();
+                                return;
+                            }
+                            else if (e is Forms.ImageButton imageButton)
+                            {
+                                imageButton.SendClicked();
                                 return;
                             }
                             else if (e is Forms.View view && view.GestureRecognizers.OfType<Forms.TapGestureRecognizer>().ToList() is var taps && taps.Count > 0)

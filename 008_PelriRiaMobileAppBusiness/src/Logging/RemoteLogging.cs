@@ -22,7 +22,7 @@ namespace PelriRia.MobileApp.Business.Logging
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient httpClient = new HttpClient(handler);
 
-                var url = $"http://api-mobile-mock.devhost.example/logger";
+                var url = $"{Config.ServiceMockingUrl}/logger";
 
                 // Create the request
                 var request = new HttpRequestMessage(HttpMethod.Post, url);

@@ -74,7 +74,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage on the Android stand-in");
+        /// <summary>The app's own store (Forms keeps its image cache there): a folder under the app's files.</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() => new UserStore(Path.Combine(global::Android.App.Application.Context.FilesDir.AbsolutePath, ".isolated-storage"));
 
         /// <summary>Opens the address in the browser, as a view intent.</summary>
         public void OpenUriAction(Uri uri)
@@ -98,6 +99,31 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>No native views measure themselves here.</summary>
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
+
+        sealed class UserStore : IIsolatedStorageFile
+        {
+            readonly string root;
+
+            public UserStore(string root)
+            {
+                this.root = root;
+                Directory.CreateDirectory(root);
+            }
+
+            string Full(string path) => Path.Combine(root, path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        }
 
         /// <summary>Animation frames every 16 ms on the UI thread while animations run.</summary>
         sealed class UiThreadTicker : Ticker

@@ -1,0 +1,51 @@
+using Xunit;
+
+namespace PelriRia.Tests.Start
+{
+    [Collection("Phone")]
+    public class CatalogTests
+    {
+        readonly StartedApp app;
+
+        public CatalogTests(StartedApp app)
+        {
+            this.app = app;
+        }
+
+        [Fact]
+        public void AShelfProductOpensItsPageAndGoesToTheFavoritesListAndOutAgain()
+        {
+            var phone = app.Phone;
+            phone.Execute("tap signInButton");
+            phone.Execute("type emailEditText reader@example.com");
+            phone.Execute("type passwordEditText reader-pass-1");
+            phone.Execute("tap validateButton");
+            // The home's first shelf, from the API stand-in, shows the catalog's first book.
+            Assert.Contains("homeRecyclerView#0/shelfPushLabelTextView TextView \"New books\"", phone.Execute("wait 1") + phone.Execute("screen"));
+
+            Assert.DoesNotContain("error report", phone.Execute("tap homeRecyclerView#0/shelfPushRecyclerView#0/shelfPushImageContainer"));
+            var shown = phone.Execute("screen");
+            Assert.StartsWith("activity SingleProductView (SingleProductViewModel)", shown);
+            Assert.Contains("Heading Label \"The Open Door\"", shown);
+
+            // AddFavorite's handler logs through RemoteLogging: no crash, no error report.
+            var events = phone.Execute("tap BasePage/Header/FavButton") + phone.Execute("back");
+            Assert.DoesNotContain("crash", events);
+            Assert.DoesNotContain("error report", events);
+            phone.Execute("tap home");
+            phone.Execute("tap Favorites");
+            Assert.Contains("favoriteRecyclerView#0/titleTextView TextView \"The Open Door\"", phone.Execute("screen"));
+
+            phone.Execute("tap favoriteRecyclerView#0/favoriteImageButton");
+            phone.Execute("tap Button1");
+            var favorites = phone.Execute("wait 0.5") + phone.Execute("screen");
+            Assert.Contains("no_favorite_textview", favorites);
+            Assert.DoesNotContain("favoriteRecyclerView#0", favorites);
+
+            phone.Execute("tap home");
+            phone.Execute("tap fragment_ys_menu_logout");
+            phone.Execute("wait 1");
+            Assert.StartsWith("activity AuthenticationView (AuthenticationViewModel)", phone.Execute("screen"));
+        }
+    }
+}
