@@ -39,7 +39,7 @@ namespace PelriRia.Mobile.ViewModels
 {
     public class AudioPlayerViewModel : BaseViewModel
     {
-        public const string YsBaseUrl = "https://api-streaming.example/v2/products/";
+        public static string YsBaseUrl => PelriRia.MobileApp.Business.Helpers.Config.GetStreamingServiceUrl() + "/v2/products/";
 
         public const string YSAuthTokenHeader = "YS-AUTH";
 

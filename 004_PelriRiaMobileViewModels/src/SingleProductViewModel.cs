@@ -780,7 +780,7 @@ namespace PelriRia.Mobile.ViewModels
                     // to the streaming API. Otherwise AudioSize stays 0.
                     if (IsAudio && _accountProvider.CurrentAccount.IsSubscriber)
                     {
-                        var productStreamingInfo = await _productremoteService.GetAudioBookInfoFromStreamingAPI("https://api-streaming.example/v2/products/", SelectedProductId, _accountProvider.CurrentAccount.Token);
+                        var productStreamingInfo = await _productremoteService.GetAudioBookInfoFromStreamingAPI(AudioPlayerViewModel.YsBaseUrl, SelectedProductId, _accountProvider.CurrentAccount.Token);
                             // Bytes are turned into MB rounded to 2 decimals, for example
                             // 52,428,800 bytes becomes 50.
                             AudioSize = Math.Round(ByteToMegaBytes(productStreamingInfo.TotalSize), 2);

@@ -36,6 +36,8 @@ namespace PelriRia.MobileApp.Android.Utilities
 
                 if (notifDataBytes != null)
                 {
+                    // Removed once handled, so the resumes of the activity it started don't handle it again.
+                    intent.RemoveExtra("NotifData");
                     await NotificationsHandler.HandleNotificationClick(JsonConvert.DeserializeObject<NotificationDataModel>(Encoding.ASCII.GetString(notifDataBytes)));
                 }
                 else if (keys != null && keys.Contains(actionKeyInExtras))
@@ -46,6 +48,7 @@ namespace PelriRia.MobileApp.Android.Utilities
                     Java.Lang.Object actionInData = extras.Get("ActionInData");
                     Java.Lang.Object notifId = extras.Get("NotifId");
 
+                    intent.RemoveExtra(actionKeyInExtras);
                     var data = new Dictionary<string, string>();
                     // Marks the data as coming from an intent that started the app, not from a
                     // notification received while the app was running.

@@ -411,9 +411,9 @@ public class PdfReaderView : MvxActivity<PdfReaderViewModel>,
                 this.pDFLayoutView.PDFGotoPage(this.readProgressSeekBar.Progress);
             }
 
-            // Integer division is used throughout. With 250 pages, page 125 gives 50 percent, and
-            // 100/Max gives 0 per page once Max is over 100.
-            this.ViewModel.OnPageTurned(this.readProgressSeekBar.Progress, (this.readProgressSeekBar.Progress * 100 / this.readProgressSeekBar.Max), (100 / this.readProgressSeekBar.Max));
+            // The percent uses integer division: with 250 pages, page 125 gives 50 percent. The
+            // page size is 100.0/Max percent, so it stays above 0 when Max is over 100.
+            this.ViewModel.OnPageTurned(this.readProgressSeekBar.Progress, (this.readProgressSeekBar.Progress * 100 / this.readProgressSeekBar.Max), (100.0 / this.readProgressSeekBar.Max));
         };
     }
 
@@ -504,7 +504,7 @@ public class PdfReaderView : MvxActivity<PdfReaderViewModel>,
 
         DisplayPercent();
         this.pDFThumbView.ThumbGotoPage(p0);
-        this.ViewModel.OnPageTurned(this.readProgressSeekBar.Progress, (this.readProgressSeekBar.Progress * 100 / this.readProgressSeekBar.Max), (100 / this.readProgressSeekBar.Max));
+        this.ViewModel.OnPageTurned(this.readProgressSeekBar.Progress, (this.readProgressSeekBar.Progress * 100 / this.readProgressSeekBar.Max), (100.0 / this.readProgressSeekBar.Max));
     }
 
     public void OnPDFPageDisplayed(Canvas p0, ILayoutViewVPage p1)

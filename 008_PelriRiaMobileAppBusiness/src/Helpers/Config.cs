@@ -36,6 +36,7 @@ namespace PelriRia.MobileApp.Business.Helpers
         public static string WebApiBaseUrl =  "https://services.reader-app.example";
         public static string AnalyticsBaseUrl = "https://api-analytics.reader-app.example";
         public static string SubscriptionBaseUrl =  "https://api-subscriptions.reader-app.example";
+        public static string StreamingBaseUrl = "https://api-streaming.example";
 
         public static string AppleAuthUrl { get => InternalWebApiBaseUrl + "/v1/accounts/apple"; }
 
@@ -53,6 +54,11 @@ namespace PelriRia.MobileApp.Business.Helpers
         public static string GetSubscriptionServiceUrl()
         {
             return string.IsNullOrWhiteSpace(ServiceMockingUrl) ? SubscriptionBaseUrl : ServiceMockingUrl;
+        }
+
+        public static string GetStreamingServiceUrl()
+        {
+            return string.IsNullOrWhiteSpace(ServiceMockingUrl) ? StreamingBaseUrl : ServiceMockingUrl;
         }
 
         public static string GetAnalyticsServiceUrl()

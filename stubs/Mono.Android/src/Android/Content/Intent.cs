@@ -73,6 +73,8 @@ namespace Android.Content
             return this;
         }
 
+        public void RemoveExtra(string name) => Extras?.Remove(name);
+
         public string GetStringExtra(string name) => Extras?.Raw(name) as string;
 
         public int GetIntExtra(string name, int defaultValue) => Extras?.Raw(name) is int i ? i : defaultValue;
@@ -92,6 +94,8 @@ namespace Android.OS
         readonly Dictionary<string, object> map = new Dictionary<string, object>();
 
         internal void Put(string key, object value) => map[key] = value;
+
+        internal void Remove(string key) => map.Remove(key);
 
         internal object Raw(string key) => map.TryGetValue(key, out var v) ? v : null;
 
