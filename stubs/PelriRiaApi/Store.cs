@@ -42,7 +42,7 @@ namespace PelriRiaApi
         public string File { get; set; }
         public string ExtractFile { get; set; }
         public string Cover { get; set; }
-        public string Language { get; set; } = "fr";
+        public string Language { get; set; } = "fra";
         public int? ThemeId { get; set; }
         public int Pages { get; set; }
         /// <summary>Password of a protected file, as the app hands it to its reader (base64 text of the key bytes).</summary>
