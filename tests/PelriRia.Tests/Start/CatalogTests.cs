@@ -16,10 +16,7 @@ namespace PelriRia.Tests.Start
         public void AShelfProductOpensItsPageAndGoesToTheFavoritesListAndOutAgain()
         {
             var phone = app.Phone;
-            phone.Execute("tap signInButton");
-            phone.Execute("type emailEditText reader@example.com");
-            phone.Execute("type passwordEditText reader-pass-1");
-            phone.Execute("tap validateButton");
+            app.SignIn();
             // The home's first shelf, from the API stand-in, shows the catalog's first book.
             Assert.Contains("homeRecyclerView#0/shelfPushLabelTextView TextView \"New books\"", phone.Execute("wait 1") + phone.Execute("screen"));
 
@@ -42,10 +39,7 @@ namespace PelriRia.Tests.Start
             Assert.Contains("no_favorite_textview", favorites);
             Assert.DoesNotContain("favoriteRecyclerView#0", favorites);
 
-            phone.Execute("tap home");
-            phone.Execute("tap fragment_ys_menu_logout");
-            phone.Execute("wait 1");
-            Assert.StartsWith("activity AuthenticationView (AuthenticationViewModel)", phone.Execute("screen"));
+            app.SignOut();
         }
     }
 }

@@ -24,16 +24,13 @@ namespace PelriRia.Tests.Start
         public void TheFreeEpubOpensInTheReaderAndItsPageTurnsAreRecordedButTheSubscriberBookDoesNotOpen()
         {
             var phone = app.Phone;
-            phone.Execute("tap signInButton");
-            phone.Execute("type emailEditText reader@example.com");
-            phone.Execute("type passwordEditText reader-pass-1");
-            phone.Execute("tap validateButton");
+            app.SignIn();
 
             // "New books": the free EPUB (1), then the subscriber EPUB (2).
             phone.Execute("tap homeRecyclerView#0/shelfPushRecyclerView#0/shelfPushImageContainer");
-            Assert.Contains("Label \"The Open Door\"", Until("activity SingleProductView"));
+            Assert.Contains("Label \"The Open Door\"", app.Screen("activity SingleProductView"));
             phone.Execute("tap BasePage/Header/ReadButton");
-            var reader = Until("activity ReadiumReaderView");
+            var reader = app.Screen("activity ReadiumReaderView");
             var server = Regex.Match(reader, @"WebView \[url (http://localhost:\d+)/reader\.html\?epub=1&.*productId=1\]").Groups[1].Value;
             Assert.NotEmpty(server);
 
@@ -60,32 +57,21 @@ namespace PelriRia.Tests.Start
 
             // Back closes the book.
             phone.Execute("back");
-            Until("activity SingleProductView");
+            app.Screen("activity SingleProductView");
             phone.Execute("back");
-            Until("activity MainActivity");
+            app.Screen("activity MainActivity");
 
             // Not a subscriber: the read button does not open the subscriber book.
             phone.Execute("tap homeRecyclerView#0/shelfPushRecyclerView#1/shelfPushImageContainer");
-            Assert.Contains("Label \"The Locked Garden\"", Until("activity SingleProductView"));
+            Assert.Contains("Label \"The Locked Garden\"", app.Screen("activity SingleProductView"));
             phone.Execute("tap BasePage/Header/ReadButton");
             phone.Execute("wait 2");
             Assert.StartsWith("activity SingleProductView", phone.Execute("screen"));
             phone.Execute("back");
-            Until("activity MainActivity");
+            app.Screen("activity MainActivity");
 
-            phone.Execute("tap home");
-            phone.Execute("tap fragment_ys_menu_logout");
-            Until("activity AuthenticationView");
+            app.SignOut();
         }
 
-        /// <summary>The screen, once its first line starts so (within about 10 s).</summary>
-        string Until(string start)
-        {
-            var screen = "";
-            for (var i = 0; i < 20 && !(screen = app.Phone.Execute("screen")).StartsWith(start); i++)
-                app.Phone.Execute("wait 0.5");
-            Assert.StartsWith(start, screen);
-            return screen;
-        }
     }
 }

@@ -22,6 +22,34 @@ namespace PelriRia.Tests.Start
         }
 
         public Task DisposeAsync() => api.StopAsync();
+
+        /// <summary>Signs the sample account in from the authentication screen.</summary>
+        public void SignIn()
+        {
+            Phone.Execute("tap signInButton");
+            Phone.Execute("type emailEditText reader@example.com");
+            Phone.Execute("type passwordEditText reader-pass-1");
+            Phone.Execute("tap validateButton");
+            Screen("activity MainActivity");
+        }
+
+        /// <summary>Signs out from the menu, back to the authentication screen.</summary>
+        public void SignOut()
+        {
+            Phone.Execute("tap home");
+            Phone.Execute("tap fragment_ys_menu_logout");
+            Screen("activity AuthenticationView (AuthenticationViewModel)");
+        }
+
+        /// <summary>The screen, once its first line starts so (within about 15 s).</summary>
+        public string Screen(string start)
+        {
+            var screen = Phone.Execute("screen");
+            for (var i = 0; i < 30 && !screen.StartsWith(start); i++)
+                screen = Phone.Execute("wait 0.5") + Phone.Execute("screen");
+            Assert.StartsWith(start, screen);
+            return screen;
+        }
     }
 
     /// <summary>The tests that drive the started app; each leaves it on the authentication screen.</summary>
