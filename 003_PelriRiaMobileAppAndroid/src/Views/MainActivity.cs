@@ -37,6 +37,7 @@ namespace PelriRia.MobileApp.Android.Views
     public class MainActivity : BaseActivity<MainViewModel>
     {
         private bool toolBarNavigationListenerIsRegistered;
+        private static MainActivity downloadListener;
 
         public override int LayoutId => Resource.Layout.view_main;
 
@@ -125,9 +126,10 @@ namespace PelriRia.MobileApp.Android.Views
 
         protected override async void OnResume()
         {
-            // Unsubscribes first because OnResume runs many times. Without it each resume would
-            // add another handler and start duplicate downloads.
-            MessagingCenter.Instance.Unsubscribe<object, ProductFileService.DownloadProductBackgroundMessage>(this, "StartBackgroundDownload");
+            // Unsubscribes the last resumed instance first (this one, or an older one still in the stack) because
+            // OnResume runs many times. Without it each resume would add another handler and start duplicate downloads.
+            MessagingCenter.Instance.Unsubscribe<object, ProductFileService.DownloadProductBackgroundMessage>(downloadListener ?? this, "StartBackgroundDownload");
+            downloadListener = this;
             MessagingCenter.Instance.Subscribe<object, ProductFileService.DownloadProductBackgroundMessage>(this, "StartBackgroundDownload", (s, downl) =>
             {
                 ViewHelpers.StartDownload(this, downl.Product, downl);

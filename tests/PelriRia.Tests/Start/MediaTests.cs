@@ -21,9 +21,13 @@ namespace PelriRia.Tests.Start
         }
 
         [Fact]
-        public void TheFreePdfOpensInThePdfReaderWithItsPageCount()
+        public void TheFreePdfOpensInThePdfReaderWithItsPageCountAfterOneDownload()
         {
+            // A second sign-in leaves two main screens in the stack: the download message still starts one download.
             app.SignIn();
+            app.SignOut();
+            app.SignIn();
+            using var api = new ApiRequests();
             var phone = app.Phone;
             phone.Execute("tap homeRecyclerView#1/shelfPushRecyclerView#1/shelfPushImageContainer");
             Assert.Contains("Label \"A Plain Paper\"", app.Screen("activity SingleProductView"));
@@ -33,6 +37,7 @@ namespace PelriRia.Tests.Start
             var reader = app.Screen("activity PdfReaderView (PdfReaderViewModel)");
             Assert.Contains("readProgressSeekBar SeekBar [0/1]", reader);
             Assert.Contains("percentText TextView \"0%\"", reader);
+            Assert.Single(api.Answered, r => r.StartsWith("GET /downloads/"));
 
             phone.Execute("back");
             phone.Execute("back");
