@@ -15,8 +15,8 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
 
     /// <summary>
     /// Removes per-user book folders that are temporary downloads older than an age limit, or whose
-    /// product right is no longer granted. Each book is a subfolder of the user's install
-    /// directory, named by its numeric product id.
+    /// product right is no longer granted. Each book is a subfolder or an "id.ext" file of the
+    /// user's install directory, named by its numeric product id.
     /// </summary>
     public class BookFilesCleaner : IMonitored
     {
@@ -73,15 +73,18 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
                 await Task.Delay(TimeSpan.FromMinutes(1));
             foreach (var book in books)
             {
-                // Books whose right is still granted are left alone. Otherwise the book folder and
-                // its image cache are both deleted.
+                // Books whose right is still granted are left alone. Otherwise the book folder or
+                // file and its image cache are both deleted.
                 if (await securityService.HasRightAsync(book.ProductId))
                 {
                 }
                 else
                 {
                     var folder = await FileSystem.Current.GetFolderFromPathAsync(book.Path);
-                    await folder.DeleteAsync();
+                    if (folder == null)
+                        fileService.DeleteFile(book.Path);
+                    else
+                        await folder.DeleteAsync();
                     await DeleteBookImagesCache(userId, book.ProductId);
                 }
             }
@@ -124,7 +127,10 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
                     // no open watchdog entry.
                     id = this.WatchdogBegin("DeleteTemporaryBooks", "Delete temporary book: " + book.ProductId);
                     var folder = await FileSystem.Current.GetFolderFromPathAsync(book.Path);
-                    await folder.DeleteAsync();
+                    if (folder == null)
+                        fileService.DeleteFile(book.Path);
+                    else
+                        await folder.DeleteAsync();
                     await DeleteBookImagesCache(userId, book.ProductId);
                     this.WatchdogAck("DeleteTemporaryBooks", "",id:id);
                 }
@@ -138,7 +144,7 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
 
         /// <summary>
         /// Only subfolders whose trimmed name parses as an int count: "123" becomes product 123,
-        /// and "abc" is ignored. A missing install directory or any error gives an empty list, so
+        /// and "abc" is ignored; so do files named so with one extension, "123.epub". A missing install directory or any error gives an empty list, so
         /// callers then delete nothing.
         /// </summary>
         public async Task<List<BookInstallationInfos>> GetInstalledBooks(int userId)
@@ -175,6 +181,15 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
                         ProductId = e.Name
                     })
                     .ToList();
+                // Books kept as "id.ext" files, as ProductFileService stores them, dated by the file's time.
+                productFolders.AddRange(fileService.GetFilesInDirectory(installDirectory, "*")
+                    .Where(f => int.TryParse(Path.GetFileNameWithoutExtension(f), out _))
+                    .Select(f => new BookInstallationInfos
+                    {
+                        Path = f,
+                        InstallationDate = fileService.GetFolderCreationDateTime(f),
+                        ProductId = int.Parse(Path.GetFileNameWithoutExtension(f))
+                    }));
 
                 return productFolders;
             }
