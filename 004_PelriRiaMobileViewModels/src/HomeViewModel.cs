@@ -328,9 +328,10 @@ namespace PelriRia.Mobile.ViewModels
                 // skipped beforehand.
                 Uri uri = new Uri(url);
                 var host = uri.Host;
-                // Hosts that contain "pelriria" open inside the app's explorer. Any other host
+                // Hosts that contain "pelriria", or the configured site's host (the services' host when
+                // Config points them elsewhere), open inside the app's explorer. Any other host
                 // goes to the system browser.
-                if (host.ToLower().Contains("pelriria"))
+                if (host.ToLower().Contains("pelriria") || host == new Uri(ExplorerViewModel.SelectionUrl).Host)
                 {
 
                     var param = new ExplorerViewModelParameters(cmsUrl: url);

@@ -16,6 +16,7 @@ namespace PelriRiaApi
         public List<Book> Books { get; set; } = new List<Book>();
         public List<Theme> Themes { get; set; } = new List<Theme>();
         public List<Shelf> Shelves { get; set; } = new List<Shelf>();
+        public List<Editorial> Editorials { get; set; } = new List<Editorial>();
         public JObject Country { get; set; }
         public JObject RatingPopin { get; set; }
     }
@@ -73,6 +74,17 @@ namespace PelriRiaApi
         public string Name { get; set; }
         public string Title { get; set; }
         public List<int> Books { get; set; } = new List<int>();
+    }
+
+    /// <summary>A home editorial: two catalog images, each with a link (relative links are on this server's site).</summary>
+    public class Editorial
+    {
+        public int TypeId { get; set; }
+        public int Order { get; set; }
+        public string FirstImage { get; set; }
+        public string FirstLink { get; set; }
+        public string SecondImage { get; set; }
+        public string SecondLink { get; set; }
     }
 
     public class Account
@@ -365,7 +377,8 @@ namespace PelriRiaApi
                 OwnerDisplayableUserName = book.Publisher,
                 OwnerUserName = book.Publisher,
                 RentalPriceByPages = (decimal?)null,
-                CategoryId = (int?)null,
+                // The category ids the app's type badges read: 1 e-book, 2 PDF, 5 audio.
+                CategoryId = book.Format == "pdf" ? 2 : book.Format == "mp3" ? 5 : 1,
                 book.ThemeId,
                 RootThemeId = book.ThemeId,
                 DocumentProtectionTypeName = book.Key == null ? null : "Password",

@@ -41,5 +41,22 @@ namespace PelriRia.Tests.Start
 
             app.SignOut();
         }
+
+        [Fact]
+        public void AShelfLinkToTheAppsSelectionOpensExplorerAndAnOutsideLinkTheBrowser()
+        {
+            var phone = app.Phone;
+            app.SignIn();
+            // The first shelf's fourth book is the audiobook: its badge follows its type.
+            Assert.Contains("homeRecyclerView#0/shelfPushRecyclerView#3/productTypeIconeImageView ImageView [image audio_label]", phone.Execute("wait 1") + phone.Execute("screen"));
+
+            phone.Execute("tap homeRecyclerView#0/shelfPushLabelTextView");
+            Assert.Matches(@"web_view YsWebView \[url http://127\.0\.0\.1:\d+/selection\.html\?name=new-books&", phone.Execute("screen"));
+            phone.Execute("back");
+            // The editorial's second link is outside the app's site.
+            Assert.Contains("opened: https://www.example.org/reading-tips", phone.Execute("tap homeRecyclerView#2/imageView2"));
+
+            app.SignOut();
+        }
     }
 }
