@@ -82,6 +82,7 @@ namespace PelriRia.Mobile.ViewModels
         /// </summary>
         private async Task ExecuteForgotPasswordCommand()
         {
+            InitLoginByEmailError();
             // Whitespace-only input counts as empty and is shown inline rather than sent to the
             // server.
             if (string.IsNullOrWhiteSpace(Email))

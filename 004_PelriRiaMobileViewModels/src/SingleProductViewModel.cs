@@ -396,8 +396,8 @@ namespace PelriRia.Mobile.ViewModels
         /// <summary>
         /// Turns an estimate into localized text, rounded to 5-minute steps above 5 minutes. For
         /// example, 0 returns null; 3.6 min becomes "4 minutes"; 37 min becomes (39/5)*5 = "35
-        /// minutes"; 1 h 58 min becomes "1 hour and 60 minutes", because only the minutes part is
-        /// rounded; anything over 4 h gets a fixed text.
+        /// minutes"; 1 h 58 min becomes "2 hours", the rounded 60 minutes being carried into the
+        /// hour; anything over 4 h gets a fixed text.
         /// </summary>
         public string GetFormatedEstimatedReadTime(TimeSpan estimatedReadTime)
         {
@@ -415,7 +415,8 @@ namespace PelriRia.Mobile.ViewModels
                 return ((int)((estimatedReadTime.TotalMinutes + 2) / 5) * 5) + " " + LocalizedText("ReadTime_Minutes");
 
             var minutesGood = (int)((estimatedReadTime.Minutes + 2) / 5.0) * 5;
-            var hours = (int)estimatedReadTime.TotalHours;
+            var hours = (int)estimatedReadTime.TotalHours + minutesGood / 60;
+            minutesGood %= 60;
 
             // When the minutes round down to 0, only the hours are shown, for example 2 h 01 min
             // becomes "2 hours".

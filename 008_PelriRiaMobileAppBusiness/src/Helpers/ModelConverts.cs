@@ -59,6 +59,8 @@ namespace PelriRia.MobileApp.Business.Helpers
                 RootThemeId = model.RootThemeId,
                 CategoryId = model.CategoryId,
                 DocumentProtectionTypeName = model.DocumentProtectionTypeName,
+                NumberOfPages = model.NumberOfPages,
+                LanguagesIsoCode = model.LanguagesIsoCode,
             };
         }
 

@@ -39,15 +39,18 @@ namespace PelriRia.Tests.Start
         }
 
         [Fact]
-        public void ForgotPasswordOfTheSampleAccountShowsThatTheRequestIsSent()
+        public void ForgotPasswordOfTheSampleAccountAfterAnEmptyTryShowsThatTheRequestIsSentWithoutTheOldError()
         {
             var phone = app.Phone;
             phone.Execute("tap signInButton");
             phone.Execute("tap forgotPasswordButton");
-            phone.Execute("type et_forgot_password_input_email reader@example.com");
             phone.Execute("tap bt_forgot_password_submit");
             var forgot = ViewModel<ForgotPasswordViewModel>();
+            Assert.Contains($"errorTextView TextView \"{forgot.LocalizedText("Error_EmailIsMandatory")}\"", phone.Execute("screen"));
+            phone.Execute("type et_forgot_password_input_email reader@example.com");
+            phone.Execute("tap bt_forgot_password_submit");
             var screen = phone.Execute("screen");
+            Assert.DoesNotContain("errorTextView", screen);
             Assert.Contains($"Title TextView \"{forgot.LocalizedText("Request_send")}\"", screen);
             Assert.Contains($"Message TextView \"{forgot.LocalizedText("Request_WillReceivePassword")}\"", screen);
 
