@@ -102,12 +102,19 @@ namespace Android.Device
                     case "wait": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture))); break;
                     case "js": Js(restParts[0], restParts.Length > 1 ? restParts[1] : ""); break;
                     case "push": Push(JObject.Parse(rest)); break;
+                    // The phone's Facebook account: its token for the logins (none: they cancel), or "error" for the next one.
+                    case "facebook":
+                        if (restParts[0] == "error")
+                            Xamarin.Facebook.Login.LoginManager.NextLoginError = restParts.Length > 1 ? restParts[1] : "Facebook login failed";
+                        else
+                            Xamarin.Facebook.Login.LoginManager.DeviceAccessToken = rest == "" ? null : rest;
+                        break;
                     case "offline":
                     case "online":
                         AndroidHost.Online = parts[0] == "online";
                         Xamarin.Essentials.Connectivity.Offline = !AndroidHost.Online;
                         break;
-                    default: output = "commands: screen, tap <id>, type <id> <text>, done <id>, dismiss <notification>, back, wait <seconds>, js <interface> <method> <args>, push <json>, offline, online, quit\n"; break;
+                    default: output = "commands: screen, tap <id>, type <id> <text>, done <id>, dismiss <notification>, back, wait <seconds>, js <interface> <method> <args>, push <json>, facebook <token> | error [message], offline, online, quit\n"; break;
                 }
             }
             catch (Exception e)

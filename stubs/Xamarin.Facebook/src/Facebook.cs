@@ -39,6 +39,7 @@ namespace Xamarin.Facebook
 
     public class FacebookException : Java.Lang.Throwable
     {
+        public FacebookException(string message) : base(message) { }
     }
 
     public class AccessToken : Java.Lang.Object

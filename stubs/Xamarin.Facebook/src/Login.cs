@@ -17,6 +17,9 @@ namespace Xamarin.Facebook.Login
         /// </summary>
         public static string DeviceAccessToken { get; set; }
 
+        /// <summary>Given by the device: the next login ends in the error callback with this message.</summary>
+        public static string NextLoginError { get; set; }
+
         /// <summary>The last registered callback gets the result, as the screen on top registers last.</summary>
         public void RegisterCallback(ICallbackManager callbackManager, IFacebookCallback callback)
         {
@@ -30,15 +33,20 @@ namespace Xamarin.Facebook.Login
 
         /// <summary>
         /// The Facebook login screen answers after the calling screen's current work, on the UI
-        /// thread: success with the phone's token, or cancel when the phone has no Facebook account.
+        /// thread: the error the device set for it, else success with the phone's token, or cancel when the
+        /// phone has no Facebook account.
         /// </summary>
         public void LogInWithReadPermissions(Activity activity, ICollection<string> permissions)
         {
             var answer = callback;
             var token = DeviceAccessToken;
+            var error = NextLoginError;
+            NextLoginError = null;
             new Handler().Post(() =>
             {
-                if (string.IsNullOrEmpty(token))
+                if (error != null)
+                    answer?.OnError(new FacebookException(error));
+                else if (string.IsNullOrEmpty(token))
                     answer?.OnCancel();
                 else
                     answer?.OnSuccess(new LoginResult(new AccessToken(token)));

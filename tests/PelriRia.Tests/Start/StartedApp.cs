@@ -13,6 +13,9 @@ namespace PelriRia.Tests.Start
     {
         WebApplication api;
 
+        /// <summary>The API stand-in; a test may change its state or its catalog copy (its Store service).</summary>
+        public WebApplication Api => api;
+
         public Phone Phone { get; private set; }
 
         public async Task InitializeAsync()
