@@ -8,9 +8,9 @@
   var fonts = { 1: 'Georgia, serif', 2: 'Helvetica, Arial, sans-serif', 3: 'monospace' };
   var settings = {
     fontId: fonts[q.get('fontid')] ? +q.get('fontid') : 1,
-    fontSize: Math.min(7, +q.get('fontsize') || 3), // 1..7, 3 = 100%
+    fontSize: Math.max(80, Math.min(140, +q.get('fontsize') || 100)), // percent, as the app stores it: 100 = normal
     night: q.get('nightmode') === 'true',
-    brightness: Math.min(100, +q.get('brightness') || 50)
+    brightness: Math.min(255, +q.get('brightness') || 128) // 0..255, the phone's screen brightness
   };
   var frame = document.getElementById('page');
   var spine = [], wordCounts = null, pending = 0;
@@ -61,7 +61,7 @@
     }
     style.textContent =
       'html{box-sizing:border-box;height:' + h + 'px;margin:0;padding:16px 0;overflow:hidden;' +
-      'column-width:' + w + 'px;column-gap:0;column-fill:auto;font-size:' + (70 + settings.fontSize * 10) + '%;' +
+      'column-width:' + w + 'px;column-gap:0;column-fill:auto;font-size:' + settings.fontSize + '%;' +
       (settings.night ? 'background:#111;color:#ccc;}a{color:#8ab4f8;}' : 'background:#fff;color:#222;}') +
       'body{margin:0;padding:0 20px;font-family:' + fonts[settings.fontId] + ';}' +
       'img,svg,video{max-width:100%;max-height:' + (h - 40) + 'px;}';
@@ -253,7 +253,7 @@
   }
 
   function setFontSize(size, event) {
-    if (size < 1 || size > 7) return;
+    if (size < 80 || size > 140) return;
     settings.fontSize = size;
     relayout();
     notify(event + '/' + size);
@@ -264,8 +264,8 @@
   $('menu').onclick = toggleMenu;
   $('close').onclick = function () { get('/closeBook').catch(noop); };
   $('addBookmark').onclick = addBookmark;
-  $('smaller').onclick = function () { setFontSize(settings.fontSize - 1, 'fontSizeDecreased'); };
-  $('larger').onclick = function () { setFontSize(settings.fontSize + 1, 'fontSizeIncreased'); };
+  $('smaller').onclick = function () { setFontSize(settings.fontSize - 10, 'fontSizeDecreased'); };
+  $('larger').onclick = function () { setFontSize(settings.fontSize + 10, 'fontSizeIncreased'); };
   $('font').value = settings.fontId;
   $('font').onchange = function () { settings.fontId = +this.value; relayout(); notify('fontChanged/' + this.value); };
   $('night').checked = settings.night;

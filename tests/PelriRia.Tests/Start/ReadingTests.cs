@@ -21,7 +21,7 @@ namespace PelriRia.Tests.Start
         }
 
         [Fact]
-        public void TheFreeEpubOpensInTheReaderAndItsPageTurnsAreRecordedButTheSubscriberBookDoesNotOpen()
+        public void TheFreeEpubOpensInTheReaderAndReopensWhereItsPageTurnsStoppedButTheSubscriberBookDoesNotOpen()
         {
             var phone = app.Phone;
             app.SignIn();
@@ -56,6 +56,11 @@ namespace PelriRia.Tests.Start
             Assert.Equal(("c1", "/4/6"), (auto?.IdRef, auto?.ContentCFI));
 
             // Back closes the book.
+            phone.Execute("back");
+            app.Screen("activity SingleProductView");
+            // The next opening starts where the reading stopped.
+            phone.Execute("tap BasePage/Header/ReadButton");
+            Assert.Contains("&idref=c1&contentCFI=/4/6&", app.Screen("activity ReadiumReaderView"));
             phone.Execute("back");
             app.Screen("activity SingleProductView");
             phone.Execute("back");
