@@ -39,7 +39,7 @@ namespace Android.Device
         static int started;
         readonly List<string> events = new List<string>();
         readonly HashSet<Notification> notificationsSeen = new HashSet<Notification>();
-        int toastsSeen, intentsSeen, browserSeen, emailsSeen, reportsSeen;
+        int toastsSeen, intentsSeen, browserSeen, emailsSeen, reportsSeen, trackedSeen, loggedSeen;
         Firebase.Messaging.FirebaseMessagingService messaging;
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Android.Device
             return output + Events();
         }
 
-        /// <summary>What the app showed since the last call: toasts, notifications, opened addresses, e-mails, crashes, error reports.</summary>
+        /// <summary>What the app showed since the last call: toasts, notifications, opened addresses, e-mails, crashes, error reports, tracked events.</summary>
         public string Events()
         {
             var toasts = AndroidHost.Toasts;
@@ -148,6 +148,14 @@ namespace Android.Device
                     AndroidHost.Log.WriteLine("error report: " + Microsoft.AppCenter.Crashes.Crashes.Reports[reportsSeen].Exception);
                     Add("error report: " + Microsoft.AppCenter.Crashes.Crashes.Reports[reportsSeen].Exception?.Message);
                 }
+            var tracked = Microsoft.AppCenter.Analytics.Analytics.Events;
+            lock (tracked)
+                for (; trackedSeen < tracked.Count; trackedSeen++)
+                    Add($"tracker: {tracked[trackedSeen].Key} {{{string.Join(", ", (tracked[trackedSeen].Value ?? new Dictionary<string, string>()).Select(p => p.Key + "=" + p.Value))}}}");
+            var logged = Firebase.Analytics.FirebaseAnalytics.Events;
+            lock (logged)
+                for (; loggedSeen < logged.Count; loggedSeen++)
+                    Add($"tracker: {logged[loggedSeen].Key} {logged[loggedSeen].Value?.ToString() ?? "{}"}");
             lock (events)
             {
                 var text = string.Join("", events.Select(e => e + "\n"));
@@ -241,7 +249,7 @@ namespace Android.Device
                 state.Add("focused");
             if (v is CompoundButton c)
                 state.Add(c.Checked ? "checked" : "unchecked");
-            if (v is SeekBar s)
+            if (v is ProgressBar s)
                 state.Add($"{s.Progress}/{s.Max}");
             if (v is EditText e && string.IsNullOrEmpty(e.Text) && e.Hint != null)
                 state.Add($"hint \"{e.Hint}\"");
@@ -266,8 +274,8 @@ namespace Android.Device
         }
 
         /// <summary>
-        /// The elements of a Forms page: labels, entries, buttons and named tappable views or image buttons, by x:Name (inside a
-        /// named XAML view: view/name), else by text.
+        /// The elements of a Forms page: labels (and their tappable spans), entries, buttons and named tappable views or image
+        /// buttons, by x:Name (inside a named XAML view: view/name), else by text; a CollectionView's rows as list#n.
         /// </summary>
         static void Elements(Forms.Element element, string indent, Dictionary<Forms.Element, string> names, List<Item> items)
         {
@@ -277,6 +285,9 @@ namespace Android.Device
             if (element is Forms.TemplatedView or Forms.Page)
                 foreach (var pair in FieldNames(element))
                     names.TryAdd(pair.Key, path != null ? path + "/" + pair.Value : pair.Value);
+            if (element is Forms.ItemsView)
+                foreach (var (row, i) in ((Forms.IElementController)element).LogicalChildren.Select((row, i) => (row, i)))
+                    names[row] = $"{path ?? "list"}#{i}";
             var text = element switch
             {
                 Forms.Label l => l.Text ?? l.FormattedText?.ToString(),
@@ -285,13 +296,15 @@ namespace Android.Device
                 _ => null,
             };
             var tappable = element is Forms.View view && view.GestureRecognizers.OfType<Forms.TapGestureRecognizer>().Any();
-            if (element is Forms.Label or Forms.Button or Forms.InputView || (tappable || element is Forms.ImageButton) && path != null)
+            if (element is Forms.Label or Forms.Button or Forms.InputView || (tappable || element is Forms.ImageButton || element.Parent is Forms.ItemsView) && path != null)
             {
                 var state = (element as Forms.VisualElement)?.IsEnabled == false ? " [disabled]" : "";
                 if (element is Forms.Entry entry && string.IsNullOrEmpty(entry.Text) && entry.Placeholder != null)
                     state += $" [placeholder \"{entry.Placeholder}\"]";
                 items.Add(new Item { Path = path, Text = text, Target = element, Line = $"{indent}{path ?? "-"} {element.GetType().Name}{(text != null ? $" \"{text}\"" : "")}{state}" });
                 indent += "  ";
+                foreach (var span in (element as Forms.Label)?.FormattedText?.Spans.Where(span => span.GestureRecognizers.Count > 0 && !string.IsNullOrWhiteSpace(span.Text)) ?? Enumerable.Empty<Forms.Span>())
+                    items.Add(new Item { Text = span.Text, Target = span, Line = $"{indent}- Span \"{span.Text}\"" });
             }
             foreach (var child in ((Forms.IElementController)element).LogicalChildren)
                 Elements(child, indent, names, items);
@@ -343,8 +356,10 @@ namespace Android.Device
                                 imageButton.SendClicked();
                                 return;
                             }
-                            else if (e is Forms.View view && view.GestureRecognizers.OfType<Forms.TapGestureRecognizer>().ToList() is var taps && taps.Count > 0)
+                            else if (e is Forms.IGestureRecognizers gestures && gestures.GestureRecognizers.OfType<Forms.TapGestureRecognizer>().ToList() is var taps && taps.Count > 0)
                             {
+                                // A span's taps come from its label (span → formatted string → label).
+                                var view = e as Forms.View ?? e.Parent?.Parent as Forms.View;
                                 foreach (var g in taps)
                                 {
                                     if (g.Command?.CanExecute(g.CommandParameter) == true)

@@ -9,7 +9,8 @@ namespace Android.Device
     {
         /// <summary>
         /// --api URL (an API stand-in already running) or --catalog DIR [--api-data DIR] (one started here on a
-        /// free loopback port); --data DIR (the app's data folder), --device-id ID, --log FILE (logcat).
+        /// free loopback port); --data DIR (the app's data folder), --device-id ID, --log FILE (logcat), --offline (start
+        /// with no connection).
         /// Then one command per line on stdin (see Phone.Execute).
         /// </summary>
         public static async Task Main(string[] args)
@@ -24,6 +25,11 @@ namespace Android.Device
                 api = (await PelriRiaApi.Program.StartAsync(apiArgs)).Urls.First();
             }
             var log = Arg("--log") is string logFile ? new System.IO.StreamWriter(logFile, true) { AutoFlush = true } : null;
+            if (args.Contains("--offline"))
+            {
+                App.AndroidHost.Online = false;
+                Xamarin.Essentials.Connectivity.Offline = true;
+            }
             var phone = Phone.Start(api, Arg("--data") ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-data"), Arg("--device-id"), log);
             Console.WriteLine($"device ready: data {App.AndroidHost.DataFolder}, device id {App.AndroidHost.DeviceId}, API {api}");
             Console.Write(phone.Events());

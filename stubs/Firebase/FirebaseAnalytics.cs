@@ -1,4 +1,5 @@
-// Stand-in for Firebase.Analytics.FirebaseAnalytics: events are accepted and go nowhere.
+// Stand-in for Firebase.Analytics.FirebaseAnalytics: logged events are kept in memory for the device to print.
+using System.Collections.Generic;
 using Android.Content;
 using Android.OS;
 
@@ -8,6 +9,8 @@ namespace Firebase.Analytics
     {
         static readonly FirebaseAnalytics instance = new FirebaseAnalytics();
 
+        public static List<KeyValuePair<string, Bundle>> Events { get; } = new List<KeyValuePair<string, Bundle>>();
+
         public static FirebaseAnalytics GetInstance(Context context) => instance;
 
         public void SetUserId(string id)
@@ -16,6 +19,8 @@ namespace Firebase.Analytics
 
         public void LogEvent(string name, Bundle parameters)
         {
+            lock (Events)
+                Events.Add(new KeyValuePair<string, Bundle>(name, parameters));
         }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.Forms.Platform.Android's native embedding: a Forms page hosted in an AndroidX fragment.
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Views;
@@ -16,11 +18,13 @@ namespace Xamarin.Forms.Platform.Android
 
     /// <summary>
     /// Shows its page while resumed (Appearing/Disappearing follow the fragment). The fragment's view
-    /// holds the native renderers of the page's elements that have an exported renderer.
+    /// holds the native renderers of the page's elements that have an exported renderer. A CollectionView's
+    /// rows (ItemsSource's items through ItemTemplate) become its logical children, as its RecyclerView's rows.
     /// </summary>
     public class FragmentContainer : Fragment
     {
         readonly Dictionary<Element, global::Android.Views.View> renderers = new Dictionary<Element, global::Android.Views.View>();
+        readonly HashSet<ItemsView> lists = new HashSet<ItemsView>();
         FrameLayout frame;
 
         public FragmentContainer(Page page) { Page = page; }
@@ -76,8 +80,40 @@ namespace Xamarin.Forms.Platform.Android
                 renderers[element] = (global::Android.Views.View)renderer;
                 frame.AddView((global::Android.Views.View)renderer);
             }
+            if (element is ItemsView list && lists.Add(list))
+            {
+                INotifyCollectionChanged source = null;
+                void Changed(object sender, NotifyCollectionChangedEventArgs e) => Device.BeginInvokeOnMainThread(() => Rows(list));
+                void Follow()
+                {
+                    if (source != null)
+                        source.CollectionChanged -= Changed;
+                    if ((source = list.ItemsSource as INotifyCollectionChanged) != null)
+                        source.CollectionChanged += Changed;
+                    Rows(list);
+                }
+                list.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == ItemsView.ItemsSourceProperty.PropertyName || e.PropertyName == ItemsView.ItemTemplateProperty.PropertyName)
+                        Follow();
+                };
+                Follow();
+            }
             foreach (var child in ((IElementController)element).LogicalChildren)
                 Add(child);
+        }
+
+        /// <summary>One row per item, its template's view bound to the item (a plain label without template).</summary>
+        static void Rows(ItemsView list)
+        {
+            foreach (var row in ((IElementController)list).LogicalChildren.ToList())
+                list.RemoveLogicalChild(row);
+            foreach (var item in list.ItemsSource ?? new object[0])
+            {
+                var row = list.ItemTemplate?.CreateContent(item, list) as View ?? new Label { Text = item?.ToString() };
+                row.BindingContext = item;
+                list.AddLogicalChild(row);
+            }
         }
     }
 }

@@ -25,6 +25,11 @@ namespace PelriRia.Tests.Start
             Assert.StartsWith("activity SingleProductView (SingleProductViewModel)", shown);
             Assert.Contains("Heading Label \"The Open Door\"", shown);
 
+            // A suggestion tile opens its product's page through the page's command; back returns to this one.
+            phone.Execute("tap list#0");
+            Assert.Contains("Heading Label \"The Locked Garden\"", phone.Execute("screen"));
+            phone.Execute("back");
+
             // AddFavorite's handler logs through RemoteLogging: no crash, no error report.
             var events = phone.Execute("tap BasePage/Header/FavButton") + phone.Execute("back");
             Assert.DoesNotContain("crash", events);

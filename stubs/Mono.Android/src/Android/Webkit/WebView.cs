@@ -52,7 +52,10 @@ namespace Android.Webkit
                 Post(() => resultCallback.OnReceiveValue(null));
         }
 
-        /// <summary>Records the URL, then (on the UI thread) calls the client's OnPageStarted and OnPageFinished.</summary>
+        /// <summary>
+        /// Records the URL, then (on the UI thread) calls the client's OnPageStarted and OnPageFinished; offline, a web page
+        /// not served by the phone itself (at localhost) gets OnReceivedError between them, as on a phone without network.
+        /// </summary>
         void Load(string url)
         {
             if (url.StartsWith("javascript:"))
@@ -66,6 +69,8 @@ namespace Android.Webkit
             Post(() =>
             {
                 client?.OnPageStarted(this, url, null);
+                if (!App.AndroidHost.Online && System.Uri.TryCreate(url, UriKind.Absolute, out var uri) && uri.Scheme.StartsWith("http") && uri.Host != "localhost")
+                    client?.OnReceivedError(this, ClientError.HostLookup, "net::ERR_INTERNET_DISCONNECTED", url);
                 client?.OnPageFinished(this, url);
             });
         }
