@@ -58,6 +58,10 @@ namespace Android.Device
                 AndroidHost.DeviceId = deviceId;
             if (log != null)
                 AndroidHost.Log = log;
+            // The package name is the one the app's manifest declares, as Android gives it.
+            var app = typeof(PelriRia.MobileApp.Android.MainApplication).Assembly;
+            using (var manifest = app.GetManifestResourceStream(app.GetManifestResourceNames().Single(n => n.EndsWith(".AndroidManifest.xml"))))
+                AndroidHost.PackageName = System.Xml.Linq.XDocument.Load(manifest).Root.Attribute("package").Value;
             Xamarin.Essentials.FileSystem.AppDataDirectory = Path.Combine(AndroidHost.DataFolder, "files");
             Xamarin.Essentials.MainThread.Dispatcher = action => new Handler(Looper.MainLooper).Post(action);
             HttpWatch.Start();
@@ -67,7 +71,7 @@ namespace Android.Device
                 AndroidHost.Log.WriteLine("FATAL EXCEPTION: main " + e);
                 phone.Add("crash: " + e.GetType().Name + ": " + e.Message);
             };
-            var types = typeof(PelriRia.MobileApp.Android.MainApplication).Assembly.GetTypes();
+            var types = app.GetTypes();
             AndroidHost.CreateApplication(types.Single(t => t.IsDefined(typeof(ApplicationAttribute))));
             var launcher = types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             AndroidHost.StartActivity(launcher);
