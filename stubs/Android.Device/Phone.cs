@@ -81,6 +81,14 @@ namespace Android.Device
                 launcher.GetMethods().Single(m => m.GetCustomAttribute<ExportAttribute>()?.Name == "MockServiceUrl").Invoke(splash, new object[] { apiUrl });
             });
             phone.Settle(30000, () => AndroidHost.TopActivity?.GetType() != launcher);
+            // Firebase makes the device's push token at the app's first start on a data folder and hands it to the app's service.
+            var tokenFile = Path.Combine(AndroidHost.DataFolder, "firebase-token");
+            if (!File.Exists(tokenFile))
+            {
+                var token = Gms.Extensions.TasksExtensions.AsAsync<Firebase.Iid.IInstanceIdResult>(Firebase.Iid.FirebaseInstanceId.Instance.GetInstanceId()).Result.Token;
+                Task.Run(() => phone.Messaging().OnNewToken(token)).Wait();
+                File.WriteAllText(tokenFile, token);
+            }
             return phone;
         }
 
@@ -422,14 +430,20 @@ namespace Android.Device
         /// <summary>A push message as Firebase delivers it, on a worker thread: {"title": ..., "body": ..., "data": {...}}.</summary>
         void Push(JObject message)
         {
+            var data = message["data"]?.ToObject<Dictionary<string, string>>();
+            Task.Run(() => Messaging().OnMessageReceived(new Firebase.Messaging.RemoteMessage(data, (string)message["title"], (string)message["body"]))).Wait();
+        }
+
+        /// <summary>The app's Firebase messaging service, created on first use.</summary>
+        Firebase.Messaging.FirebaseMessagingService Messaging()
+        {
             if (messaging == null)
             {
                 var type = typeof(PelriRia.MobileApp.Android.MainApplication).Assembly.GetTypes().Single(t => t.IsSubclassOf(typeof(Firebase.Messaging.FirebaseMessagingService)));
                 messaging = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(type);
                 AndroidHost.RunOnUiThread(messaging.OnCreate);
             }
-            var data = message["data"]?.ToObject<Dictionary<string, string>>();
-            Task.Run(() => messaging.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data, (string)message["title"], (string)message["body"]))).Wait();
+            return messaging;
         }
 
         /// <summary>Counts the HTTP requests under way in this process (the app's), through HttpClient's diagnostics.</summary>

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.Essentials.SecureStorage: the values are kept in a file in the app's data folder.
+// Stand-in for Xamarin.Essentials.SecureStorage: the values are kept in a file in the app's data folder, in shared_prefs
+// beside the files folder as on Android (the app deletes the loose files of its files folder at each start).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,7 +48,9 @@ namespace Xamarin.Essentials
             }
         }
 
-        static string FilePath => Path.Combine(FileSystem.AppDataDirectory, FileName);
+        static string Folder => Path.Combine(Path.GetDirectoryName(Path.GetFullPath(FileSystem.AppDataDirectory)), "shared_prefs");
+
+        static string FilePath => Path.Combine(Folder, FileName);
 
         static Dictionary<string, string> Read()
         {
@@ -58,7 +61,7 @@ namespace Xamarin.Essentials
 
         static void Write(Dictionary<string, string> values)
         {
-            Directory.CreateDirectory(FileSystem.AppDataDirectory);
+            Directory.CreateDirectory(Folder);
             var temp = FilePath + ".tmp";
             File.WriteAllText(temp, JsonSerializer.Serialize(values));
             File.Move(temp, FilePath, true);

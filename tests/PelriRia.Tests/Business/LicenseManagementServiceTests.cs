@@ -25,7 +25,7 @@ namespace PelriRia.Tests.Business
         public LicenseManagementServiceTests()
         {
             Directory.CreateDirectory(dataFolder);
-            FileSystem.AppDataDirectory = dataFolder;
+            FileSystem.AppDataDirectory = Path.Combine(dataFolder, "files");
             service = new LicenseManagementService(new StorageDirectories(dataFolder), devices);
         }
 

@@ -20,7 +20,7 @@ namespace PelriRia.Tests.Business
         public ProductFileServiceTests()
         {
             Directory.CreateDirectory(dataFolder);
-            FileSystem.AppDataDirectory = dataFolder;
+            FileSystem.AppDataDirectory = Path.Combine(dataFolder, "files");
             service = new ProductFileService(new Files(), null, new Directories(dataFolder), null, null, null, null, new EventSet(new Inline()), null, null);
         }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Android.Device;
 using Microsoft.AspNetCore.Builder;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace PelriRia.Tests.Start
@@ -12,6 +13,7 @@ namespace PelriRia.Tests.Start
     public sealed class StartedApp : IAsyncLifetime
     {
         WebApplication api;
+        readonly string apiData = Path.Combine(Path.GetTempPath(), "start-api-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>The API stand-in; a test may change its state or its catalog copy (its Store service).</summary>
         public WebApplication Api => api;
@@ -20,11 +22,14 @@ namespace PelriRia.Tests.Start
 
         public async Task InitializeAsync()
         {
-            api = await PelriRiaApi.Program.StartAsync(new[] { "--port", "0", "--catalog", Path.Combine(AppContext.BaseDirectory, "catalog") });
+            api = await PelriRiaApi.Program.StartAsync(new[] { "--port", "0", "--catalog", Path.Combine(AppContext.BaseDirectory, "catalog"), "--data", apiData });
             Phone = Phone.Start(api.Urls.First(), Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N")));
         }
 
         public Task DisposeAsync() => api.StopAsync();
+
+        /// <summary>What the API stand-in has stored.</summary>
+        public PelriRiaApi.State ApiState() => JsonConvert.DeserializeObject<PelriRiaApi.State>(File.ReadAllText(Path.Combine(apiData, "state.json")));
 
         /// <summary>Signs the sample account in from the authentication screen.</summary>
         public void SignIn()
