@@ -425,6 +425,19 @@ namespace PelriRiaApi
             return index >= 0 && index < book.Chapters.Count ? CatalogFile(book.Chapters[index].File) : null;
         }
 
+        /// <summary>An audiobook's download as the app unpacks it: a zip of its chapter files, under their names, with the book's key as password if it has one.</summary>
+        public byte[] AudioZip(Book book)
+        {
+            using (var zip = new Ionic.Zip.ZipFile { Password = book.Key })
+            using (var output = new MemoryStream())
+            {
+                foreach (var chapter in book.Chapters)
+                    zip.AddFile(CatalogFile(chapter.File), string.Empty);
+                zip.Save(output);
+                return output.ToArray();
+            }
+        }
+
         long FileLength(string name)
         {
             var path = CatalogFile(name);

@@ -45,6 +45,7 @@ namespace PelriRia.MobileApp.Android.Views
             try
             {
                 ViewModel.NewIsBusy = true;
+                ViewModel.SelectPlayingStrategy();
                 ViewModel.StartPlayer();
 
                 toolbarYsLogo.Click += ToolbarYsLogo_Click;

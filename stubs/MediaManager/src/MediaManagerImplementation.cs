@@ -15,12 +15,11 @@ namespace MediaManager
     /// <summary>
     /// Plays the queue on a clock: the position advances with time while playing and
     /// PositionChanged is raised every second. An item's length is taken from the size of its file
-    /// or of the HTTP answer (sent with RequestHeaders) at 128 kbit/s; an item that can't be
-    /// opened raises MediaItemFailed.
+    /// or of the HTTP answer (sent with RequestHeaders) at the bit rate of the MP3 frame header it
+    /// starts with (else 128 kbit/s); an item that can't be opened raises MediaItemFailed.
     /// </summary>
     public class MediaManagerImplementation : IMediaManager
     {
-        private const double BytesPerSecond = 128000 / 8;
         private static readonly TimeSpan UpdateInterval = TimeSpan.FromSeconds(1);
         private static readonly TimeSpan StepSize = TimeSpan.FromSeconds(10);
         private static readonly TimeSpan RestartThreshold = TimeSpan.FromSeconds(3);
@@ -295,6 +294,7 @@ namespace MediaManager
         private async Task<TimeSpan> ReadDuration(string mediaUri)
         {
             long length;
+            var head = new byte[3];
             if (Uri.TryCreate(mediaUri, UriKind.Absolute, out var uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
             {
                 using (var request = new HttpRequestMessage(HttpMethod.Get, uri))
@@ -305,6 +305,7 @@ namespace MediaManager
                     {
                         response.EnsureSuccessStatusCode();
                         length = response.Content.Headers.ContentLength ?? 0;
+                        await (await response.Content.ReadAsStreamAsync()).ReadAtLeastAsync(head, head.Length, false);
                     }
                 }
             }
@@ -312,8 +313,22 @@ namespace MediaManager
             {
                 var path = uri != null && uri.IsFile ? uri.LocalPath : mediaUri;
                 length = new FileInfo(path).Length;
+                using (var stream = File.OpenRead(path))
+                    stream.ReadAtLeast(head, head.Length, false);
             }
-            return TimeSpan.FromSeconds(length / BytesPerSecond);
+            return TimeSpan.FromSeconds(length * 8.0 / BitRate(head));
+        }
+
+        /// <summary>Bits per second of an MPEG audio layer III frame header (MPEG-1 or MPEG-2/2.5 rates), else 128000.</summary>
+        private static int BitRate(byte[] head)
+        {
+            var index = head[2] >> 4;
+            if (head[0] != 0xFF || (head[1] & 0xE6) != 0xE2 || index == 0 || index == 15)
+                return 128000;
+            var kbits = (head[1] & 0x18) == 0x18
+                ? new[] { 0, 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 }
+                : new[] { 0, 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160 };
+            return kbits[index] * 1000;
         }
     }
 }

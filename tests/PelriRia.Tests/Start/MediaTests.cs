@@ -2,10 +2,15 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Android.Device;
+using MediaManager;
 using Microsoft.AspNetCore.Http;
+using MvvmCross;
+using PelriRia.MobileApp.Business.Products.Services;
 using Xunit;
 
 namespace PelriRia.Tests.Start
@@ -69,7 +74,7 @@ namespace PelriRia.Tests.Start
         }
 
         [Fact]
-        public void TheFreeAudiobookStreamsFromTheApiAndPlaysToItsEnd()
+        public void TheFreeAudiobookStreamsFromTheApiAndOnceDownloadedPlaysOfflineFromItsUnpackedChapters()
         {
             using var api = new ApiRequests();
             app.SignIn();
@@ -79,16 +84,42 @@ namespace PelriRia.Tests.Start
             phone.Execute("tap BasePage/Header/ReadButton");
 
             var player = app.Screen("activity NativeFormsAudioPlayerView (AudioPlayerViewModel)");
-            Assert.Contains("Label \"One Quiet Second\"", player);
+            Assert.Contains("Label \"Three Short Chapters\"", player);
             Assert.Contains("GET /v2/products/4/info 200", api.Answered);
             Assert.Contains("GET /v2/products/4/documents/401/audio/stream 200", api.Answered);
-            phone.Execute("wait 2");
-            Assert.Contains("\"You have reached the end of the audiobook.\"", phone.Execute("screen"));
+            PlayedToTheEnd();
+            phone.Execute("back");
 
-            phone.Execute("tap OK");
+            // Downloaded, then offline: the player opens the downloaded zip and plays its chapters unpacked beside it.
+            phone.Execute("tap BasePage/Header/OfflineButton");
+            phone.Execute("tap Download");
+            var files = Mvx.IoCProvider.Resolve<IProductFileService>();
+            for (var i = 0; i < 50 && (files.IsDownloading(4) || !files.IsProductFileAvailableInLocal(4)); i++)
+                Thread.Sleep(100);
+            phone.Execute("offline");
+            phone.Execute("tap BasePage/Header/ReadButton");
+            app.Screen("activity NativeFormsAudioPlayerView (AudioPlayerViewModel)");
+            var queue = Mvx.IoCProvider.Resolve<IMediaManager>().Queue;
+            for (var i = 0; i < 50 && !queue.Any(item => item.MediaUri.StartsWith("file://")); i++)
+                Thread.Sleep(100);
+            Assert.Equal(new[] { "freeaudiobook1.mp3", "freeaudiobook2.mp3", "freeaudiobook3.mp3" },
+                queue.Select(item => new Uri(item.MediaUri)).Where(uri => File.Exists(uri.LocalPath)).Select(uri => Path.GetFileName(uri.LocalPath)));
+            PlayedToTheEnd();
+
+            phone.Execute("online");
             phone.Execute("back");
             phone.Execute("back");
             app.SignOut();
+        }
+
+        /// <summary>Waits (up to about 15 s) for the player's end-of-book message, and closes it.</summary>
+        void PlayedToTheEnd()
+        {
+            var screen = app.Phone.Execute("screen");
+            for (var i = 0; i < 30 && !screen.Contains("\"You have reached the end of the audiobook.\""); i++)
+                screen = app.Phone.Execute("wait 0.5") + app.Phone.Execute("screen");
+            Assert.Contains("\"You have reached the end of the audiobook.\"", screen);
+            app.Phone.Execute("tap OK");
         }
 
 
