@@ -92,6 +92,13 @@ namespace Android.Device
             return phone;
         }
 
+        /// <summary>The phone's connection, as Android and Essentials see it.</summary>
+        public static void SetOnline(bool online)
+        {
+            AndroidHost.Online = online;
+            Xamarin.Essentials.Connectivity.Offline = !online;
+        }
+
         /// <summary>Runs one command line; returns what it printed and what the app showed meanwhile (null after quit).</summary>
         public string Execute(string line)
         {
@@ -122,10 +129,7 @@ namespace Android.Device
                             Xamarin.Facebook.Login.LoginManager.DeviceAccessToken = rest == "" ? null : rest;
                         break;
                     case "offline":
-                    case "online":
-                        AndroidHost.Online = parts[0] == "online";
-                        Xamarin.Essentials.Connectivity.Offline = !AndroidHost.Online;
-                        break;
+                    case "online": SetOnline(parts[0] == "online"); break;
                     default: output = "commands: screen, tap <id>, type <id> <text>, done <id>, dismiss <notification>, back, wait <seconds>, js <interface> <method> <args>, push <json>, facebook <token> | error [message], offline, online, quit\n"; break;
                 }
             }

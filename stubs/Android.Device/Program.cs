@@ -26,10 +26,7 @@ namespace Android.Device
             }
             var log = Arg("--log") is string logFile ? new System.IO.StreamWriter(logFile, true) { AutoFlush = true } : null;
             if (args.Contains("--offline"))
-            {
-                App.AndroidHost.Online = false;
-                Xamarin.Essentials.Connectivity.Offline = true;
-            }
+                Phone.SetOnline(false);
             var phone = Phone.Start(api, Arg("--data") ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "android-data"), Arg("--device-id"), log);
             Console.WriteLine($"device ready: data {App.AndroidHost.DataFolder}, device id {App.AndroidHost.DeviceId}, API {api}");
             Console.Write(phone.Events());

@@ -166,7 +166,7 @@ namespace PelriRia.MobileApp.Android.Controls
 
         private Uri GetFullImageUrl(string filename)
         {
-            return UrlHelper.Combine(new Uri(string.IsNullOrWhiteSpace(Business.Helpers.Config.ServiceMockingUrl) ? @"http://cms.editorial.example" : Business.Helpers.Config.ServiceMockingUrl), filename);
+            return UrlHelper.Combine(new Uri(Business.Helpers.Config.GetEditorialServiceUrl()), filename);
         }
     }
 }

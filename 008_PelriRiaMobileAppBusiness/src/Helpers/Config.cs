@@ -37,6 +37,7 @@ namespace PelriRia.MobileApp.Business.Helpers
         public static string AnalyticsBaseUrl = "https://api-analytics.reader-app.example";
         public static string SubscriptionBaseUrl =  "https://api-subscriptions.reader-app.example";
         public static string StreamingBaseUrl = "https://api-streaming.example";
+        public static string EditorialBaseUrl = "http://cms.editorial.example";
 
         public static string AppleAuthUrl { get => InternalWebApiBaseUrl + "/v1/accounts/apple"; }
 
@@ -59,6 +60,11 @@ namespace PelriRia.MobileApp.Business.Helpers
         public static string GetStreamingServiceUrl()
         {
             return string.IsNullOrWhiteSpace(ServiceMockingUrl) ? StreamingBaseUrl : ServiceMockingUrl;
+        }
+
+        public static string GetEditorialServiceUrl()
+        {
+            return string.IsNullOrWhiteSpace(ServiceMockingUrl) ? EditorialBaseUrl : ServiceMockingUrl;
         }
 
         public static string GetAnalyticsServiceUrl()

@@ -64,6 +64,19 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
             if (folder != null)
                 await folder.DeleteAsync();
         }
+
+        /// <summary>
+        /// Deletes a book's folder, or its "id.ext" file when the path is no folder.
+        /// </summary>
+        private async Task DeleteBook(BookInstallationInfos book)
+        {
+            var folder = await FileSystem.Current.GetFolderFromPathAsync(book.Path);
+            if (folder == null)
+                fileService.DeleteFile(book.Path);
+            else
+                await folder.DeleteAsync();
+        }
+
         public async Task DeleteExpiredRightsBooks(int userId)
         {
             var books = await GetInstalledBooks(userId);
@@ -80,11 +93,7 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
                 }
                 else
                 {
-                    var folder = await FileSystem.Current.GetFolderFromPathAsync(book.Path);
-                    if (folder == null)
-                        fileService.DeleteFile(book.Path);
-                    else
-                        await folder.DeleteAsync();
+                    await DeleteBook(book);
                     await DeleteBookImagesCache(userId, book.ProductId);
                 }
             }
@@ -126,11 +135,7 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
                     // The watchdog is started only after the skip check, so a skipped book leaves
                     // no open watchdog entry.
                     id = this.WatchdogBegin("DeleteTemporaryBooks", "Delete temporary book: " + book.ProductId);
-                    var folder = await FileSystem.Current.GetFolderFromPathAsync(book.Path);
-                    if (folder == null)
-                        fileService.DeleteFile(book.Path);
-                    else
-                        await folder.DeleteAsync();
+                    await DeleteBook(book);
                     await DeleteBookImagesCache(userId, book.ProductId);
                     this.WatchdogAck("DeleteTemporaryBooks", "",id:id);
                 }
@@ -144,8 +149,8 @@ namespace PelriRia.MobileApp.Infrastructure.LocalBookStorage
 
         /// <summary>
         /// Only subfolders whose trimmed name parses as an int count: "123" becomes product 123,
-        /// and "abc" is ignored; so do files named so with one extension, "123.epub". A missing install directory or any error gives an empty list, so
-        /// callers then delete nothing.
+        /// and "abc" is ignored; so do files named so with one extension, "123.epub". A missing
+        /// install directory or any error gives an empty list, so callers then delete nothing.
         /// </summary>
         public async Task<List<BookInstallationInfos>> GetInstalledBooks(int userId)
         {
