@@ -147,11 +147,8 @@ namespace PelriRia.Rest
 
         protected async Task<T> GetAsync<T>(string url)
         {
-            using (var dclient = CreateClient())
-            {
-                var response = await dclient.Client.GetAsync(GetUri(url)).ConfigureAwait(false);
-                return await ReadResultAsync<T>(response).ConfigureAwait(false);
-            }
+            var response = await SendAsync(client => client.GetAsync(GetUri(url))).ConfigureAwait(false);
+            return await ReadResultAsync<T>(response).ConfigureAwait(false);
         }
 
         protected async Task<IEnumerable<T>> GetEnumerableAsync<T>(string url)
@@ -161,11 +158,8 @@ namespace PelriRia.Rest
 
         protected async Task<T> PostWithResultAsync<T>(string url, object body)
         {
-            using (var dclient = CreateClient())
-            {
-                var response = await dclient.Client.PostAsync(GetUri(url), BodyContent(body)).ConfigureAwait(false);
-                return await ReadResultAsync<T>(response).ConfigureAwait(false);
-            }
+            var response = await SendAsync(client => client.PostAsync(GetUri(url), BodyContent(body))).ConfigureAwait(false);
+            return await ReadResultAsync<T>(response).ConfigureAwait(false);
         }
 
         protected async Task<IEnumerable<T>> PostWithEnumerableResultAsync<T>(string url, object body)
@@ -175,45 +169,55 @@ namespace PelriRia.Rest
 
         protected async Task<T> PutWithResultAsync<T>(string url, object body)
         {
-            using (var dclient = CreateClient())
-            {
-                var response = await dclient.Client.PutAsync(GetUri(url), BodyContent(body)).ConfigureAwait(false);
-                return await ReadResultAsync<T>(response).ConfigureAwait(false);
-            }
+            var response = await SendAsync(client => client.PutAsync(GetUri(url), BodyContent(body))).ConfigureAwait(false);
+            return await ReadResultAsync<T>(response).ConfigureAwait(false);
         }
 
         protected async Task PostAsync(string url, object body)
         {
-            using (var dclient = CreateClient())
-            {
-                var response = await dclient.Client.PostAsync(GetUri(url), BodyContent(body)).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            var response = await SendAsync(client => client.PostAsync(GetUri(url), BodyContent(body))).ConfigureAwait(false);
+            if (response != null && !response.IsSuccessStatusCode)
+                await AddErrorsAsync(response).ConfigureAwait(false);
         }
 
         protected async Task PutAsync(string url, object body)
         {
-            using (var dclient = CreateClient())
-            {
-                var response = await dclient.Client.PutAsync(GetUri(url), BodyContent(body)).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            var response = await SendAsync(client => client.PutAsync(GetUri(url), BodyContent(body))).ConfigureAwait(false);
+            if (response != null && !response.IsSuccessStatusCode)
+                await AddErrorsAsync(response).ConfigureAwait(false);
         }
 
         protected async Task DeleteAsync(string url)
         {
+            var response = await SendAsync(client => client.DeleteAsync(GetUri(url))).ConfigureAwait(false);
+            if (response != null && !response.IsSuccessStatusCode)
+                await AddErrorsAsync(response).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Sends a call on a lent client. A call that can't reach the server (no connection, timeout)
+        /// is recorded in Error and gives no response.
+        /// </summary>
+        private async Task<HttpResponseMessage> SendAsync(Func<IJaltaRelHttpClient, Task<HttpResponseMessage>> send)
+        {
             using (var dclient = CreateClient())
             {
-                var response = await dclient.Client.DeleteAsync(GetUri(url)).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await AddErrorsAsync(response).ConfigureAwait(false);
+                try
+                {
+                    return await send(dclient.Client).ConfigureAwait(false);
+                }
+                catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
+                {
+                    Error.AddMessage(ex.Message);
+                    return null;
+                }
             }
         }
 
         private async Task<T> ReadResultAsync<T>(HttpResponseMessage response)
         {
+            if (response == null)
+                return default(T);
             if (!response.IsSuccessStatusCode)
             {
                 await AddErrorsAsync(response).ConfigureAwait(false);

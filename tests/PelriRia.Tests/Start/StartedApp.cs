@@ -31,6 +31,21 @@ namespace PelriRia.Tests.Start
         /// <summary>What the API stand-in has stored.</summary>
         public PelriRiaApi.State ApiState() => JsonConvert.DeserializeObject<PelriRiaApi.State>(File.ReadAllText(Path.Combine(apiData, "state.json")));
 
+        /// <summary>Runs the action while the API stand-in is stopped (nothing listens at its address), then starts it there again.</summary>
+        public void WhileTheApiIsDown(Action action)
+        {
+            var port = new Uri(api.Urls.First()).Port;
+            api.StopAsync().Wait();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                api = PelriRiaApi.Program.StartAsync(new[] { "--port", port.ToString(), "--catalog", Path.Combine(AppContext.BaseDirectory, "catalog"), "--data", apiData }).Result;
+            }
+        }
+
         /// <summary>Signs the sample account in from the authentication screen.</summary>
         public void SignIn()
         {
