@@ -116,15 +116,17 @@ namespace PelriRia.Mobile.ViewModels.Helpers
         }
 
         /// <summary>
-        /// Asks for an e-mail and sends it for the current account. The cancel callback clears the
-        /// pending flag. An invalid entry shows an alert whose OK button asks again, for as long as
-        /// the entries stay invalid.
+        /// Asks for an e-mail and sends it for the current account. Cancel ends here, its callback
+        /// having cleared the pending flag. An invalid entry shows an alert whose OK button asks
+        /// again, for as long as the entries stay invalid.
         /// </summary>
         public static async Task HandleRequestEmailNotification()
         {
             IDialogService dialogplatformService = Mvx.IoCProvider.Resolve<IDialogService>();
             var initializerService = Mvx.IoCProvider.Resolve<IUserAPIInitializerService>();
             string email = await dialogplatformService.ShowTextPromptDialog(TextResources.RequestEmailTitle, TextResources.RequestEmailDescription, TextResources.EmailPlaceHolder, TextResources.OkButtonText, TextResources.CancelButtonText, async () => { await SecureStorage.SetAsync(Constants.PendingEmailNotificationKey, false.ToString()); });
+            if (email == null)
+                return;
             if (IsValidEmail(email))
             {
                 var accProv = Mvx.IoCProvider.Resolve<IAccountProvider>();

@@ -106,8 +106,8 @@ namespace PelriRia.MobileApp.AndroidBase.Services
         }
 
         /// <summary>
-        /// On OK the task completes with the typed text, which may be empty. Cancel only runs the
-        /// callback and never completes the task.
+        /// On OK the task completes with the typed text, which may be empty. Cancel runs the
+        /// callback and completes the task with null.
         /// </summary>
         public Task<string> ShowTextPromptDialog(string title, string description, string placeHolder, string okButtonText, string cancelButtonText, Action cancelButtonAction)
         {
@@ -132,6 +132,7 @@ namespace PelriRia.MobileApp.AndroidBase.Services
                 alert.SetNegativeButton(cancelButtonText, delegate (Object s, DialogClickEventArgs args)
                 {
                     cancelButtonAction?.Invoke();
+                    taskCompletionSource.SetResult(null);
                 });
 
                 alert.SetPositiveButton(okButtonText, delegate (Object s, DialogClickEventArgs arg)

@@ -3,7 +3,9 @@ using System.Text.RegularExpressions;
 using Android.App;
 using MvvmCross;
 using MvvmCross.ViewModels;
+using PelriRia.Mobile.ViewModels.Helpers;
 using PelriRia.MobileApp.AndroidBase.Services;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace PelriRia.Tests.Start
@@ -36,6 +38,40 @@ namespace PelriRia.Tests.Start
             AndroidHost.RunOnUiThread(() => Mvx.IoCProvider.Resolve<IMvxAppStart>().Start()).Wait();
             app.Screen("activity AuthenticationView");
             Assert.Contains(app.ApiState().Records, r => r.Kind == "notificationDismissed" && (string)r.Body["NotificationId"] == "51");
+        }
+
+        [Fact]
+        public void CancelOnTheEMailPromptLetsTheHomeLoadAndTheTapBeReportedAndTheRequestIsNotAskedAgain()
+        {
+            // An e-mail request still pending (its prompt was open when the app closed) is asked again when the home opens.
+            SecureStorage.SetAsync(Constants.PendingEmailNotificationKey, true.ToString()).Wait();
+            app.SignIn();
+            var phone = app.Phone;
+            Assert.Contains("\"Complete your profile\"", app.Screen("activity MainActivity"));
+            CancelEachPrompt();
+            var home = phone.Execute("screen");
+            for (var i = 0; i < 30 && !home.Contains("homeRecyclerView#0 ShelfPushView"); i++)
+                home = phone.Execute("wait 0.5") + phone.Execute("screen");
+            Assert.Contains("homeRecyclerView#0 ShelfPushView", home);
+
+            var id = Regex.Match(phone.Execute("push {\"title\": \"Your e-mail\", \"body\": \"Tell us\", \"data\": {\"NotifId\": \"78\", \"NotificationType\": \"RequestEmail\"}}"), @"notification#(\d+):").Groups[1].Value;
+            phone.Execute("tap notification#" + id);
+            CancelEachPrompt();
+            for (var i = 0; i < 30 && !app.ApiState().Records.Any(r => r.Kind == "notificationTapped" && (string)r.Body["NotificationId"] == "78"); i++)
+                phone.Execute("wait 0.5");
+            Assert.Contains(app.ApiState().Records, r => r.Kind == "notificationTapped" && (string)r.Body["NotificationId"] == "78");
+            app.SignOut();
+
+            app.SignIn();
+            Assert.DoesNotContain("\"Complete your profile\"", phone.Execute("wait 1") + phone.Execute("screen"));
+            app.SignOut();
+        }
+
+        /// <summary>Cancels the e-mail prompts on the screen (the home asks both when it starts and when it appears).</summary>
+        void CancelEachPrompt()
+        {
+            for (var i = 0; i < 5 && (app.Phone.Execute("wait 0.5") + app.Phone.Execute("screen")).Contains("\"Complete your profile\""); i++)
+                app.Phone.Execute("tap Cancel");
         }
     }
 }
