@@ -308,7 +308,7 @@ namespace PelriRia.Mobile.ViewModels
                     }
 
                     await MediaManager.Play(MediaItems);
-                    if (_audioBookmark != null) await PlayAtBookMark(CurrentChapter);
+                    if (_audioBookmark != null) await PlayAtBookMark(_audioBookmark.PageNumber);
 
                     NewIsBusy = false;
                 }

@@ -6,10 +6,15 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Android.App;
 using Android.Device;
 using MediaManager;
 using Microsoft.AspNetCore.Http;
 using MvvmCross;
+using MvvmCross.Platforms.Android.Views;
+using PelriRia.Mobile.ViewModels;
+using PelriRia.Mobile.ViewModels.Helpers;
+using PelriRia.MobileApp.Business.Accounts.Services;
 using PelriRia.MobileApp.Business.Products.Services;
 using Xunit;
 
@@ -74,7 +79,7 @@ namespace PelriRia.Tests.Start
         }
 
         [Fact]
-        public void TheFreeAudiobookStreamsFromTheApiAndOnceDownloadedPlaysOfflineFromItsUnpackedChapters()
+        public void TheFreeAudiobookStreamsFromTheApiAndOnceDownloadedPlaysOfflineFromItsUnpackedChaptersResumingInTheSavedOne()
         {
             using var api = new ApiRequests();
             app.SignIn();
@@ -104,6 +109,17 @@ namespace PelriRia.Tests.Start
                 Thread.Sleep(100);
             Assert.Equal(new[] { "freeaudiobook1.mp3", "freeaudiobook2.mp3", "freeaudiobook3.mp3" },
                 queue.Select(item => new Uri(item.MediaUri)).Where(uri => File.Exists(uri.LocalPath)).Select(uri => Path.GetFileName(uri.LocalPath)));
+            PlayedToTheEnd();
+
+            // Left half a second into the second chapter, the downloaded book reopens there.
+            phone.Execute("back");
+            Mvx.IoCProvider.Resolve<AudioBookmarkSaver>().UpsertBookmark(4, Mvx.IoCProvider.Resolve<IAccountProvider>().CurrentAccount.Id, 0.5m, 1);
+            phone.Execute("tap BasePage/Header/ReadButton");
+            app.Screen("activity NativeFormsAudioPlayerView (AudioPlayerViewModel)");
+            var reopened = (AudioPlayerViewModel)((MvxActivity)AndroidHost.TopActivity).ViewModel;
+            for (var i = 0; i < 50 && !reopened.BookmarkSet; i++)
+                Thread.Sleep(100);
+            Assert.Equal(1, queue.CurrentIndex);
             PlayedToTheEnd();
 
             phone.Execute("online");
