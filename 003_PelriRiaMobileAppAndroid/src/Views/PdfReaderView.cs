@@ -63,9 +63,8 @@ public class PdfReaderView : MvxActivity<PdfReaderViewModel>,
     private int originalLuminosity;
 
     /// <summary>
-    /// The getter reads the system brightness, which ranges 0 to 255, while the setter divides by
-    /// 100 to get the window's 0.0 to 1.0 scale. A read value is therefore not on the same scale as
-    /// one that is written.
+    /// The getter reads the system brightness, which ranges 0 to 255, and the setter divides by
+    /// 255 to get the window's 0.0 to 1.0 scale.
     /// </summary>
     public int ScreenLuminosity
     {
@@ -93,12 +92,11 @@ public class PdfReaderView : MvxActivity<PdfReaderViewModel>,
         {
             WindowManagerLayoutParams lp = new WindowManagerLayoutParams();
             // Zero or a negative value is raised to 1, so the window brightness never drops to 0.
-            // For example, a value of 40 is applied as 0.4.
             var intensity = value > 0 ? value : 1;
             // Copying the current attributes first keeps the other window flags, such as
             // fullscreen and secure, when the new parameters are assigned back.
             lp.CopyFrom(this.Window.Attributes);
-            lp.ScreenBrightness = intensity / 100.0f;
+            lp.ScreenBrightness = intensity / 255.0f;
             this.Window.Attributes = lp;
         }
     }

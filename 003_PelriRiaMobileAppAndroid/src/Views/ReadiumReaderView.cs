@@ -180,7 +180,7 @@ namespace PelriRia.MobileApp.Android.Views
                 WindowManagerLayoutParams lp = new WindowManagerLayoutParams();
                 var intensity = value > 0 ? value : 1;
                 lp.CopyFrom(Window.Attributes);
-                lp.ScreenBrightness = intensity / 100.0f;
+                lp.ScreenBrightness = intensity / 255.0f;
                 Window.Attributes = lp;
             }
         }
