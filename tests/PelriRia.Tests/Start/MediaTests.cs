@@ -131,10 +131,7 @@ namespace PelriRia.Tests.Start
         /// <summary>Waits (up to about 15 s) for the player's end-of-book message, and closes it.</summary>
         void PlayedToTheEnd()
         {
-            var screen = app.Phone.Execute("screen");
-            for (var i = 0; i < 30 && !screen.Contains("\"You have reached the end of the audiobook.\""); i++)
-                screen = app.Phone.Execute("wait 0.5") + app.Phone.Execute("screen");
-            Assert.Contains("\"You have reached the end of the audiobook.\"", screen);
+            app.ScreenShowing("\"You have reached the end of the audiobook.\"");
             app.Phone.Execute("tap OK");
         }
 

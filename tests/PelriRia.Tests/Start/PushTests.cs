@@ -49,10 +49,7 @@ namespace PelriRia.Tests.Start
             var phone = app.Phone;
             Assert.Contains("\"Complete your profile\"", app.Screen("activity MainActivity"));
             CancelEachPrompt();
-            var home = phone.Execute("screen");
-            for (var i = 0; i < 30 && !home.Contains("homeRecyclerView#0 ShelfPushView"); i++)
-                home = phone.Execute("wait 0.5") + phone.Execute("screen");
-            Assert.Contains("homeRecyclerView#0 ShelfPushView", home);
+            app.ScreenShowing("homeRecyclerView#0 ShelfPushView");
 
             var id = Regex.Match(phone.Execute("push {\"title\": \"Your e-mail\", \"body\": \"Tell us\", \"data\": {\"NotifId\": \"78\", \"NotificationType\": \"RequestEmail\"}}"), @"notification#(\d+):").Groups[1].Value;
             phone.Execute("tap notification#" + id);

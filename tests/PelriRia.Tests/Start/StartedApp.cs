@@ -22,7 +22,7 @@ namespace PelriRia.Tests.Start
 
         public async Task InitializeAsync()
         {
-            api = await PelriRiaApi.Program.StartAsync(new[] { "--port", "0", "--catalog", Path.Combine(AppContext.BaseDirectory, "catalog"), "--data", apiData });
+            api = await StartApi(0);
             Phone = Phone.Start(api.Urls.First(), Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N")));
         }
 
@@ -42,9 +42,13 @@ namespace PelriRia.Tests.Start
             }
             finally
             {
-                api = PelriRiaApi.Program.StartAsync(new[] { "--port", port.ToString(), "--catalog", Path.Combine(AppContext.BaseDirectory, "catalog"), "--data", apiData }).Result;
+                api = StartApi(port).Result;
             }
         }
+
+        /// <summary>Starts the API stand-in on the port (0: a free one) with the sample catalog and this run's data.</summary>
+        Task<WebApplication> StartApi(int port) =>
+            PelriRiaApi.Program.StartAsync(new[] { "--port", port.ToString(), "--catalog", Path.Combine(AppContext.BaseDirectory, "catalog"), "--data", apiData });
 
         /// <summary>Signs the sample account in from the authentication screen.</summary>
         public void SignIn()
@@ -62,6 +66,16 @@ namespace PelriRia.Tests.Start
             Phone.Execute("tap home");
             Phone.Execute("tap fragment_ys_menu_logout");
             Screen("activity AuthenticationView (AuthenticationViewModel)");
+        }
+
+        /// <summary>The screen, once it shows the text (within about 15 s).</summary>
+        public string ScreenShowing(string text)
+        {
+            var screen = Phone.Execute("screen");
+            for (var i = 0; i < 30 && !screen.Contains(text); i++)
+                screen = Phone.Execute("wait 0.5") + Phone.Execute("screen");
+            Assert.Contains(text, screen);
+            return screen;
         }
 
         /// <summary>The screen, once its first line starts so (within about 15 s).</summary>
