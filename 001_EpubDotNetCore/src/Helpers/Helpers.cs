@@ -54,7 +54,8 @@ namespace EpubDotNet.Core.Helpers
             // Ensures combined path does not start at root and go up, remediates Zip Slip or Directory Traversal
             var normalized = Path.GetFullPath(combinedPath);
 
-            if (normalized.StartsWith(Path.GetFullPath(p1))) return combinedPath;
+            var basePath = Path.GetFullPath(p1).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            if (normalized == basePath || normalized.StartsWith(basePath + Path.DirectorySeparatorChar)) return combinedPath;
 
             return "";
         }
