@@ -23,10 +23,10 @@ namespace EpubDotNet.Core.Services
         }
 
         /// <summary>
-        /// Position is in thousandths of the book. The loop compares each chapter's own count, not
-        /// a running total, with the target word. E.g. counts 3000, 8000, 9000 and position 250
+        /// Position is in thousandths of the book. The loop compares the running total, including
+        /// each chapter's count, with the target word. E.g. counts 3000, 8000, 9000 and position 250
         /// give total 20000 and target 5000. The first chapter passes (3000 &lt; 5000), and the
-        /// second stops the loop (8000 &gt;= 5000). The result is (20000, ("first IdRef", 3000),
+        /// second stops the loop (11000 &gt;= 5000). The result is (20000, ("first IdRef", 3000),
         /// 5000). Item2 is null when the first chapter already reaches the target or the list is
         /// empty.
         /// </summary>
@@ -39,7 +39,7 @@ namespace EpubDotNet.Core.Services
             int progress = 0;
             foreach (var item in wordsCount)
             {
-                if (item.Count >= progressWordPosition)
+                if (progress + item.Count >= progressWordPosition)
                 {
                     break;
                 }
