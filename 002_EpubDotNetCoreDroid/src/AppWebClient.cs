@@ -7,6 +7,7 @@ namespace EpubDotNet.Core.Droid
 	public class AppWebClient : WebViewClient
 	{
 		private readonly Action<string> _onPageFinished;
+		private string _retriedUrl;
 
 		public AppWebClient(Action<string> onPageFinished)
 		{
@@ -28,6 +29,7 @@ namespace EpubDotNet.Core.Droid
 			}
 			else
 			{
+				_retriedUrl = null;
 				view.LoadUrl(url);
 			}
 
@@ -40,10 +42,11 @@ namespace EpubDotNet.Core.Droid
 		{
 			try
 			{
-				// Only the local book server is retried; the page is reloaded after any load error
+				// Only the local book server is retried; the page is reloaded once after a load error
 				// from it.
-				if (failingUrl.StartsWith("http://localhost"))
+				if (failingUrl.StartsWith("http://localhost") && failingUrl != _retriedUrl)
 				{
+					_retriedUrl = failingUrl;
 					view.LoadUrl(failingUrl);
 				}
 			}
