@@ -43,7 +43,8 @@ namespace PelriRia.MobileApp.Android.Adapters
         /// <summary>
         /// Each entry pairs a product id with a handler registered on the file service, so the
         /// handler can be removed again when a row is rebound. Entries are only removed by
-        /// UnbindDownloadProgress, which runs for the product being bound.
+        /// UnbindDownloadProgress, which runs for the product being bound and for the handlers the
+        /// row held before.
         /// </summary>
         public List<Tuple<int, DownloadProgress>> downloadProgressDelegates = new List<Tuple<int, DownloadProgress>>();
         public List<Tuple<int, DownloadCompleted>> downloadCompletedDelegates = new List<Tuple<int, DownloadCompleted>>();
@@ -134,6 +135,7 @@ namespace PelriRia.MobileApp.Android.Adapters
                 onProductTap(model);
             }));
 
+            UnbindDownloadProgress(holder);
             holder.ProductDownloadProgressView.ProductId = model.Product.Id;
             holder.ProductDownloadProgressView.Visibility = productFileService.IsDownloading(model.Product.Id) ? ViewStates.Visible : ViewStates.Invisible;
 
@@ -217,13 +219,16 @@ namespace PelriRia.MobileApp.Android.Adapters
 
             productFileService.Register(model.Product.Id, onDownloadProgress);
             downloadProgressDelegates.Add(new Tuple<int, DownloadProgress>(model.Product.Id, onDownloadProgress));
+            holder.OnDownloadProgress = onDownloadProgress;
 
             var onDownloadCompleted = new DownloadCompleted((sender, e) =>
             {
                 try
                 {
-                    // The completion handler checks the model's product id rather than the view's,
-                    // so the holder's current product is not compared here.
+                    // The holder may have been recycled for another book since registration;
+                    // events are dropped when the view no longer shows this model's product.
+                    if (model.Product.Id != holder.ProductDownloadProgressView.ProductId) return;
+
                     if (e.ProductId == model.Product.Id)
                     {
                         UpdateReadButton(holder, model);
@@ -239,6 +244,7 @@ namespace PelriRia.MobileApp.Android.Adapters
             });
             productFileService.Register(model.Product.Id, onDownloadCompleted);
             downloadCompletedDelegates.Add(new Tuple<int, DownloadCompleted>(model.Product.Id, onDownloadCompleted));
+            holder.OnDownloadCompleted = onDownloadCompleted;
         }
 
         /// <summary>
@@ -254,6 +260,22 @@ namespace PelriRia.MobileApp.Android.Adapters
 
                 downloadCompletedDelegates.Where(l => l.Item1 == model.Product.Id).ToList().ForEach(l => productFileService.Remove(model.Product.Id, l.Item2));
                 downloadCompletedDelegates.RemoveAll(l => l.Item1 == model.Product.Id);
+            }
+            catch (Exception ex)
+            {
+                ErrorReportingUtility.Report(ex, null, LogLevel.Error);
+            }
+        }
+
+        void UnbindDownloadProgress(ProductListRecyclerViewHolder holder)
+        {
+            try
+            {
+                downloadProgressDelegates.Where(l => l.Item2 == holder.OnDownloadProgress).ToList().ForEach(l => productFileService.Remove(l.Item1, l.Item2));
+                downloadProgressDelegates.RemoveAll(l => l.Item2 == holder.OnDownloadProgress);
+
+                downloadCompletedDelegates.Where(l => l.Item2 == holder.OnDownloadCompleted).ToList().ForEach(l => productFileService.Remove(l.Item1, l.Item2));
+                downloadCompletedDelegates.RemoveAll(l => l.Item2 == holder.OnDownloadCompleted);
             }
             catch (Exception ex)
             {
@@ -329,5 +351,7 @@ namespace PelriRia.MobileApp.Android.Adapters
         public ProgressBar ReadProgress { get; set; }
         public View Divider { get; set; }
         public ImageView ProductTypeIconImageView { get; set; }
+        public DownloadProgress OnDownloadProgress { get; set; }
+        public DownloadCompleted OnDownloadCompleted { get; set; }
     }
 }
