@@ -91,7 +91,7 @@ namespace PelriRia.MobileApp.Android.Adapters
 
             // Covers are spaced 16dp apart; the final one has no right margin so the row ends
             // flush.
-            var imageContainerLayoutParams = new ViewGroup.MarginLayoutParams(holder.ImageContainer.LayoutParameters);
+            var imageContainerLayoutParams = holder.ImageContainer.LayoutParameters.JavaCast<ViewGroup.MarginLayoutParams>();
             imageContainerLayoutParams.RightMargin = (int)DisplayMetrics.ConvertDpToPixel(context, isLast ? 0 : 16);
             holder.ImageContainer.LayoutParameters = imageContainerLayoutParams;
         }
