@@ -85,8 +85,14 @@ namespace PelriRia.MobileApp.Android.Controls
                 }
 
                 int breakpoint = 350; //dp
-                // Width is zero until the view has been laid out, so an unmeasured view always
-                // takes the stacked branch.
+                // Width is zero until the view has been laid out; a posted action runs after the
+                // layout pass, so the width is read then.
+                if (this.Width == 0)
+                {
+                    var laidOut = new TaskCompletionSource<bool>();
+                    Post(() => laidOut.TrySetResult(true));
+                    await laidOut.Task;
+                }
                 float widthDp = DisplayMetrics.ConvertPixelsToDp(Context, this.Width);
 
                 var imageView1Params = new global::Android.Widget.LinearLayout.LayoutParams(-1, -2, 0.5f);
@@ -152,13 +158,22 @@ namespace PelriRia.MobileApp.Android.Controls
             // The cache file path is derived from the URL, so a changed image needs a new URL to
             // be fetched again.
             var path = storage.GetHomeImageStoragePath(url);
-            // A file left over from an interrupted copy counts as cached and is decoded as it
-            // stands.
+            // The image is written to a temporary file first and only moved into place once
+            // the copy has completed.
             if (!File.Exists(path))
             {
+                var tempPath = path + ".tmp";
                 using(Stream stream = await downloadService.DownloadImage(url))
-                using (FileStream fs = File.OpenWrite(path)) {
+                using (FileStream fs = File.Create(tempPath)) {
                     await stream.CopyToAsync(fs);
+                }
+                if (!File.Exists(path))
+                {
+                    File.Move(tempPath, path);
+                }
+                else
+                {
+                    File.Delete(tempPath);
                 }
             }
             return await BitmapFactory.DecodeFileAsync(path);
