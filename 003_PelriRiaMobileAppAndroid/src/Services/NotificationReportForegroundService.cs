@@ -47,9 +47,8 @@ namespace PelriRia.MobileApp.Android.Services
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
-            // Intent can be null when the system restarts a sticky service, and then this line
-            // throws.
-            if (intent.Action.Equals(AndroidConstants.StartNotificationReportService))
+            // Intent can be null when the system restarts a sticky service.
+            if (intent != null && intent.Action.Equals(AndroidConstants.StartNotificationReportService))
             {
                 Bundle extras = intent.Extras;
 
