@@ -115,7 +115,7 @@ namespace PelriRia.MobileApp.Android.Utilities
             (string countryShortName, string countryFullName) = await GetCountry(context);
             // Requires both the locale's country code and its display name to match, so a device
             // whose display language is not English can fail the name check.
-            return countryShortName.ToLower() == "fr" && countryFullName.ToLower() == "france";
+            return countryShortName?.ToLower() == "fr" && countryFullName?.ToLower() == "france";
         }
 
         /// <summary>
