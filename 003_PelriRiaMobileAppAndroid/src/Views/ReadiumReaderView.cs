@@ -115,8 +115,17 @@ namespace PelriRia.MobileApp.Android.Views
                     cfi);
 
                 // The server starts on a background task, so failures inside it are not caught by
-                // the catch block below.
-                Task.Factory.StartNew(() => viewer.StartEpubServer(ViewModel.ProductId, readiumUserSettings));
+                // the catch block below; they are handled by the continuation instead.
+                Task.Factory.StartNew(() => viewer.StartEpubServer(ViewModel.ProductId, readiumUserSettings))
+                    .ContinueWith(t => RunOnUiThread(() =>
+                    {
+                        ErrorReportingUtility.Report(t.Exception);
+                        Mvx.IoCProvider.Resolve<IDialogService>().ShowAlertDialog(
+                            ViewModel.LocalizedText("ReadiumParser_ErrorTitle"),
+                            ViewModel.LocalizedText("ReadiumParser_ErrorDescription"),
+                            ViewModel.LocalizedText("ReadiumParser_ErrorButton"),
+                            () => Finish());
+                    }), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception)
             {
