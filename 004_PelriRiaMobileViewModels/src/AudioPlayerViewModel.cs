@@ -303,8 +303,10 @@ namespace PelriRia.Mobile.ViewModels
                         var msg = $"### Error while unpacking chapters locally." +
                             $"ExceptionMessage: {ex.Message} StackTrace: {ex.StackTrace}";
                         ErrorReportingUtility.Report(msg, nameof(StartPlayer), nameof(AudioPlayerViewModel), LogLevel.Info);
-                        // The failure is rethrown after reporting, so NewIsBusy stays true.
-                        throw;
+                        // After reporting, the busy state is cleared and playback is not started.
+                        IsZipFileBeingExtracted = false;
+                        NewIsBusy = false;
+                        return;
                     }
 
                     await MediaManager.Play(MediaItems);
