@@ -116,7 +116,7 @@ namespace PelriRia.Mobile.ViewModels
             sb.Append("};");
             sb.Append("Xamarin.callAsync = function (action, args, callbackName) {");
             sb.Append("var json = typeof(args) == 'object' ? JSON.stringify(args) : args;");
-            sb.Append("window.webkit.messageHandlers.invokeAction.postMessage(data);");
+            sb.Append("window.webkit.messageHandlers.invokeAction.postMessage(json);");
             sb.Append("};");
             
             Script = sb.ToString();
