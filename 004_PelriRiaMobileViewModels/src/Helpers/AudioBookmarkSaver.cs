@@ -74,7 +74,7 @@ namespace PelriRia.Mobile.ViewModels.Helpers
         {
             // Extract mode is checked first, so no bookmark is ever saved while an extract is
             // stopping.
-            if (_isInExtractMode && IsInExtractPosition(_mediaManager.Queue.CurrentIndex))
+            if (_isInExtractMode && IsInExtractPosition(_mediaManager.Queue.CurrentIndex) && e.Position >= _extractStopTime)
             {
                 _mediaManager.Stop();
             }
