@@ -198,8 +198,8 @@ namespace PelriRia.Mobile.ViewModels
                 {
                     ErrorReportingUtility.Report(e);
                     // The failure event also reads CurrentAccount.UserName. If the catch was
-                    // reached because there is no account, this line throws as well.
-                    analyticService.SendEvent("FailedSendingInitializationUserInfoToAPI", "Firebase token, Country Code, Language", accountProvider.CurrentAccount.UserName, 1);
+                    // reached because there is no account, the user name is sent as null.
+                    analyticService.SendEvent("FailedSendingInitializationUserInfoToAPI", "Firebase token, Country Code, Language", accountProvider.CurrentAccount?.UserName, 1);
                 }
             }
         }
