@@ -64,8 +64,8 @@ namespace PelriRia.Mobile.ViewModels
             MessagingCenter.Instance.Unsubscribe<object, ProductFileService.DownloadProductBackgroundMessage>(this, "StartBackgroundDownload");
             MessagingCenter.Instance
                 .Subscribe<object, ProductFileService.DownloadProductBackgroundMessage>(this, "StartBackgroundDownload", (s, downl) => {
-                    // Only the latest download is remembered, so the error handler and ViewDestroy
-                    // act on the most recent product id.
+                    // Only the latest download is remembered, so ViewDestroy acts on the most
+                    // recent product id.
                     _productCurrentlyReading = downl.ProductId;
                     _productFileService.Register(downl.ProductId, new ErrorOccuredOnDownload(OnDownloadErrorOccured));
                 });
@@ -81,7 +81,7 @@ namespace PelriRia.Mobile.ViewModels
         /// </summary>
         private void OnDownloadErrorOccured(object sender, DownloadErrorEventArgs e)
         {
-            _messageSender.Publish(new OfflineRemoved() { UserId = _accountProvider.CurrentAccount.Id, ProductId = _productCurrentlyReading });
+            _messageSender.Publish(new OfflineRemoved() { UserId = _accountProvider.CurrentAccount.Id, ProductId = e.ProductId ?? _productCurrentlyReading });
 
             _dialogService.ShowAlertDialog(LocalizedText("DownloadErrorOccured"),
                     LocalizedText("DownloadErrorDescription"),
