@@ -164,98 +164,107 @@ namespace PelriRia.Mobile.ViewModels
         }
 
         /// <summary>
-        /// This is async void because MvxCommand needs a void action. The try block covers only the
-        /// account call, so a failure in GetCountry or the network check escapes this handler.
+        /// This is async void because MvxCommand needs a void action, so every exception has to be
+        /// caught here, including failures in GetCountry or the network check.
         /// </summary>
         private async void ExecuteSignUpCommand()
         {
-            // The country is looked up before validation, so even an empty e-mail waits for this
-            // call to finish.
-            var (contryCode, country) = await DependencyService.Get<IUserInfoService>().GetCountry();
-
-            // The previous error is cleared first, so a message left over from an earlier attempt
-            // never stays on screen.
-            InitLoginByEmailError();
-
-            if (string.IsNullOrWhiteSpace(Email))
-            {
-                SetLoginByEmailError(LocalizedText("Error_EmailIsMandatory"));
-                return;
-            }
-
-            // This is only a quick local check; the server's "InvalidEmail" answer below is the
-            // one that decides.
-            if (!Email.Contains("@"))
-            {
-                SetLoginByEmailError(LocalizedText("Error_InvalidEmail"));
-                return;
-            }
-
-            if (await networkStatusService.IsNetworkAvailable() == false)
-            {
-                dialogService.ShowAlertDialog(LocalizedText("Error_NetworkUnreachable_Title"), LocalizedText("Error_NetworkUnreachable_Message"), LocalizedText("Error_OkButton_Text"));
-                return;
-            }
-
             try
             {
-                StartWorking(LocalizedText("IsLoading_Message"));
+                // The country is looked up before validation, so even an empty e-mail waits for this
+                // call to finish.
+                var (contryCode, country) = await DependencyService.Get<IUserInfoService>().GetCountry();
 
-                // The result is materialised once, so the Any and First calls below do not
-                // enumerate the server's result twice.
-                var fieldsValidation = (await accountService.CreateAccountAndSignIn(Email, contryCode, null, false)).ToArray();
+                // The previous error is cleared first, so a message left over from an earlier attempt
+                // never stays on screen.
+                InitLoginByEmailError();
 
-                // Only errors on the "Email" field are shown. An empty array, or errors on other
-                // fields only, counts as success and goes on to navigation.
-                if (fieldsValidation.Any(c => c.FieldName == "Email"))
+                if (string.IsNullOrWhiteSpace(Email))
                 {
-                    // When several Email errors are returned, only the first one decides the
-                    // message.
-                    string messageName = fieldsValidation.First(c => c.FieldName == "Email").MessageName;
-                    switch (messageName)
-                    {
-                        case "DuplicatedEmail":
-                            SetLoginByEmailError(LocalizedText("Error_AccountAlreadyExist"));
-                            analyticService.SendEvent("Authentification", "ErrorSignUp",
-                                "DuplicatedEmail");
-                            break;
-                        case "InvalidEmail":
-                            SetLoginByEmailError(LocalizedText("Error_InvalidEmail"));
-                            analyticService.SendEvent("Authentification", "ErrorSignUp",
-                                "InvalidEmail");
-                            break;
-                        default:
-                            SetLoginByEmailError(LocalizedText("Error_CannotCreateAccount"));
-                            analyticService.SendEvent("Authentification", "ErrorSignUp",
-                                "Unknow");
-                            break;
-                    }
-
-                    // SignUpError is published for every Email error, including ones not matched
-                    // by the switch.
-                    messengerSender.Publish(new SignUpError());
+                    SetLoginByEmailError(LocalizedText("Error_EmailIsMandatory"));
                     return;
                 }
 
-                messengerSender.Publish(new AccountCreated());
+                // This is only a quick local check; the server's "InvalidEmail" answer below is the
+                // one that decides.
+                if (!Email.Contains("@"))
+                {
+                    SetLoginByEmailError(LocalizedText("Error_InvalidEmail"));
+                    return;
+                }
 
-                // The sign-up screen is closed before MainViewModel opens, so back navigation does
-                // not return to it.
-                await navigationService.Close(this);
+                if (await networkStatusService.IsNetworkAvailable() == false)
+                {
+                    dialogService.ShowAlertDialog(LocalizedText("Error_NetworkUnreachable_Title"), LocalizedText("Error_NetworkUnreachable_Message"), LocalizedText("Error_OkButton_Text"));
+                    return;
+                }
 
-                await navigationService.Navigate<MainViewModel>();
+                try
+                {
+                    StartWorking(LocalizedText("IsLoading_Message"));
+
+                    // The result is materialised once, so the Any and First calls below do not
+                    // enumerate the server's result twice.
+                    var fieldsValidation = (await accountService.CreateAccountAndSignIn(Email, contryCode, null, false)).ToArray();
+
+                    // Only errors on the "Email" field are shown. An empty array, or errors on other
+                    // fields only, counts as success and goes on to navigation.
+                    if (fieldsValidation.Any(c => c.FieldName == "Email"))
+                    {
+                        // When several Email errors are returned, only the first one decides the
+                        // message.
+                        string messageName = fieldsValidation.First(c => c.FieldName == "Email").MessageName;
+                        switch (messageName)
+                        {
+                            case "DuplicatedEmail":
+                                SetLoginByEmailError(LocalizedText("Error_AccountAlreadyExist"));
+                                analyticService.SendEvent("Authentification", "ErrorSignUp",
+                                    "DuplicatedEmail");
+                                break;
+                            case "InvalidEmail":
+                                SetLoginByEmailError(LocalizedText("Error_InvalidEmail"));
+                                analyticService.SendEvent("Authentification", "ErrorSignUp",
+                                    "InvalidEmail");
+                                break;
+                            default:
+                                SetLoginByEmailError(LocalizedText("Error_CannotCreateAccount"));
+                                analyticService.SendEvent("Authentification", "ErrorSignUp",
+                                    "Unknow");
+                                break;
+                        }
+
+                        // SignUpError is published for every Email error, including ones not matched
+                        // by the switch.
+                        messengerSender.Publish(new SignUpError());
+                        return;
+                    }
+
+                    messengerSender.Publish(new AccountCreated());
+
+                    // The sign-up screen is closed before MainViewModel opens, so back navigation does
+                    // not return to it.
+                    await navigationService.Close(this);
+
+                    await navigationService.Navigate<MainViewModel>();
+                }
+                catch (Exception e)
+                {
+                    ErrorReportingUtility.Report(e);
+
+                    dialogService.ShowAlertDialog(LocalizedText("Error_ErrorOccured"), LocalizedText("Error_UnableSignup"), LocalizedText("Error_OkButton_Text"));
+                }
+                finally
+                {
+                    // StopWorking runs on every path after StartWorking, but the early returns above
+                    // come before StartWorking and never show the loader.
+                    StopWorking();
+                }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                ErrorReportingUtility.Report(e);
+                ErrorReportingUtility.Report(ex);
 
                 dialogService.ShowAlertDialog(LocalizedText("Error_ErrorOccured"), LocalizedText("Error_UnableSignup"), LocalizedText("Error_OkButton_Text"));
-            }
-            finally
-            {
-                // StopWorking runs on every path after StartWorking, but the early returns above
-                // come before StartWorking and never show the loader.
-                StopWorking();
             }
         }
 
