@@ -341,8 +341,8 @@ namespace PelriRia.Mobile.ViewModels
 
         public override void ViewDisappearing()
         {
-            // Unsubscribed on disappearing, so busy changes after this point no longer refresh the
-            // commands.
+            // Unsubscribed on disappearing, so busy changes no longer refresh the commands until
+            // the page appears again.
             PropertyChanged -= SingleProductViewModel_PropertyChanged;
             base.ViewDisappearing();
         }
@@ -841,6 +841,8 @@ namespace PelriRia.Mobile.ViewModels
 
         public override void ViewAppeared()
         {
+            PropertyChanged -= SingleProductViewModel_PropertyChanged;
+            PropertyChanged += SingleProductViewModel_PropertyChanged;
             SetProgressBar();
 
             if (Product != null)
