@@ -97,9 +97,11 @@ namespace PelriRia.MobileApp.Bookmarks.Bus
 
                                 if (localAuto != null)
                                 {
-                                    if (localAuto.DateUpdate > remoteBookmark.DateUpdate)
+                                    if (localAuto.DateUpdate > remoteBookmark.DateUpdate.ToUniversalTime())
                                     {
+                                        var remoteId = remoteBookmark.BookmarkId;
                                         copyBookmark(localAuto, remoteBookmark);
+                                        remoteBookmark.BookmarkId = remoteId;
                                         localAuto.Deleted = true;
                                     }
                                     else
