@@ -56,9 +56,9 @@ namespace PelriRia.MobileApp.FavoritesPage.Bus.Handlers
                 UserId = message.UserId, FavoritedDate = message.Date, Product = product
             };
 
-            // This checks the product id only, not the user, so an existing favourite for this
-            // product from any account blocks the insert.
-            if (!dataGateway.Favorites.Find(f => f.ProductId == message.ProductId).Any())
+            // This checks the product id and the user, so only an existing favourite for this
+            // product from the same account blocks the insert.
+            if (!dataGateway.Favorites.Find(f => f.ProductId == message.ProductId && f.UserId == message.UserId).Any())
                 dataGateway.Favorites.Insert(fav);
 
             double progress = 0;
