@@ -55,9 +55,9 @@ namespace PelriRia.MobileApp.OfflinesPage.Bus.Handlers
                 Product = product
             };
             
-            // The insert is skipped if any local entry already has this product, whatever its
+            // The insert is skipped if a local entry already has this product for this
             // user, so repeated events do not add duplicates.
-            if (!dataGateway.Offlines.Find(f => f.ProductId == message.ProductId).Any())
+            if (!dataGateway.Offlines.Find(f => f.ProductId == message.ProductId && f.UserId == message.UserId).Any())
                 dataGateway.Offlines.Insert(offline);
 
             int progress = 0;
