@@ -41,6 +41,8 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
 
         private readonly IOfflineRepository offlineStorage;
         private readonly IFavoriteRepository favoriteStorage;
+
+        private readonly object sync = new object();
         
 
         private int position;
@@ -66,36 +68,46 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
         {
             // The first absolute index after the window; with lowerIndex 20 and 40 items this is
             // 60.
-            var higherIndex = lowerIndex + products.Count;
+            int higherIndex;
+            lock (sync)
+                higherIndex = lowerIndex + products.Count;
             var newItems = (await loadFunc(higherIndex, Take)).ToList();
 
-            this.inOfflines.AddRange(newItems.GetProductsInOfflines(offlineStorage));
-            inFavorites.AddRange(newItems.GetProductsInFavorites(favoriteStorage));
+            lock (sync)
+            {
+                this.inOfflines.AddRange(newItems.GetProductsInOfflines(offlineStorage));
+                inFavorites.AddRange(newItems.GetProductsInFavorites(favoriteStorage));
 
-            products.AddRange(newItems);
+                products.AddRange(newItems);
+            }
         }
 
         private async Task LoadPreviousList()
         {
-            // Clamped at zero, so near the start the page can overlap items already held: with
-            // lowerIndex 5 it requests items 0 to 19.
+            // Clamped at zero, so near the start the page is shorter: with lowerIndex 5 it
+            // requests items 0 to 4.
             var beginAt = Math.Max(lowerIndex - Take, 0);
-            var newProducts = (await loadFunc(beginAt, Take)).ToList();
+            var newProducts = (await loadFunc(beginAt, lowerIndex - beginAt)).ToList();
 
             // Inserted before lowerIndex is updated so that lowerIndex plus the count still marks
             // the end of the window.
-            products.InsertRange(0, newProducts);
-            lowerIndex = beginAt;
+            lock (sync)
+            {
+                products.InsertRange(0, newProducts);
+                lowerIndex = beginAt;
 
-            inOfflines.AddRange(newProducts.GetProductsInOfflines(offlineStorage));
-            inFavorites.AddRange( newProducts.GetProductsInFavorites(favoriteStorage));
+                inOfflines.AddRange(newProducts.GetProductsInOfflines(offlineStorage));
+                inFavorites.AddRange( newProducts.GetProductsInFavorites(favoriteStorage));
+            }
         }
 
         public async Task<ProductPageModel> GetPageModelAsync(int index)
         {
             this.position = index;
 
-            var higherIndex = lowerIndex + products.Count;
+            int higherIndex;
+            lock (sync)
+                higherIndex = lowerIndex + products.Count;
 
             // If a jump lands beyond the window while a load is running, waits for it so the item
             // may be present.
@@ -107,7 +119,7 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
 
             // Example: with the window ending at 60, index 57 starts a forward load of items 60 to
             // 79, unless 60 is not less than totalCount.
-            if (index + LoadTreshold >= higherIndex && index + LoadTreshold < totalCount)
+            if (index + LoadTreshold >= higherIndex && higherIndex < totalCount)
             {
                 // At most one load per direction runs at a time; a further request is ignored
                 // until it completes.
@@ -117,21 +129,26 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
             else
             {
                 // The backward load is checked only when no forward load is due.
-                if (index - LoadTreshold < lowerIndex && index - LoadTreshold >= 0)
+                if (index - LoadTreshold < lowerIndex && lowerIndex > 0)
                 {
                     if (loadPreviousTask == null || loadPreviousTask.IsCompleted)
                         loadPreviousTask = Task.Run(async () => { await LoadPreviousList(); });
+                    if (index < lowerIndex)
+                        await loadPreviousTask;
                 }
             }
 
             var page = new ProductPageModel();
             // If the index is still past the window, the last held item is shown instead; this
             // throws when the window is empty.
-            var originalModel = products.Count > index - lowerIndex ? products[index - lowerIndex] : products.Last();
-            page.Product = originalModel;
+            lock (sync)
+            {
+                var originalModel = products.Count > index - lowerIndex ? products[index - lowerIndex] : products.Last();
+                page.Product = originalModel;
 
-            page.IsInFavorite = inFavorites.Contains(originalModel.Id);
-            page.IsInOffline = inOfflines.Contains(originalModel.Id);
+                page.IsInFavorite = inFavorites.Contains(originalModel.Id);
+                page.IsInOffline = inOfflines.Contains(originalModel.Id);
+            }
 
             return page;
         }
