@@ -101,7 +101,7 @@ namespace PelriRia.MobileApp.Services
                 // still served by this download.
                 ImageDownloadService.StartDownload(url, data =>
                 {
-                    this.DisplayImage(downloads, url, filename, maxWidth, data, ThreadManager, isAudioBook);
+                    this.DisplayImage(downloads, url, filename, maxWidth, data, ThreadManager, isAudioBook, productCategoryId);
                 });
             }
         }
