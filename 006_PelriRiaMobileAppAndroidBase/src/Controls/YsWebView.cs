@@ -255,6 +255,9 @@ namespace PelriRia.MobileApp.AndroidBase.Controls
 			public override void OnPageFinished(WebView view, string url)
 			{
 				base.OnPageFinished(view, url);
+				var owner = view as YsWebView;
+				if (owner != null)
+					owner.InjectNativeFunctionScript();
 				if (this.spinner != null)
 				{
 					this.spinner.Visibility = ViewStates.Gone;
