@@ -8,7 +8,6 @@ using Android.OS;
 using Android.Telephony;
 using Android.Util;
 using Java.Net;
-using Java.Text;
 using Java.Util;
 using PelriRia.MobileApp.Business.Services;
 using Application = Android.App.Application;
@@ -108,9 +107,8 @@ namespace PelriRia.MobileApp.AndroidBase.Services
 
         public string LanguageCode
         {
-            // DisplayLanguage is the language's name in the default locale, such as "English", not
-            // an ISO code.
-            get { return Java.Util.Locale.Default.DisplayLanguage; }
+            // Language is the ISO code of the default locale's language, such as "en".
+            get { return Java.Util.Locale.Default.Language; }
         }
 
         public double TimeZoneOffset
@@ -119,13 +117,8 @@ namespace PelriRia.MobileApp.AndroidBase.Services
             {
                 Calendar calendar = Calendar.GetInstance(Java.Util.TimeZone.Default, Java.Util.Locale.Default);
                 var date = calendar.Time;
-                // "Z" formats the offset as "+0200" or "-0530". Parsing gives 200 or -530, which
-                // is in hhmm form, not hours. A parse failure gives 0.
-                DateFormat formatter = new SimpleDateFormat("Z");
-                string dateFormatted = formatter.Format(date);
-                var result = 0D;
-                double.TryParse(dateFormatted, out result);
-                return result;
+                // The zone's offset at that date in hours, such as 2 or -5.5.
+                return Java.Util.TimeZone.Default.GetOffset(date.Time) / 3600000.0;
             }
         }
 

@@ -151,6 +151,8 @@ namespace Java.Util
         public static TimeZone Default => new TimeZone();
 
         public string DisplayName => TimeZoneInfo.Local.StandardName;
+
+        public int GetOffset(long date) => (int)TimeZoneInfo.Local.GetUtcOffset(DateTimeOffset.FromUnixTimeMilliseconds(date)).TotalMilliseconds;
     }
 
     public class Date : Lang.Object
@@ -167,26 +169,5 @@ namespace Java.Util
         public static Calendar GetInstance(TimeZone zone, Locale aLocale) => new Calendar();
 
         public Date Time => new Date(DateTimeOffset.Now);
-    }
-}
-
-namespace Java.Text
-{
-    public class DateFormat : Lang.Object
-    {
-        protected string pattern;
-
-        /// <summary>Java pattern letters that .NET reads alike (y M d H m s), with Z as +hhmm.</summary>
-        public string Format(Util.Date date)
-        {
-            var offset = date.Value.Offset;
-            var zone = (offset < TimeSpan.Zero ? "-" : "+") + offset.ToString("hhmm");
-            return date.Value.ToString(pattern.Replace("Z", "'" + zone + "'"), CultureInfo.InvariantCulture);
-        }
-    }
-
-    public class SimpleDateFormat : DateFormat
-    {
-        public SimpleDateFormat(string pattern) { this.pattern = pattern; }
     }
 }
