@@ -54,11 +54,11 @@ namespace PelriRia.MobileApp.AndroidBase.Services
         /// </summary>
         public EpubBookmarkJsModel UpsertBookmark(int productId, EpubBookmarkJsModel bookmark)
         {
-            // If no row matches the given Id, b is null and the first assignment below throws.
+            // If no row matches the given Id, a new bookmark is created.
             BookmarkModel b;
             // Edit bookmark
             if (bookmark.Id != null)
-                b = this.dataGateway.BookmarkRepository.Find(f => f.RowId == bookmark.Id).FirstOrDefault();
+                b = this.dataGateway.BookmarkRepository.Find(f => f.RowId == bookmark.Id).FirstOrDefault() ?? new BookmarkModel();
             // New Bookmark
             else
                 b = new BookmarkModel();
