@@ -168,7 +168,13 @@ namespace PelriRia.MobileApp.AndroidBase.Services
                     onAppRatingAccept?.Invoke();
                     var intent = new Intent(Intent.ActionView);
                     intent.SetData(Android.Net.Uri.Parse("market://details?id=" + top.Activity.PackageName));
-                    top.Activity.StartActivity(intent);
+                    try
+                    {
+                        top.Activity.StartActivity(intent);
+                    }
+                    catch (ActivityNotFoundException)
+                    {
+                    }
                 });
                 alertDialog.SetNegativeButton(laterButtonText, (sender, args) => { onAppRatingLater?.Invoke(); });
                 alertDialog.SetNeutralButton(neverButtonText, (sender, args) => { onAppRatingNever?.Invoke(); });

@@ -85,6 +85,11 @@ namespace Android.Content
             + (Type != null ? " typ=" + Type : "") + (Component != null ? " cmp=" + Component.FullName : "")
             + (Extras != null ? " extras=" + Extras : "") + " }";
     }
+
+    // Thrown where no activity handles an intent; the device stand-in opens every intent, so nothing throws it.
+    public class ActivityNotFoundException : Java.Lang.Throwable
+    {
+    }
 }
 
 namespace Android.OS
