@@ -261,10 +261,12 @@ namespace PelriRia.MobileApp.AndroidCore
       ImagesLoader loader = this;
       var scheme = url.Scheme;
       if (string.Equals(scheme, "file")) {
-        // A file URI is passed as its full string, scheme included. Here loadImgFile runs at once
-        // on the calling thread, and it only shows the picture if the view key already equals that
-        // string.
-        loadImgFile(view, callback, ((object)url).ToString());
+        // A file URI is passed as its local path, and the view key is set to that path first. Here
+        // loadImgFile runs at once on the calling thread, and it only shows the picture if the view
+        // key still equals that path.
+        var localPath = url.LocalPath;
+        view.Key = localPath;
+        loadImgFile(view, callback, localPath);
         return;
       }
       else {
@@ -314,9 +316,9 @@ namespace PelriRia.MobileApp.AndroidCore
     [Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 2, 1 })]
     internal void loadImgUrl(Extensions.IImageDisplay view, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>> callback, System.Uri url) {
       var loader = this;
-      // The cache file name is the last path segment of the URL, so two URLs that end in the same
-      // file name share one cached file, and query strings become part of the name.
-      var fp = loader.cachedFilePath(System.IO.Path.GetFileName( ((object) url).ToString()));
+      // The cache file name is a hash of the whole URL, so each distinct URL has its own cached
+      // file.
+      var fp = loader.cachedFilePath(System.BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(((object) url).ToString()))).Replace("-", ""));
       // The key is set on the calling thread before any work is queued, so a later call for the
       // same view replaces it and makes any earlier queued job skip its display.
       view.Key = fp;
