@@ -46,7 +46,7 @@ namespace PelriRia.MobileApp.Business.Cms
             if (ShelfPushs == null != (model.ShelfPushs == null))
                 return false;
 
-            return (ImagePushs == null || ImagePushs.SequenceEqual(model.ImagePushs)) && (ShelfPushs == null || ShelfPushs.SequenceEqual(model.ShelfPushs));
+            return (ImagePushs == null || (ImagePushs.Count == model.ImagePushs.Count && ImagePushs.Zip(model.ImagePushs, (a, b) => a.Title == b.Title && a.ImageUrl == b.ImageUrl && a.SelectionPageName == b.SelectionPageName).All(x => x))) && (ShelfPushs == null || ShelfPushs.SequenceEqual(model.ShelfPushs));
         }
     }
 
@@ -101,9 +101,8 @@ namespace PelriRia.MobileApp.Business.Cms
 
         public override int GetHashCode()
         {
-            // Uses the reference hash of the Products list, while Equals compares its contents.
-            // Keep this in mind before using shelves as dictionary or set keys.
-            return Id.GetHashCode() ^ (Title != null ? Title.GetHashCode() : 0) ^ (Products != null ? Products.GetHashCode() : 0) ^ TotalCount.GetHashCode();
+            // Combines the products' hashes regardless of order, as Equals compares the contents.
+            return Id.GetHashCode() ^ (Title != null ? Title.GetHashCode() : 0) ^ (Products != null ? Products.Aggregate(0, (h, p) => h ^ (p?.GetHashCode() ?? 0)) : 0) ^ TotalCount.GetHashCode();
         }
     }
 
