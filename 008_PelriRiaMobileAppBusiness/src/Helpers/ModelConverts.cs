@@ -23,9 +23,8 @@ namespace PelriRia.MobileApp.Business.Helpers
             if (model.ImageUrls.Any())
             {
                 var maxWidth = model.ImageUrls.Max(i => i.Width);
-                // Single throws if two images share the maximum width, so duplicate widest entries
-                // make the conversion fail.
-                url = model.ImageUrls.Single(i => i.Width == maxWidth).Url;
+                // If several images share the maximum width, the first of them is used.
+                url = model.ImageUrls.First(i => i.Width == maxWidth).Url;
             }
 
             var offers = Enumerable.Empty<ProductOfferModel>();
