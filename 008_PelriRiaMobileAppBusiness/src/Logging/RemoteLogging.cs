@@ -16,6 +16,8 @@ namespace PelriRia.MobileApp.Business.Logging
 
         public async void Log(string msg)
         {
+            try
+            {
             if (!string.IsNullOrEmpty(Config.ServiceMockingUrl))
             {
 
@@ -38,6 +40,11 @@ namespace PelriRia.MobileApp.Business.Logging
 
                 // Post to the server
                 var response = await httpClient.SendAsync(request);
+            }
+            }
+            catch (Exception)
+            {
+                // Logging must never bring down the app
             }
         }
     }
