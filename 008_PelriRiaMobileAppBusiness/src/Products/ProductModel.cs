@@ -89,8 +89,8 @@ namespace PelriRia.MobileApp.Business.Products
         }
 
         /// <summary>
-        /// Combines fields with XOR; the list terms use reference hashes, so two equal models
-        /// holding separate lists can hash differently.
+        /// Combines fields with XOR; the list terms combine their element hashes regardless of
+        /// order, so two equal models holding separate lists hash alike.
         /// </summary>
         public override int GetHashCode()
         {
@@ -100,8 +100,8 @@ namespace PelriRia.MobileApp.Business.Products
                 ^ (Description?.GetHashCode() ?? 0)
                 ^ (ImageUrl?.GetHashCode() ?? 0)
                 ^ (Author?.GetHashCode() ?? 0)
-                ^ (Extensions?.GetHashCode() ?? 0)
-                ^ (Offers?.GetHashCode() ?? 0);
+                ^ (Extensions?.Aggregate(0, (h, e) => h ^ (e?.GetHashCode() ?? 0)) ?? 0)
+                ^ (Offers?.Aggregate(0, (h, o) => h ^ (o?.GetHashCode() ?? 0)) ?? 0);
         }
     }
 
