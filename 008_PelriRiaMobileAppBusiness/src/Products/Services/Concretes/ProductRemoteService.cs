@@ -122,7 +122,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
 					Author = model.Author,
 					DocumentProtectionTypeName = model.DocumentProtectionTypeName,
 					Narrator = model.Narrator,
-					ImageUrl = model.ImageUrls.FirstOrDefault().Url,
+					ImageUrl = model.ImageUrls.FirstOrDefault()?.Url ?? Config.DefaultCoverUrl,
 					Offers = model.Offers.Select(s => new ProductOfferModel() { Type = ModelConverts.Convert(s.Type) }),
 					Extract = model.Extract is null ? null : new ProductExtractModel()
 					{
