@@ -25,6 +25,8 @@ namespace PelriRia.MobileApp.EventSourcing.Messaging
 
         private readonly List<QueueDescriptor> handleActions;
 
+        private readonly Dictionary<Type, int> loopGenerations = new Dictionary<Type, int>();
+
         private readonly IContainer container;
 
         protected EventsBus(IEventsStorageFactory storageFactory, IMonitor monitor, IContainer container)
@@ -147,11 +149,18 @@ namespace PelriRia.MobileApp.EventSourcing.Messaging
         {
             var storage = storageFactory.Build<TEvent>();
             var queueName = typeof(TEvent).FullName;
+            int generation;
+            lock (locker)
+            {
+                loopGenerations.TryGetValue(typeof(TEvent), out generation);
+                generation++;
+                loopGenerations[typeof(TEvent)] = generation;
+            }
             // StartNew with an async lambda returns at the first await; the returned task is not
             // observed.
             Task.Factory.StartNew(async () =>
             {
-                while (IsRunning<TEvent>())
+                while (IsCurrentLoop<TEvent>(generation))
                 {
                     Guid? watchdogId = null;
                     Guid? eventMessageId = null;
@@ -181,7 +190,11 @@ namespace PelriRia.MobileApp.EventSourcing.Messaging
                             // restarts it.
                             if (@event == null)
                             {
-                                Stop<TEvent>();
+                                lock (locker)
+                                {
+                                    if (loopGenerations[typeof(TEvent)] == generation)
+                                        Stop<TEvent>();
+                                }
                                 break;
                             }
 
@@ -215,6 +228,14 @@ namespace PelriRia.MobileApp.EventSourcing.Messaging
             });
         }
                 
+        private bool IsCurrentLoop<TEvent>(int generation)
+        {
+            lock (locker)
+            {
+                return IsRunning<TEvent>() && loopGenerations[typeof(TEvent)] == generation;
+            }
+        }
+
         /// <summary>
         /// A throwing condition counts as false, so the loop waits and tries again instead of
         /// ending.
