@@ -137,7 +137,10 @@ namespace PelriRia.MobileApp.Infrastructure.Collections
             {
                 removed = items.Remove(item);
             }
-            NotifyCollectionChanged(NotifyCollectionChangedAction.Remove, item);
+            if (removed)
+            {
+                NotifyCollectionChanged(NotifyCollectionChangedAction.Remove, item);
+            }
             return removed;
         }
 
