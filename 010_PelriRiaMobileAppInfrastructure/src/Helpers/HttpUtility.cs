@@ -74,7 +74,7 @@ namespace PelriRia.MobileApp.Infrastructure.Helpers
 
                 string name;
                 // A pair with no '=' gets a null name and its whole text as the value.
-                // Dictionary.Add throws ArgumentNullException on a null key.
+                // Such a pair is not added, since Dictionary.Add throws on a null key.
                 if (valuePos == -1)
                 {
                     name = null;
@@ -100,7 +100,8 @@ namespace PelriRia.MobileApp.Infrastructure.Helpers
                 string value = WebUtility.UrlDecode(decoded.Substring(valuePos, valueEnd - valuePos));
 
                 // Dictionary.Add throws ArgumentException on a repeated name, e.g. "a=1&a=2".
-                result.Add(name, value);
+                if (name != null)
+                    result.Add(name, value);
                 if (namePos == -1)
                     return;
             }
