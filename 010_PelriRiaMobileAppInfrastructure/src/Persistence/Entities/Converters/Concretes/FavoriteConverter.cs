@@ -13,7 +13,8 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Conc
             return new FavoriteModel()
             {
                 FavoritedDate = entity.FavoritedDate,
-                UserId = entity.UserId
+                UserId = entity.UserId,
+                SkipAutoDownload = entity.SkipAutoDownload
             };
         }
 
