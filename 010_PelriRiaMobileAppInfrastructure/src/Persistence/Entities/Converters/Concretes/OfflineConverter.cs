@@ -12,7 +12,8 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Entities.Converters.Conc
             return new OfflineModel()
             {
                 OfflinedDate = entity.OfflinedDate,
-                UserId = entity.UserId
+                UserId = entity.UserId,
+                SkipAutoDownload = entity.SkipAutoDownload
             };
         }
 
