@@ -19,7 +19,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Entities
         [Indexed]
         public int UserId { get; set; }
 
-        [Default(true, true)]
+        [Default(false, true)]
         public bool Integrated { get; set; }
     }
 }
