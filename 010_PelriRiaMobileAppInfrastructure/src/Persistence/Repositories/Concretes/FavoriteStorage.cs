@@ -111,6 +111,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
                                                 favorite.FavoritedDate = r0.a.fav.FavoritedDate;
                                                 favorite.Product = productStorage.Converter.Convert(r0.a.prod, model => model.Extract = extractConverter.Convert(extract));
                                                 favorite.UserId = r0.a.fav.UserId;
+                                                favorite.SkipAutoDownload = r0.a.fav.SkipAutoDownload;
                                                 return favorite;
                                             })                               
                                 .ToList();
