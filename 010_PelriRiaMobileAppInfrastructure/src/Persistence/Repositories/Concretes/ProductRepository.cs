@@ -130,6 +130,9 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
                 Id = Guid.NewGuid(),
                 Order = i
             }));
+            _shelfProductLinkEntities = GetAll<ShelfProductLinkEntity>();
+            _productEntities = GetAll<ProductEntity>();
+            _productExtractEntities = GetAll<ProductExtractEntity>();
         }
 
         public IEnumerable<int> GetAllProductIds() {
@@ -224,7 +227,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
         public void Update(ProductModel model) {
             var existing = Find<ProductEntity>(e => e.ProductId == model.Id).FirstOrDefault();
             if (existing != null)
-                Update(existing);
+                Update(BuildProductEntity(model, existing.Order));
             else
                 Update(BuildProductEntity(model, default(int)));
             // The extract is saved after the product. A null extract is skipped in the called
@@ -238,7 +241,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
                 return;
             var existing = Find<ProductExtractEntity>(e => e.ProductId == productId).FirstOrDefault();
             if (existing != null)
-                Update(existing);
+                Update(BuildProductExtractEntity(model, productId));
             else
                 Update(BuildProductExtractEntity(model, productId));
         }
@@ -267,7 +270,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
         private ProductModel BuilProductModel(ProductEntity entity) {
 
             // Extract rows are loaded once per repository instance and reused for every later
-            // model build. Extracts written after the first load are not seen by this instance.
+            // model build, and loaded again when shelf content is saved.
             if (_productExtractEntities == null)
                 _productExtractEntities = GetAll<ProductExtractEntity>();
                 var extractEntity = _productExtractEntities.FirstOrDefault(e => e.ProductId == entity.ProductId);
