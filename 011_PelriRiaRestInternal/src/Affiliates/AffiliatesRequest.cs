@@ -46,18 +46,18 @@ namespace PelriRia.Rest.Internal.Affiliates
 
         public Task<AffiliateUser> GetAffiliateUserByAffiliateAndAffiliateUserIdAsync(string affiName, string affiUserId)
         {
-            // Placeholders are filled by plain string replacement without escaping. A name or user
-            // id that contains "/" or "?" changes the path that is requested.
+            // Placeholders are filled with escaped values, so a name or user id that contains "/"
+            // or "?" stays one path segment.
             var route = "v1/affiliates/{name}/users/{userId}";
-            route = route.Replace("{name}", affiName)
-                    .Replace("{userId}", affiUserId);
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName))
+                    .Replace("{userId}", Uri.EscapeDataString(affiUserId));
             return this.GetAsync<AffiliateUser>(route);
         }
 
         public Task<AffiliateUser> GetAffiliateUserByAffiliateAndParamsAsync(string affiName, Dictionary<string, string> parameters)
         {
             var route = "v1/affiliates/{name}/accounts/byparams";
-            route = route.Replace("{name}", affiName);
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName));
             return this.PostWithResultAsync<AffiliateUser>(route, parameters);
         }
 
@@ -67,7 +67,7 @@ namespace PelriRia.Rest.Internal.Affiliates
         public Task AddAffiliateUserAsync(string affiName, string affiUserId, int accountId, Dictionary<string, string> parameters = null)
         {
             var route = "v1/affiliates/{name}/accounts";
-            route = route.Replace("{name}", affiName);
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName));
             var obj = new { AccountId = accountId, AffiliateUserId = affiUserId, Parameters = parameters };
             return this.PostAsync(route, obj);
         }
@@ -75,14 +75,14 @@ namespace PelriRia.Rest.Internal.Affiliates
         public Task<AffiliateUser> GetAffiliateUserByAffiliateAndAccountIdAsync(string affiName, int accountId)
         {
             var route = "v1/affiliates/{name}/accounts/{accountId}";
-            route = route.Replace("{name}", affiName).Replace("{accountId}", accountId.ToString());
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName)).Replace("{accountId}", accountId.ToString());
             return this.GetAsync<AffiliateUser>(route);
         }
 
         public Task<AffiliateUserOutput> GetAffiliateUsersByAffiliateAsync(string affiName, int skip, int take)
         {
             var route = "v1/affiliates/{name}/users";
-            route = route.Replace("{name}", affiName);
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName));
             // For example, skip 20 and take 10 give "?skip=20&take=10", assuming the helper joins
             // pairs in the usual way.
             var parameters = new Dictionary<string, string> { { "skip", skip.ToString() }, { "take", take.ToString() } };
@@ -115,56 +115,62 @@ namespace PelriRia.Rest.Internal.Affiliates
         public Task<IEnumerable<int>> GetAllDiscountsByAffiliateAsync(string affiName)
         {
             var route = "v1/affiliates/{name}/discount";
-            return this.GetEnumerableAsync<int>(route.Replace("{name}", affiName));
+            return this.GetEnumerableAsync<int>(route.Replace("{name}", Uri.EscapeDataString(affiName)));
         }
 
         /// <summary>
-        /// The task is returned from inside the using block. The wrapper is disposed before the PUT
-        /// finishes, and the HTTP status is never checked here.
+        /// The PUT is awaited inside the using block, so the wrapper is disposed after it
+        /// finishes, and a non-success HTTP status is recorded in Error.
         /// </summary>
-        public Task AddDiscountToAffiliateAsync(string affiName, int discountId)
+        public async Task AddDiscountToAffiliateAsync(string affiName, int discountId)
         {
             using (var client = this.CreateClient())
             {
                 var route = "v1/affiliates/{name}/discount/{discountId}";
-                route = route.Replace("{name}", affiName);
+                route = route.Replace("{name}", Uri.EscapeDataString(affiName));
                 route = route.Replace("{discountId}", discountId.ToString());
                 // The empty anonymous object serialises to an empty JSON body, so the PUT is sent
                 // with content.
-                return client.Client.PutAsync(this.GetUri(route), this.GetContent(new { }));
+                var response = await client.Client.PutAsync(this.GetUri(route), this.GetContent(new { })).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                    await this.AddErrorsAsync(response).ConfigureAwait(false);
             }
         }
 
         /// <summary>
         /// This matches the overload above, but the numeric id fills the name slot.
         /// </summary>
-        public Task AddDiscountToAffiliateAsync(int affiliateId, int discountId)
+        public async Task AddDiscountToAffiliateAsync(int affiliateId, int discountId)
         {
             using (var client = this.CreateClient())
             {
                 var route = "v1/affiliates/{name}/discount/{discountId}";
                 route = route.Replace("{name}", affiliateId.ToString());
                 route = route.Replace("{discountId}", discountId.ToString());
-                return client.Client.PutAsync(this.GetUri(route), this.GetContent(new { }));
+                var response = await client.Client.PutAsync(this.GetUri(route), this.GetContent(new { })).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                    await this.AddErrorsAsync(response).ConfigureAwait(false);
             }
         }
 
         /// <summary>
-        /// As with the PUT, the client wrapper is disposed while the DELETE may still be running.
+        /// As with the PUT, the DELETE is awaited before the client wrapper is disposed.
         /// </summary>
-        public Task RemoveDiscountFromAffiliateAsync(string affiName, int discountId)
+        public async Task RemoveDiscountFromAffiliateAsync(string affiName, int discountId)
         {
             using (var client = this.CreateClient())
             {
                 var route = "v1/affiliates/{name}/discount/{discountId}";
-                route = route.Replace("{name}", affiName);
+                route = route.Replace("{name}", Uri.EscapeDataString(affiName));
                 route = route.Replace("{discountId}", discountId.ToString());
 
-                return client.Client.DeleteAsync(this.GetUri(route));
+                var response = await client.Client.DeleteAsync(this.GetUri(route)).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                    await this.AddErrorsAsync(response).ConfigureAwait(false);
             }
         }
 
-        public Task RemoveDiscountFromAffiliateAsync(int affiliateId, int discountId)
+        public async Task RemoveDiscountFromAffiliateAsync(int affiliateId, int discountId)
         {
             using (var client = this.CreateClient())
             {
@@ -172,7 +178,9 @@ namespace PelriRia.Rest.Internal.Affiliates
                 route = route.Replace("{name}", affiliateId.ToString());
                 route = route.Replace("{discountId}", discountId.ToString());
 
-                return client.Client.DeleteAsync(this.GetUri(route));
+                var response = await client.Client.DeleteAsync(this.GetUri(route)).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                    await this.AddErrorsAsync(response).ConfigureAwait(false);
             }
         }
 
@@ -180,13 +188,15 @@ namespace PelriRia.Rest.Internal.Affiliates
         /// This removes every affiliate link for the discount in one call, on the same path that
         /// the GET by discount reads.
         /// </summary>
-        public Task RemoveAllAffiliatesFromDiscountAsync(int discountId)
+        public async Task RemoveAllAffiliatesFromDiscountAsync(int discountId)
         {
             using (var client = this.CreateClient())
             {
                 var route = "v1/affiliates/by/discounts/{discountId}";
                 route = route.Replace("{discountId}", discountId.ToString());
-                return client.Client.DeleteAsync(this.GetUri(route));
+                var response = await client.Client.DeleteAsync(this.GetUri(route)).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode)
+                    await this.AddErrorsAsync(response).ConfigureAwait(false);
             }
         }
 
@@ -258,7 +268,7 @@ namespace PelriRia.Rest.Internal.Affiliates
         public Task<OfferTypeParams> GetOfferTypeParamsAsync(string affiliateName, int offerTypeId)
         {
             var route = "v1/affiliates/{name}/offer-type/{offerTypeId}";
-            route = route.Replace("{name}", affiliateName);
+            route = route.Replace("{name}", Uri.EscapeDataString(affiliateName));
             route = route.Replace("{offerTypeId}", offerTypeId.ToString());
             return this.GetAsync<OfferTypeParams>(route);
         }
