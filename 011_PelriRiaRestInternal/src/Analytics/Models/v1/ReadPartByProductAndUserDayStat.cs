@@ -8,7 +8,7 @@ namespace PelriRia.Rest.Internal.Analytics.Models.v1
     public class ReadPartByProductAndUserDayStat
     {
         public int ProductId { get; set; }
-        private DateTime Day { get; set; }
+        public DateTime Day { get; set; }
         public int Part { get; set; }
         public Guid TrackingId { get; set; }
         public int Count { get; set; }
