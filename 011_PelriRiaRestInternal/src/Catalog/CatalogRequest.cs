@@ -37,14 +37,14 @@ namespace PelriRia.Rest.Internal.Catalog
         }
 
         /// <summary>
-        /// The name goes into the path as given, with no escaping.
+        /// The name goes into the path escaped as a single segment.
         /// </summary>
         public Task<UserPathOutput> GetUserPathAsync(string name)
         {
           using (var dclient = CreateClient()) {
             var client = dclient.Client;
             var reqUri = "api/v1/catalog/path-by-name/{name}";
-            reqUri = reqUri.Replace("{name}", name);
+            reqUri = reqUri.Replace("{name}", Uri.EscapeDataString(name));
             return GetAsync<UserPathOutput>(reqUri);
           }
         }
@@ -96,7 +96,7 @@ namespace PelriRia.Rest.Internal.Catalog
         {
           using (var dclient = CreateClient()) {
             var client = dclient.Client;
-            var reqUri = "api/v1/classification/classificationtype-by-name/{name}".Replace("{name}", name);
+            var reqUri = "api/v1/classification/classificationtype-by-name/{name}".Replace("{name}", Uri.EscapeDataString(name));
             return GetAsync<ClassificationTypeOutput>(reqUri);
           }
         }
