@@ -109,9 +109,9 @@ namespace RalvaLio.CustomControls
 
 					var oldValue = (float)old;
 
-					if (newProgressPercentage <= 100) {
-						// Width is read at the moment of the change. If the grid has not been laid
-						// out yet, the width is not positive, so the target is zero or negative.
+					if (newProgressPercentage <= 100 && linearProgressBar.MainGrid.Width > 0) {
+						// Width is read at the moment of the change. Until the grid has been laid
+						// out, the fill is set by the grid's SizeChanged handler instead.
 						var mainContainerSize = linearProgressBar.MainGrid.Width;
 
 						var percentageProgressConverter = new decimal(newProgressPercentage) / new decimal(100);
@@ -141,6 +141,15 @@ namespace RalvaLio.CustomControls
 		public LinearProgressBar()
 		{
 			InitializeComponent();
+			MainGrid.SizeChanged += (s, e) => UpdateFillForSize();
+		}
+
+		private void UpdateFillForSize()
+		{
+			if (MainGrid.Width > 0 && PercentageProgress <= 100) {
+				this.AbortAnimation(ProgressAnimationName);
+				FillRectangle.WidthRequest = MainGrid.Width * PercentageProgress / 100;
+			}
 		}
 	}
 }
