@@ -16,8 +16,19 @@ namespace RalvaLio.Pages
         public AudioPlayerPage()
         {
             InitializeComponent();
-            // Unsubscribing before subscribing keeps a second construction on the same instance
-            // from registering a duplicate handler that would update the header twice.
+            SubscribeHeader();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing ();
+            SubscribeHeader();
+        }
+
+        void SubscribeHeader()
+        {
+            // Unsubscribing before subscribing keeps a second construction or appearing on the same
+            // instance from registering a duplicate handler that would update the header twice.
             MessagingCenter.Instance.Unsubscribe<AudioPlayerViewModel, bool>(this, "IsBusyChangedMessage");
             MessagingCenter.Instance.Subscribe<AudioPlayerViewModel, bool>(this, "IsBusyChangedMessage", (sender, value) =>
             {
@@ -33,8 +44,8 @@ namespace RalvaLio.Pages
         }
 
         /// <summary>
-        /// Both subscriptions are dropped here but only recreated in the constructor, so a page
-        /// shown again receives no further header updates.
+        /// Both subscriptions are dropped here and recreated in OnAppearing, so a page
+        /// shown again keeps receiving header updates.
         /// </summary>
         protected override void OnDisappearing()
         {
