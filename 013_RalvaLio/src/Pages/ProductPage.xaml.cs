@@ -31,9 +31,19 @@ namespace RalvaLio.Pages
 			});
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Instance.Unsubscribe<SingleProductViewModel, bool>(this, "IsBusyChangedMessage");
+            MessagingCenter.Instance.Subscribe<SingleProductViewModel, bool>(this, "IsBusyChangedMessage", (s, val) =>
+            {
+                Header.BusyChanged(val);
+            });
+        }
+
         protected override void OnDisappearing()
         {
-            // Unsubscribes whenever the page hides, and nothing shown re-subscribes on return.
+            // Unsubscribes whenever the page hides; OnAppearing subscribes again on return.
             Cleanup();
             base.OnDisappearing();
         }
