@@ -106,13 +106,13 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes
                     .SelectMany(a => a.j.DefaultIfEmpty(),
           (a, extract) =>
           {
-              // SkipAutoDownload is not copied here, so it keeps its default in this listing.
               var m = new OfflineModel();
               m.OfflinedDate = a.a.fav.OfflinedDate;
               m.Product = productStorage.Converter.Convert(a.a.prod,
                   model => model.Extract = extractConverter.Convert(extract)
                   );
               m.UserId = a.a.fav.UserId;
+              m.SkipAutoDownload = a.a.fav.SkipAutoDownload;
 
               return m;
           })
