@@ -85,9 +85,8 @@ namespace PelriRia.MobileApp.AndroidBase.Services
         public string GetHomeImageStoragePath(string url)
         {
             var directoryPath = homeImagesFolder.Value;
-            // Only the last segment of the url is kept. ".../img/a.png" gives Home/a.png, so urls
-            // with the same file name share one path.
-            return Path.Combine(directoryPath, Path.GetFileName(url));
+            // The file name is a hash of the whole url, so each distinct url has its own path.
+            return Path.Combine(directoryPath, BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(url))).Replace("-", ""));
         }
 
         /// <summary>
