@@ -36,7 +36,7 @@ namespace PelriRia.Rest.Internal.Cms
       {
         var client = dclient.Client;
         reqUri = "v1/display-zones/type/{type}";
-        reqUri = reqUri.Replace("{type}", type);
+        reqUri = reqUri.Replace("{type}", Uri.EscapeDataString(type));
         var response = await client.GetAsync(GetUri(reqUri)).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
         {
@@ -58,7 +58,7 @@ namespace PelriRia.Rest.Internal.Cms
       {
         var client = dclient.Client;
         var reqUri = "v1/display-zones/{name}/display-infos/{LanguageId}";
-        reqUri = reqUri.Replace("{name}", name);
+        reqUri = reqUri.Replace("{name}", Uri.EscapeDataString(name));
         reqUri = reqUri.Replace("{LanguageId}", LanguageId.ToString());
         var response = await client.GetAsync(GetUri(reqUri)).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
@@ -81,7 +81,7 @@ namespace PelriRia.Rest.Internal.Cms
       {
         var client = dclient.Client;
         var reqUri = "v1/display-zones/{name}/shelves/{take}";
-        reqUri = reqUri.Replace("{name}", name);
+        reqUri = reqUri.Replace("{name}", Uri.EscapeDataString(name));
         reqUri = reqUri.Replace("{take}", take.ToString());
         var response = await client.GetAsync(GetUri(reqUri)).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
@@ -103,7 +103,7 @@ namespace PelriRia.Rest.Internal.Cms
       {
         var client = dclient.Client;
         var reqUri = "v1/seo-landing-pages/{name}";
-        reqUri = reqUri.Replace("{name}", name);
+        reqUri = reqUri.Replace("{name}", Uri.EscapeDataString(name));
         var response = await client.GetAsync(GetUri(reqUri)).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
         {
@@ -124,7 +124,7 @@ namespace PelriRia.Rest.Internal.Cms
         name = name.Replace("/", "|");
         var client = dclient.Client;
         var reqUri = "v1/seo-landing-pages/{name}/catalog-displays";
-        reqUri = reqUri.Replace("{name}", name);
+        reqUri = reqUri.Replace("{name}", Uri.EscapeDataString(name));
         var response = await client.GetAsync(GetUri(reqUri)).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
         {
@@ -199,7 +199,7 @@ namespace PelriRia.Rest.Internal.Cms
       {
         var client = dclient.Client;
         var reqUri = "v1/welcome-pages/{name}";
-        reqUri = reqUri.Replace("{name}", partnerName);
+        reqUri = reqUri.Replace("{name}", Uri.EscapeDataString(partnerName));
         var response = await client.GetAsync(GetUri(reqUri)).ConfigureAwait(false);
         if (!response.IsSuccessStatusCode)
         {
