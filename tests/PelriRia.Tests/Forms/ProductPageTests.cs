@@ -3,6 +3,8 @@ using PelriRia.Mobile.ViewModels;
 using PelriRia.MobileApp.Business.Products;
 using RalvaLio.CustomControls;
 using RalvaLio.Pages;
+using RalvaLio.Pages.PageContent;
+using Xamarin.Forms;
 using Xunit;
 
 namespace PelriRia.Tests.Forms
@@ -28,6 +30,24 @@ namespace PelriRia.Tests.Forms
             description.IsExpanded = true;
 
             Assert.Contains("A story of boats.", FormsHost.ShownTexts(description.Content));
+        }
+
+        [Fact]
+        public void HeaderButtonsFollowTheBusyStateAfterThePageAppearsAgain()
+        {
+            using var host = new FormsHost();
+            var viewModel = FormsHost.ViewModel<SingleProductViewModel>();
+            viewModel.Product = new ProductModel { Title = "The Quiet Harbour" };
+            var page = new ProductPage { BindingContext = viewModel };
+
+            // Back from the reader: the page disappears, then appears again.
+            page.SendAppearing();
+            page.SendDisappearing();
+            page.SendAppearing();
+            MessagingCenter.Instance.Send(viewModel, "IsBusyChangedMessage", true);
+
+            var header = FormsHost.Tree(page).OfType<ProductPageHeaderview>().Single();
+            Assert.False(header.FindByName<ImageButton>("FavButton").IsEnabled);
         }
     }
 }

@@ -50,5 +50,20 @@ namespace PelriRia.Tests.Infrastructure
             Assert.Equal("Free book", mine.Single().Product.Title);
             Assert.Empty(gateway.Favorites.Find(f => f.UserId == 2));
         }
+
+        [Fact]
+        public void ShelfSavedAfterAFirstLookupIsFoundAndAnUpdatedProductKeepsItsNewTitle()
+        {
+            var products = Open().Products;
+            var offers = new[] { new ProductOfferModel { Type = ProductOfferType.Free } };
+            Assert.Empty(products.FindProductsFormShelfPushId(Guid.NewGuid()));
+
+            var shelf = Guid.NewGuid();
+            products.SaveShelpushContent(new[] { new ProductModel { Id = 3, Title = "Old title", Extensions = new[] { "epub" }, Offers = offers } }, shelf);
+            Assert.Equal("Old title", products.FindProductsFormShelfPushId(shelf).Single().Title);
+
+            products.Update(new ProductModel { Id = 3, Title = "New title", Extensions = new[] { "epub" }, Offers = offers });
+            Assert.Equal("New title", products.GetProductModel(3).Title);
+        }
     }
 }
