@@ -42,10 +42,10 @@ namespace EpubDotNet.Core.Model
         /// Written under the "pubdate" key; From sets it to DateTime.MinValue when no date parses.
         /// </summary>
         [JsonProperty("pubdate")]
-        public DateTime ElnofentionDate { get; set; }
+        public DateTime PublicationDate { get; set; }
 
         /// <summary>
-        /// From assigns the same value as the elnofention date.
+        /// From assigns the same value as the publication date.
         /// </summary>
         [JsonProperty("modified_date")]
         public DateTime ModifiedDate { get; set; }
@@ -75,7 +75,7 @@ namespace EpubDotNet.Core.Model
         public string ActiveClass { get; set; }
 
         public MetaJsModel(string id, decimal epubVersion, string title, string author, string publisher,
-            string description, string rights, string language, DateTime elnofentionDate, DateTime modifiedDate,
+            string description, string rights, string language, DateTime publicationDate, DateTime modifiedDate,
             string layout, string spread, string orientation, string ncx, string pageProgDir, string activeClass)
         {
             Id = id;
@@ -86,7 +86,7 @@ namespace EpubDotNet.Core.Model
             Description = description;
             Rights = rights;
             Language = language;
-            ElnofentionDate = elnofentionDate;
+            PublicationDate = publicationDate;
             ModifiedDate = modifiedDate;
             Layout = layout;
             Spread = spread;

@@ -72,7 +72,7 @@ namespace EpubDotNet.Core.Model
             {
                 Author = author,
                 Publisher = publisher,
-                ElnofentionDate = publishedDate,
+                PublicationDate = publishedDate,
                 Rights = rights,
                 Layout = MetaProp(opfDocument.Metadata.Metas, "rendition:layout"),
                 Spread = MetaProp(opfDocument.Metadata.Metas, "rendition:spread"),
