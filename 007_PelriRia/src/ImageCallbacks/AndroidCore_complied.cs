@@ -28,12 +28,12 @@ namespace ImageCallbacks
     }
 }
 
-namespace g.j
+namespace PelriRia.MobileApp.AndroidCore
 {
-    internal static class designer
+    internal static class ResourceDesigner
     {
         internal static int Initialized;
-        static designer()
+        static ResourceDesigner()
         {
             // The three refresh calls run before any member of this class is first used.
             Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -109,8 +109,8 @@ namespace PelriRia.MobileApp.AndroidCore
   {
     
     static Resource() {
-      global::g.j.designer.Initialized = 0;
-      var initialized = global::g.j.designer.Initialized;
+      ResourceDesigner.Initialized = 0;
+      var initialized = ResourceDesigner.Initialized;
     }
 
   }
@@ -121,8 +121,8 @@ namespace PelriRia.MobileApp.AndroidCore
   {
     
     static Resource_Attribute() {
-      global::g.j.designer.Initialized = 0;
-      var initialized = global::g.j.designer.Initialized;
+      ResourceDesigner.Initialized = 0;
+      var initialized = ResourceDesigner.Initialized;
     }
 
   }
@@ -139,8 +139,8 @@ namespace PelriRia.MobileApp.AndroidCore
       set {libraryName = value; }
     }
     static Resource_String() {
-      global::g.j.designer.Initialized = 0;
-      var initialized = global::g.j.designer.Initialized;
+      ResourceDesigner.Initialized = 0;
+      var initialized = ResourceDesigner.Initialized;
     }
   }
 }
