@@ -73,7 +73,7 @@ namespace PelriRia.Mobile.ViewModels
         /// Static so the pending "open after download" intent survives the page being closed and
         /// reopened; holds the product id to open, and 0 means nothing is pending.
         /// </summary>
-        private static int _shouldReadBookAfterDownload;
+        private static int _productIdToReadAfterDownload;
 
         private readonly IHomePresenter _homePresenter;
         private readonly IOfflineListPresenter _offlinePresenter;
@@ -461,7 +461,7 @@ namespace PelriRia.Mobile.ViewModels
                     // The first progress event after a read tap turns that tap into a pending
                     // open, so the book opens once the download completes, either in
                     // OnDownloadCompleted or in ViewAppeared.
-                    _shouldReadBookAfterDownload = Product.Id;
+                    _productIdToReadAfterDownload = Product.Id;
                     _isInReadMode = false;
                 }
 
@@ -511,7 +511,7 @@ namespace PelriRia.Mobile.ViewModels
 
                 // A download started by a read tap is not added to the offline list; only
                 // downloads not tied to a pending open are registered as offline titles.
-                if (_shouldReadBookAfterDownload != e.ProductId)
+                if (_productIdToReadAfterDownload != e.ProductId)
                 {
                     _messageSender.Send(new AddOffline(Product));
                     IsOffline = true;
@@ -519,9 +519,9 @@ namespace PelriRia.Mobile.ViewModels
 
                 // Reset to 0 before sending OpenBook so a later ViewAppeared does not open the
                 // same book a second time.
-                if (_shouldReadBookAfterDownload == e.ProductId)
+                if (_productIdToReadAfterDownload == e.ProductId)
                 {
-                    _shouldReadBookAfterDownload = 0;
+                    _productIdToReadAfterDownload = 0;
                     _messageSender.Send(new OpenBook { Product = Product });
                 }
             }
@@ -849,9 +849,9 @@ namespace PelriRia.Mobile.ViewModels
             {
                 // Handles the case where the download finished while this page was hidden; the
                 // pending intent is consumed here exactly once.
-                if (_shouldReadBookAfterDownload == Product.Id)
+                if (_productIdToReadAfterDownload == Product.Id)
                 {
-                    _shouldReadBookAfterDownload = 0;
+                    _productIdToReadAfterDownload = 0;
                     _messageSender.Send(new OpenBook { Product = Product });
                 }
             }

@@ -146,8 +146,8 @@ namespace PelriRia.Mobile.ViewModels.Helpers
         private bool IsInExtractPosition(int idx)
         {
             // if the current index out of chapter range select the last.
-            int token = (idx >= ChaptersList.Count) ? idx - 1 : idx;
-            return ChaptersList[token].ChapterDuration < ChaptersList[token].ChapterRealDuration || ChaptersList[token].ChapterDuration == 0;
+            int chapterIndex = (idx >= ChaptersList.Count) ? idx - 1 : idx;
+            return ChaptersList[chapterIndex].ChapterDuration < ChaptersList[chapterIndex].ChapterRealDuration || ChaptersList[chapterIndex].ChapterDuration == 0;
         }
 
         private void DisplayBookMark(string message, BookmarkModel bookmark)
