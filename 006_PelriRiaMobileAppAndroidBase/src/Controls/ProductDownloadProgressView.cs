@@ -80,19 +80,19 @@ namespace PelriRia.MobileApp.AndroidBase.Controls
 
 			int e = bmpMask.Width / bmpMask.Height;
 			var rect = new Rect(0, 0, Width, Height);
-			var _bloadingImageViewsMask = GetLoadingBitmap();
+			var loadingBitmap = GetLoadingBitmap();
 
-			var _pload = new Paint();
-			_pload.AntiAlias = true;
+			var backgroundPaint = new Paint();
+			backgroundPaint.AntiAlias = true;
 
-			_pload.Color = Color.ParseColor(BackgroundColor != null ? BackgroundColor : defaultProductProgressBackgroundColor);
-			canvas.DrawRect(rect, _pload);
+			backgroundPaint.Color = Color.ParseColor(BackgroundColor != null ? BackgroundColor : defaultProductProgressBackgroundColor);
+			canvas.DrawRect(rect, backgroundPaint);
 
-			float x = (Width - _bloadingImageViewsMask.Width) / 2f;
-			float y = (Height - _bloadingImageViewsMask.Height) / 2f;
+			float x = (Width - loadingBitmap.Width) / 2f;
+			float y = (Height - loadingBitmap.Height) / 2f;
 
-			canvas.DrawBitmap(_bloadingImageViewsMask, x, y, null);
-			_bloadingImageViewsMask.Dispose();
+			canvas.DrawBitmap(loadingBitmap, x, y, null);
+			loadingBitmap.Dispose();
 
 		}
 	}

@@ -369,8 +369,8 @@ namespace EpubDotNet.Core.Routes.Server
         {
             allowCrossOrigin(rs);
             var pid = int.Parse(args.Item1);
-            var cfi = int.Parse(args.Item2);
-            var deleted = bookmarkService.DeleteBookmark(pid, cfi);
+            var bookmarkId = int.Parse(args.Item2);
+            var deleted = bookmarkService.DeleteBookmark(pid, bookmarkId);
             return text(deleted.ToString().ToLower(), null);
         };
 
