@@ -31,7 +31,7 @@ namespace PelriRia.MobileApp.Business.Helpers
         /// </summary>
         public static int TransformToFlags<T>( int defaultValue, Dictionary<T, int> mappings, IEnumerable<T> models)
         {
-            var returholder = defaultValue;
+            var result = defaultValue;
             var defaultValueChecked = false;
             var eventsCount = models.Count();
             for (var i=0;i<eventsCount;i++)
@@ -45,14 +45,14 @@ namespace PelriRia.MobileApp.Business.Helpers
                 if (!defaultValueChecked)
                 {
                     defaultValueChecked = true;
-                    returholder = value;
+                    result = value;
                     continue;
                 }
 
-                returholder = returholder | value;
+                result = result | value;
             }
 
-            return returholder;
+            return result;
         }
     }
 }

@@ -33,12 +33,12 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
 
             // Offline and favourite flags are recomputed from the current repositories rather than
             // restored.
-            var dn = new DefaultProductNavigation(state.Products, dataGateway.Offlines, dataGateway.Favorites);
+            var navigation = new DefaultProductNavigation(state.Products, dataGateway.Offlines, dataGateway.Favorites);
             // Called only to restore Position; the page model is discarded, and the call completes
             // at once because this navigation never awaits.
-            dn.GetPageModelAsync(state.Position);
+            navigation.GetPageModelAsync(state.Position);
             // Returns null when T is not assignable from DefaultProductNavigation.
-            return ( dn as T);
+            return ( navigation as T);
         }
 
         static string SerializeDefaultProductNavigation(DefaultProductNavigation defaultProductNavigation)

@@ -318,7 +318,7 @@ namespace PelriRia.MobileApp.AndroidCore
       var loader = this;
       // The cache file name is a hash of the whole URL, so each distinct URL has its own cached
       // file.
-      var fp = loader.cachedFilePath(System.BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(((object) url).ToString()))).Replace("-", ""));
+      var fp = loader.cachedFilePath(System.BitConverter.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(url.ToString()))).Replace("-", ""));
       // The key is set on the calling thread before any work is queued, so a later call for the
       // same view replaces it and makes any earlier queued job skip its display.
       view.Key = fp;
