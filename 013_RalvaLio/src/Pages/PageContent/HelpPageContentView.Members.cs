@@ -7,8 +7,8 @@ namespace RalvaLio.Pages.PageContent
     public partial class HelpPageContentView : BasePageContentView
     {
         /// <summary>
-        /// The accordion list that HelpPageContentView.10 sizes for FaqElements; the page's XAML
-        /// does not place it.
+        /// The accordion list that HelpPageContentView.AccountAnswers sizes for FaqElements; the
+        /// page's XAML does not place it.
         /// </summary>
         private readonly CollectionView CollectionViewFaq = new CollectionView();
 
