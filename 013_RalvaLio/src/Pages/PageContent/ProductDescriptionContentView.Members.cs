@@ -5,13 +5,13 @@ namespace RalvaLio.Pages.PageContent
 {
     public partial class ProductDescriptionContentView : BasePageContentView
     {
-        // The named views that InitializeComponent (ProductDescriptionContentView.2) builds.
+        // The named views that InitializeComponent (ProductDescriptionContentView.Layout) builds.
         private Grid MainGrid;
         private TextContentExpander HeaderExpander;
         private Label SizeLabel;
 
         /// <summary>
-        /// The description shown when the header expander opens (ProductDescriptionContentView.4).
+        /// The description shown when the header expander opens (ProductDescriptionContentView.Description).
         /// </summary>
         private sealed class DescriptionTemplate
         {
@@ -21,7 +21,7 @@ namespace RalvaLio.Pages.PageContent
         }
 
         /// <summary>
-        /// One tile of the suggestions list (ProductDescriptionContentView.5).
+        /// One tile of the suggestions list (ProductDescriptionContentView.Suggestions).
         /// </summary>
         private sealed class SuggestionTemplate
         {
