@@ -12,7 +12,7 @@ namespace EpubSharp
     public static class EpubReader
     {
         /// <summary>
-        /// The last argument (001 passes true, 002 false) changes nothing here.
+        /// The last argument (EpubDotNet.Core passes true, EpubDotNet.Core.Droid false) changes nothing here.
         /// </summary>
         public static EpubBook Read(string path, string password, bool flag)
         {

@@ -1,4 +1,4 @@
-// Replacement of TinyRestStandard's HTTP contracts (request, response, reply, logger), as 001 uses them.
+// Replacement of TinyRestStandard's HTTP contracts (request, response, reply, logger), as EpubDotNet.Core uses them.
 using System.Collections.Generic;
 using System.IO;
 

@@ -12,8 +12,8 @@ using Xunit;
 
 namespace PelriRia.Tests.Droid
 {
-    // 002's EpubViewer on the Android stand-in: the reader view as ReadiumReaderView drives it.
-    // 001's Server is static, so every test class that starts it shares this collection.
+    // EpubDotNet.Core.Droid's EpubViewer on the Android stand-in: the reader view as ReadiumReaderView drives it.
+    // EpubDotNet.Core's Server is static, so every test class that starts it shares this collection.
     [Collection("EpubDotNet.Core.Server")]
     public class EpubViewerTests : IDisposable
     {

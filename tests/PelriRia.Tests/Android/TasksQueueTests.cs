@@ -6,7 +6,7 @@ using Xunit;
 
 namespace PelriRia.Tests.Droid
 {
-    // 007's image worker queue, as ImagesLoader feeds it (Threading.op_PlusGreater).
+    // PelriRia.MobileApp.AndroidCore's image worker queue, as ImagesLoader feeds it (Threading.op_PlusGreater).
     public class TasksQueueTests
     {
         [Fact]

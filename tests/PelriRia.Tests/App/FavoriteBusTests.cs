@@ -55,7 +55,7 @@ namespace PelriRia.Tests.AppLogic
 
             public Buses()
             {
-                // What 003's Setup.LoadDefault registers for the favourites buses, with the device
+                // What PelriRia.MobileApp.Android's Setup.LoadDefault registers for the favourites buses, with the device
                 // and server parts replaced by the small classes below.
                 var ioc = Mvx.IoCProvider;
                 ioc.RegisterSingleton<IContainer>(new MvxContainer());
@@ -120,7 +120,7 @@ namespace PelriRia.Tests.AppLogic
             Assert.Equal(0.75, app.Presenter.Favorites.Single(f => f.Product.Id == 502).Progress);
         }
 
-        /// <summary>IContainer as 006's AndroidIocContainer gives it: BuildUp constructs, Resolve resolves.</summary>
+        /// <summary>IContainer as PelriRia.MobileApp.AndroidBase's AndroidIocContainer gives it: BuildUp constructs, Resolve resolves.</summary>
         private class MvxContainer : IContainer
         {
             public T BuildUp<T>() where T : class => Mvx.IoCProvider.IoCConstruct<T>();

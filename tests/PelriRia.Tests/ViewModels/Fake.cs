@@ -66,7 +66,7 @@ namespace PelriRia.Tests.ViewModels
         private class AssetsLoader : IMvxResourceLoader
         {
             private static string Assets([CallerFilePath] string here = null) =>
-                Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "003_PelriRiaMobileAppAndroid", "Assets");
+                Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "PelriRia.MobileApp.Android", "Assets");
 
             public string GetTextResource(string resourcePath)
             {
