@@ -119,85 +119,59 @@ namespace PelriRia.Rest.Internal.Affiliates
         }
 
         /// <summary>
-        /// The PUT is awaited inside the using block, so the wrapper is disposed after it
-        /// finishes, and a non-success HTTP status is recorded in Error.
+        /// The PUT goes through PutAsync, so a non-success HTTP status is recorded in Error.
         /// </summary>
-        public async Task AddDiscountToAffiliateAsync(string affiName, int discountId)
+        public Task AddDiscountToAffiliateAsync(string affiName, int discountId)
         {
-            using (var client = this.CreateClient())
-            {
-                var route = "v1/affiliates/{name}/discount/{discountId}";
-                route = route.Replace("{name}", Uri.EscapeDataString(affiName));
-                route = route.Replace("{discountId}", discountId.ToString());
-                // The empty anonymous object serialises to an empty JSON body, so the PUT is sent
-                // with content.
-                var response = await client.Client.PutAsync(this.GetUri(route), this.GetContent(new { })).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await this.AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            var route = "v1/affiliates/{name}/discount/{discountId}";
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName));
+            route = route.Replace("{discountId}", discountId.ToString());
+            // The empty anonymous object serialises to an empty JSON body, so the PUT is sent
+            // with content.
+            return this.PutAsync(route, new { });
         }
 
         /// <summary>
         /// This matches the overload above, but the numeric id fills the name slot.
         /// </summary>
-        public async Task AddDiscountToAffiliateAsync(int affiliateId, int discountId)
+        public Task AddDiscountToAffiliateAsync(int affiliateId, int discountId)
         {
-            using (var client = this.CreateClient())
-            {
-                var route = "v1/affiliates/{name}/discount/{discountId}";
-                route = route.Replace("{name}", affiliateId.ToString());
-                route = route.Replace("{discountId}", discountId.ToString());
-                var response = await client.Client.PutAsync(this.GetUri(route), this.GetContent(new { })).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await this.AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            var route = "v1/affiliates/{name}/discount/{discountId}";
+            route = route.Replace("{name}", affiliateId.ToString());
+            route = route.Replace("{discountId}", discountId.ToString());
+            return this.PutAsync(route, new { });
         }
 
         /// <summary>
-        /// As with the PUT, the DELETE is awaited before the client wrapper is disposed.
+        /// As with the PUT, a failed DELETE is recorded in Error.
         /// </summary>
-        public async Task RemoveDiscountFromAffiliateAsync(string affiName, int discountId)
+        public Task RemoveDiscountFromAffiliateAsync(string affiName, int discountId)
         {
-            using (var client = this.CreateClient())
-            {
-                var route = "v1/affiliates/{name}/discount/{discountId}";
-                route = route.Replace("{name}", Uri.EscapeDataString(affiName));
-                route = route.Replace("{discountId}", discountId.ToString());
+            var route = "v1/affiliates/{name}/discount/{discountId}";
+            route = route.Replace("{name}", Uri.EscapeDataString(affiName));
+            route = route.Replace("{discountId}", discountId.ToString());
 
-                var response = await client.Client.DeleteAsync(this.GetUri(route)).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await this.AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            return this.DeleteAsync(route);
         }
 
-        public async Task RemoveDiscountFromAffiliateAsync(int affiliateId, int discountId)
+        public Task RemoveDiscountFromAffiliateAsync(int affiliateId, int discountId)
         {
-            using (var client = this.CreateClient())
-            {
-                var route = "v1/affiliates/{name}/discount/{discountId}";
-                route = route.Replace("{name}", affiliateId.ToString());
-                route = route.Replace("{discountId}", discountId.ToString());
+            var route = "v1/affiliates/{name}/discount/{discountId}";
+            route = route.Replace("{name}", affiliateId.ToString());
+            route = route.Replace("{discountId}", discountId.ToString());
 
-                var response = await client.Client.DeleteAsync(this.GetUri(route)).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await this.AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            return this.DeleteAsync(route);
         }
 
         /// <summary>
         /// This removes every affiliate link for the discount in one call, on the same path that
         /// the GET by discount reads.
         /// </summary>
-        public async Task RemoveAllAffiliatesFromDiscountAsync(int discountId)
+        public Task RemoveAllAffiliatesFromDiscountAsync(int discountId)
         {
-            using (var client = this.CreateClient())
-            {
-                var route = "v1/affiliates/by/discounts/{discountId}";
-                route = route.Replace("{discountId}", discountId.ToString());
-                var response = await client.Client.DeleteAsync(this.GetUri(route)).ConfigureAwait(false);
-                if (!response.IsSuccessStatusCode)
-                    await this.AddErrorsAsync(response).ConfigureAwait(false);
-            }
+            var route = "v1/affiliates/by/discounts/{discountId}";
+            route = route.Replace("{discountId}", discountId.ToString());
+            return this.DeleteAsync(route);
         }
 
         /// <summary>
