@@ -192,7 +192,7 @@ namespace PelriRia.MobileApp.EventSourcing.Messaging
                             {
                                 lock (locker)
                                 {
-                                    if (loopGenerations[typeof(TEvent)] == generation)
+                                    if (IsCurrentLoop<TEvent>(generation))
                                         Stop<TEvent>();
                                 }
                                 break;

@@ -239,11 +239,7 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Repositories.Concretes {
             // A missing extract is allowed and writes nothing.
             if (model == null)
                 return;
-            var existing = Find<ProductExtractEntity>(e => e.ProductId == productId).FirstOrDefault();
-            if (existing != null)
-                Update(BuildProductExtractEntity(model, productId));
-            else
-                Update(BuildProductExtractEntity(model, productId));
+            Update(BuildProductExtractEntity(model, productId));
         }
 
         private ProductExtractEntity BuildProductExtractEntity(ProductExtractModel model, int productId) {
