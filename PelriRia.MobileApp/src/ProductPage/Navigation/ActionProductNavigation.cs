@@ -64,13 +64,21 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
 
         }
 
+        /// <summary>
+        /// The first absolute index after the window; with lowerIndex 20 and 40 items this is 60.
+        /// </summary>
+        private int HigherIndex
+        {
+            get
+            {
+                lock (sync)
+                    return lowerIndex + products.Count;
+            }
+        }
+
         private async Task LoadNextList()
         {
-            // The first absolute index after the window; with lowerIndex 20 and 40 items this is
-            // 60.
-            int higherIndex;
-            lock (sync)
-                higherIndex = lowerIndex + products.Count;
+            var higherIndex = HigherIndex;
             var newItems = (await loadFunc(higherIndex, Take)).ToList();
 
             lock (sync)
@@ -105,9 +113,7 @@ namespace PelriRia.MobileApp.ProductPage.Navigation
         {
             this.position = index;
 
-            int higherIndex;
-            lock (sync)
-                higherIndex = lowerIndex + products.Count;
+            var higherIndex = HigherIndex;
 
             // If a jump lands beyond the window while a load is running, waits for it so the item
             // may be present.
