@@ -120,21 +120,25 @@ namespace PelriRia.MobileApp.Android.Views
                     .ContinueWith(t => RunOnUiThread(() =>
                     {
                         ErrorReportingUtility.Report(t.Exception);
-                        Mvx.IoCProvider.Resolve<IDialogService>().ShowAlertDialog(
-                            ViewModel.LocalizedText("ReadiumParser_ErrorTitle"),
-                            ViewModel.LocalizedText("ReadiumParser_ErrorDescription"),
-                            ViewModel.LocalizedText("ReadiumParser_ErrorButton"),
-                            () => Finish());
+                        ShowParserError();
                     }), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception)
             {
-                Mvx.IoCProvider.Resolve<IDialogService>().ShowAlertDialog(
-                    ViewModel.LocalizedText("ReadiumParser_ErrorTitle"), 
-                    ViewModel.LocalizedText("ReadiumParser_ErrorDescription"), 
-                    ViewModel.LocalizedText("ReadiumParser_ErrorButton"),
-                    () => Finish());
+                ShowParserError();
             }
+        }
+
+        /// <summary>
+        /// The book could not be opened: the error dialog, whose button closes the reader.
+        /// </summary>
+        private void ShowParserError()
+        {
+            Mvx.IoCProvider.Resolve<IDialogService>().ShowAlertDialog(
+                ViewModel.LocalizedText("ReadiumParser_ErrorTitle"), 
+                ViewModel.LocalizedText("ReadiumParser_ErrorDescription"), 
+                ViewModel.LocalizedText("ReadiumParser_ErrorButton"),
+                () => Finish());
         }
 
         public override void OnConfigurationChanged(global::Android.Content.Res.Configuration newConfig)
