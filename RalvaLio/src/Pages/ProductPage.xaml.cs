@@ -19,6 +19,17 @@ namespace RalvaLio.Pages
         public ProductPage()
         {
             InitializeComponent();
+            SubscribeBusy();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            SubscribeBusy();
+        }
+
+        void SubscribeBusy()
+        {
 			// Unsubscribing first keeps one handler per page, since MessagingCenter would
 			// otherwise add a second callback for this subscriber and header updates would run
 			// twice.
@@ -29,16 +40,6 @@ namespace RalvaLio.Pages
 				// follows that view model's busy state.
 				Header.BusyChanged(val);
 			});
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            MessagingCenter.Instance.Unsubscribe<SingleProductViewModel, bool>(this, "IsBusyChangedMessage");
-            MessagingCenter.Instance.Subscribe<SingleProductViewModel, bool>(this, "IsBusyChangedMessage", (s, val) =>
-            {
-                Header.BusyChanged(val);
-            });
         }
 
         protected override void OnDisappearing()
