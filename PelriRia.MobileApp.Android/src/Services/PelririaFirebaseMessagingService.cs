@@ -53,19 +53,17 @@ namespace PelriRia.MobileApp.Android.Services
 
             if (containsEmpty)
             {
-                // GetNotification returns null for data-only messages, so this would throw on
-                // them.
-                NotificationsUtilities.NotifyUser(notification.Title, notification.Body, "", intentData: data, imageUrl: image);
+                NotificationsUtilities.NotifyUser(notification?.Title, notification?.Body, "", intentData: data, imageUrl: image);
             }
             else if (data.ContainsKey("NotificationType"))
             {
                 var domaine = NotificationUtil.GetNotificationType(data);
-                NotificationsUtilities.NotifyUser(notification.Title, notification.Body, "", intentData: data, imageUrl: image);
+                NotificationsUtilities.NotifyUser(notification?.Title, notification?.Body, "", intentData: data, imageUrl: image);
             }
             else
             {
                 // Messages without Empty or NotificationType are shown but send no receipt report.
-                NotificationsUtilities.NotifyUser(notification.Title, notification.Body, "", intentData: data, imageUrl: image);
+                NotificationsUtilities.NotifyUser(notification?.Title, notification?.Body, "", intentData: data, imageUrl: image);
                 base.OnMessageReceived(message);
                 return;
             }

@@ -27,6 +27,8 @@ namespace PelriRia.Tests.Start
             Assert.Equal("fcm-" + AndroidHost.DeviceId, app.ApiState().Accounts.Single(a => a.Email == "reader@example.com").PushToken);
 
             var phone = app.Phone;
+            // A data-only message (no notification part) is shown too.
+            Assert.Matches(@"notification#\d+:", phone.Execute("push {\"data\": {\"NotifId\": \"50\", \"Empty\": \"1\"}}"));
             var id = Regex.Match(phone.Execute("push {\"title\": \"Later\", \"body\": \"A note\", \"data\": {\"NotifId\": \"51\"}}"), @"notification#(\d+):").Groups[1].Value;
             phone.Execute("offline");
             phone.Execute("dismiss notification#" + id);
