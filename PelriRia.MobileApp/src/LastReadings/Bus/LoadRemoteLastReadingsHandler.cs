@@ -129,9 +129,11 @@ namespace PelriRia.MobileApp.LastReadings.Bus
                 var toSee = allReadings.Where(p => !removedRemotly.Contains(p.Product.Id)).
                     OrderByDescending(i => i.LastSeen).ToList();
 
-                // All surviving items, old and new, are passed in newest-first order.
+                // All surviving items, old and new, are passed in newest-first order; the shown
+                // items removed on another device are taken off the list.
                 if (toSee.Count > 0)
                     presenter.AddLastReadings(toSee);
+                presenter.RemoveLastReadings(presenter.LastReadings.Where(p => removedRemotly.Contains(p.Product.Id)).ToList());
 
                 foreach (var id in removedRemotly)
                     lastReadingRepository.Delete(id);
