@@ -316,9 +316,11 @@ namespace PelriRia.MobileApp.Services.Concretes
 
 		private async Task TryDownloadAndOpenBook(ProductModel product, string password)
 		{
-			// Unlike the extract path, nothing here opens the reader or shows DownloadError after
-			// the download.
+			// The download is only queued here and the reader opens from its completion. A download
+			// that could not be queued (its failure is caught inside Download) shows DownloadError.
 			await this.Download(product);
+			if (!productFileService.IsDownloading(product.Id) && !productFileService.IsProductFileAvailableInLocal(product))
+				this.DownloadError(this.TryDownloadAndOpenBook, product, password);
 		}
 
 		/// <summary>
