@@ -2,10 +2,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using PelriRia.MobileApp.Business.Helpers;
+using PelriRia.MobileApp.Business.LicenseManagement;
 using PelriRia.MobileApp.Business.Products;
 using PelriRia.MobileApp.Business.Products.Services.Concretes;
 using PelriRia.MobileApp.Business.Services;
+using PelriRia.Rest;
+using PelriRia.Rest.Models.Products;
+using PelriRia.Tests.ViewModels;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -35,6 +40,20 @@ namespace PelriRia.Tests.Business
             var product = new ProductModel { Id = 7, Extract = new ProductExtractModel { Extensions = new List<string> { "pdf" } } };
 
             Assert.Equal(Path.Combine(dataFolder, "extracts", "7.pdf"), service.GetFilePathForProductExtract(product));
+        }
+
+        [Fact]
+        public async Task ADownloadedExtractIsAtItsPathWhenItsCompletionIsRaised()
+        {
+            var request = Fake.Of<IProductRequest>(new Dictionary<string, object> { { "GetAsync", Task.FromResult(new ProductGetModel()) }, { "get_Error", new RequestError() } });
+            var downloader = new ProductFileService(new Files(), Fake.Of<IPelririaHardware>(), new Directories(dataFolder), null, null, request, null, new EventSet(new Inline()), null, null);
+            var extract = Path.Combine(dataFolder, "extracts", "7.epub");
+            bool? thereAtCompletion = null;
+            downloader.Register(7, new DownloadCompleted((s, e) => thereAtCompletion = File.Exists(extract)));
+
+            await downloader.DownloadExtractAsync(new ProductModel { Id = 7, Extract = new ProductExtractModel { Extensions = new List<string> { "epub" } } });
+
+            Assert.True(thereAtCompletion);
         }
 
         [Fact]

@@ -457,14 +457,11 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
                 Raise(product.Id, this, new DownloadProgressEventArgs { Percent = 0.01f, ProductId = product.Id });
                 using (var stream = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite))
                 {
-                    // The progress callback raises progress for each report and raises completion
-                    // once the handler reports IsFinished. Completion can therefore fire before
-                    // the rename below has run.
+                    // The progress callback raises progress for each report. Completion is raised
+                    // after the rename below, once the extract is at its final path.
                     await productRequest.DownloadExtractToStreamAsync(product.Id, extension, stream, new DownloadProgressHanlder(c =>
                     {
                         Raise(product.Id, this, new DownloadProgressEventArgs { Percent = c.PercentComplete, ProductId = product.Id });
-                        if (c.IsFinished)
-                            Raise(product.Id, this, new DownloadCompletedEventArgs { ProductId = product.Id });
                     }));
                 }
             }
@@ -486,6 +483,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
                 // status other than 403. If Error is null, the null-conditional comparisons are
                 // false, so the file stays as ".tmp" and is not deleted either.
                 await file.RenameAsync(filePath, NameCollisionOption.ReplaceExisting);
+                Raise(product.Id, this, new DownloadCompletedEventArgs { ProductId = product.Id });
             }
             // Any caught exception, or a non-empty Error message list, or a 403 status discards
             // the temp file. A null Error with no exception matches neither this branch nor the
@@ -547,10 +545,6 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
                                                     Percent = c.PercentComplete < 0.1f ? 0.1f : c.PercentComplete,
                                                     ProductId = product.Id
                                                 });
-                                    if (c.IsFinished)
-                                    {
-                                        Raise(product.Id, this, new DownloadCompletedEventArgs { ProductId = product.Id });
-                                    }
                                 });
                             }));
                     
@@ -570,6 +564,7 @@ namespace PelriRia.MobileApp.Business.Products.Services.Concretes
             if (!error && productRequest.Error?.Messages.Any() == false && productRequest.Error?.StatusCode != 403)
             {
                 await file.RenameAsync(filePath, NameCollisionOption.ReplaceExisting);
+                Raise(product.Id, this, new DownloadCompletedEventArgs { ProductId = product.Id });
             }
             if (error || (productRequest.Error != null && (productRequest.Error.Messages.Any() || productRequest.Error.StatusCode == 403)))
             {
