@@ -281,14 +281,14 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Data.Concretes
 				{
 					result = result.OrderBy(orderBy);
 				}
-				if (take != 0)
-				{
-					// Take runs before Skip: take 10, skip 5 returns items 6 to 10, only 5 rows.
-					result = result.Take(take);
-				}
 				if (skip != 0)
 				{
 					result = result.Skip(skip);
+				}
+				if (take != 0)
+				{
+					// Skip runs before Take: take 10, skip 5 returns items 6 to 15.
+					result = result.Take(take);
 				}
 				return result.ToList();
 			}
@@ -310,13 +310,13 @@ namespace PelriRia.MobileApp.Infrastructure.Persistence.Data.Concretes
 				{
 					result = result.OrderBy(orderBy);
 				}
-				if (take != 0)
-				{
-					result = result.Take(take);
-				}
 				if (skip != 0)
 				{
 					result = result.Skip(skip);
+				}
+				if (take != 0)
+				{
+					result = result.Take(take);
 				}
 				// Mapping happens inside the lock because the query is lazy until ToList.
 				return result.Select(mapper).ToList();
