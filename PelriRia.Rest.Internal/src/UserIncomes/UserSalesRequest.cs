@@ -300,7 +300,7 @@ using PelriRia.Rest;
             using (var dclient = this.CreateClient())
             {
                 var client = dclient.Client;
-                const string path = "v1/sales";
+                const string path = InternalApiUrls.CancelByOrderLineId;
                 var queryString = path.Replace("{id}", orderLineId.ToString());
 
                 var res = await client.PutAsync(base.GetUri(queryString), null).ConfigureAwait(false);
@@ -320,7 +320,7 @@ using PelriRia.Rest;
             using (var dclient = this.CreateClient())
             {
                 var client = dclient.Client;
-                const string path = "v1/sales";
+                const string path = InternalApiUrls.UnCancelByOrderLineId;
                 var queryString = path.Replace("{id}", orderLineId.ToString());
 
                 var res = await client.PutAsync(base.GetUri(queryString), null).ConfigureAwait(false);
