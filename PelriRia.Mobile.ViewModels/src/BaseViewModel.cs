@@ -28,7 +28,7 @@ namespace PelriRia.Mobile.ViewModels
 
             this.WhenAnyValue(vm => vm.BusyCounter).Subscribe(truth =>
             {
-                NewIsBusy = IsBusy || NewIsBusy;
+                NewIsBusy = IsBusy;
             });
 
             NotBusyObservable = this.WhenAnyValue(vm => vm.NewIsBusy, busy => !busy);
